@@ -1,0 +1,5 @@
+using UnityEngine;
+
+#if UNITY_ANDROID
+public class PushNotificationsIOS: MonoBehaviour {}
+#endif

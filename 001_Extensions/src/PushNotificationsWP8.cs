@@ -1,0 +1,5 @@
+using UnityEngine;
+
+#if UNITY_ANDROID
+public class PushNotificationsWP8: MonoBehaviour {}
+#endif

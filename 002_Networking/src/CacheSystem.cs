@@ -1,0 +1,77 @@
+using System;
+using System.Text;
+using System.Security.Cryptography;
+
+namespace Networking
+{
+	/// <summary>
+	/// Keeps recently downloaded bytes per URI through an ICachePortal; with no portal set, reads
+	/// miss and writes are dropped.
+	/// </summary>
+	public class CacheSystem : Singleton<CacheSystem>
+	{
+		private MD5 md5;
+		private ICachePortal portal;
+
+		internal bool Read(Uri URI, ref byte[] Data)
+		{
+			if (portal == null)
+				return false;
+
+			string name = GetName(URI);
+
+			if (!portal.Exists(name))
+				return false;
+			// Entry layout: 4-byte length N, then N data bytes, then the write time as ASCII text.
+			// For 10 bytes of data the time text starts at offset 14.
+			byte[] cachedData = portal.Read(name);
+			int dataStart = BitConverter.ToInt32(cachedData, 0);
+			int timeStart = 4 + dataStart;
+			DateTime time = DateTime.Parse(Encoding.ASCII.GetString(cachedData, timeStart, cachedData.Length - timeStart));
+
+			// Entries 60 seconds old or older count as misses, and Data is left untouched.
+			if ((DateTime.Now - time).TotalSeconds >= 60)
+				return false;
+
+			Data = new byte[dataStart];
+			for (int i = 0; i < dataStart; ++i)
+				Data[i] = cachedData[i + 4];
+			return true;
+		}
+
+		/// <summary>
+		/// The length prefix uses BitConverter so that Read decodes it with the same byte order.
+		/// </summary>
+		internal void Write(Uri URI, byte[] Data)
+		{
+			if (portal == null)
+				return;
+
+			byte[] dataStart = BitConverter.GetBytes(Data.Length);
+			byte[] timeStart = Encoding.ASCII.GetBytes(DateTime.Now.ToString());
+			byte[] cache = new byte[dataStart.Length + Data.Length + timeStart.Length];
+
+			int index = 0;
+			for (int i = 0; i < dataStart.Length; ++i)
+				cache[index++] = dataStart[i];
+			for (int i = 0; i < Data.Length; ++i)
+				cache[index++] = Data[i];
+			for (int i = 0; i < timeStart.Length; ++i)
+				cache[index++] = timeStart[i];
+
+			portal.Write(GetName(URI), cache);
+		}
+
+		private string GetName(Uri URI)
+		{
+			// The name is the 32-character uppercase hex form of the 16-byte MD5 of the URI text.
+			byte[] byteHash = md5.ComputeHash(Encoding.ASCII.GetBytes(URI.ToString()));
+			string name = "";
+
+			foreach (byte by in byteHash)
+				name += by.ToString("X2");
+
+			return name;
+		}
+	}
+}

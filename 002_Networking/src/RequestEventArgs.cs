@@ -1,0 +1,44 @@
+using System;
+using System.Net;
+
+namespace Networking
+{
+	/// <summary>
+	/// Base for request events: the request ID, its URI and any WebException.
+	/// </summary>
+	public class RequestEventArgs : NetworkingEventArgs
+	{
+		private string iD;
+		private Uri uRI;
+		private WebException error;
+
+		internal RequestEventArgs(string ID, Uri URI) : base()
+		{
+			iD = ID;
+			uRI = URI;
+		}
+
+		/// <summary>
+		/// Error stays null when the shorter constructor is used.
+		/// </summary>
+		internal RequestEventArgs(string ID, WebException Error, Uri URI) : this(ID, URI)
+		{
+			error = Error;
+		}
+
+		public string ID
+		{
+			get { return iD; }
+		}
+
+		public Uri URI
+		{
+			get { return uRI; }
+		}
+
+		public WebException Error
+		{
+			get { return error; }
+		}
+	}
+}

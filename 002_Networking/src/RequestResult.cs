@@ -1,0 +1,112 @@
+using System;
+
+namespace Networking
+{
+	/// <summary>
+	/// Public handle for one request that forwards its events to the caller and keeps the latest of
+	/// each.
+	/// </summary>
+	public class RequestResult
+	{
+		private Request request = null;
+		private State state = State.InProgress;
+		private ProgressChangedEventHandler progressChanged;
+		private FailedEventHandler failed;
+		private GetCompletedEventHandler getCompleted;
+		private SendCompletedEventHandler SendCompleted;
+		private Uri uRI = null;
+		private ProgressChangedEventArgs progressChangedEvent = null;
+		private GetCompletedEventArgs getCompletedEvent = null;
+		private SendCompletedEventArgs sendCompletedEvent = null;
+		private FailedEventArgs failedEvent = null;
+
+		/// <summary>
+		/// Handlers are added here, after WebRequest has added its own, so they run after
+		/// WebRequest's counters are updated.
+		/// </summary>
+		internal RequestResult(Request Request)
+		{
+			request = Request;
+			uRI = request.URI;
+			request.ProgressChanged += new ProgressChangedEventHandler(Request_ProgressChanged);
+			request.GetCompleted += new GetCompletedEventHandler(Request_GetCompleted);
+			request.SendCompleted += new SendCompletedEventHandler(Request_SendCompleted);
+			request.Failed += new FailedEventHandler(Request_Failed);
+		}
+
+		public string ID
+		{
+			// Returns an empty string only when no request is attached.
+			get { return request == null ? string.Empty : request.ID; }
+		}
+
+		public event ProgressChangedEventHandler ProgressChanged
+		{
+			add { progressChanged += value; }
+			remove { progressChanged -= value; }
+		}
+
+		public event FailedEventHandler Failed
+		{
+			add { failed += value; }
+			remove { failed -= value; }
+		}
+
+		public event GetCompletedEventHandler GetCompleted
+		{
+			add { getCompleted += value; }
+			remove { getCompleted -= value; }
+		}
+
+		public void Cancel()
+		{
+			if (request != null)
+				request.Cancel();
+		}
+
+		/// <summary>
+		/// Cancel is read before the caller's handler runs, so a flag set in the handler takes
+		/// effect on the next progress event.
+		/// </summary>
+		private void Request_ProgressChanged(ProgressChangedEventArgs e)
+		{
+			if (e.Cancel)
+				Cancel();
+
+			progressChangedEvent = e;
+
+			// In single-threaded mode callbacks are not raised here; the event is only stored for
+			// later delivery.
+			if (!Singleton<WebRequest>.Instance.SingleThreadedCallback && progressChanged != null)
+				progressChanged(progressChangedEvent);
+		}
+
+		private void Request_Failed(FailedEventArgs e)
+		{
+			// The state is set before the callback so that handlers see the final state.
+			state = State.Failed;
+			failedEvent = e;
+
+			if (!Singleton<WebRequest>.Instance.SingleThreadedCallback && failed != null)
+				failed(failedEvent);
+		}
+
+		private void Request_GetCompleted(GetCompletedEventArgs e)
+		{
+			state = State.Complete;
+			getCompletedEvent = e;
+
+			if (!Singleton<WebRequest>.Instance.SingleThreadedCallback && getCompleted != null)
+				getCompleted(getCompletedEvent);
+		}
+
+		private void Request_SendCompleted(SendCompletedEventArgs e)
+		{
+			state = State.Complete;
+			sendCompletedEvent = e;
+
+			if (!Singleton<WebRequest>.Instance.SingleThreadedCallback && SendCompleted != null)
+				SendCompleted(sendCompletedEvent);
+		}
+	}
+}
