@@ -1,0 +1,9 @@
+namespace Networking
+{
+	/// <summary>
+	/// Raised when requests stop reaching the network.
+	/// </summary>
+	public class ConnectionLostEventArgs : NetworkingEventArgs
+	{
+	}
+}
