@@ -10,8 +10,17 @@ namespace Networking
 	/// </summary>
 	public class CacheSystem : Singleton<CacheSystem>
 	{
-		private MD5 md5;
+		private MD5 md5 = MD5.Create();
 		private ICachePortal portal;
+
+		/// <summary>
+		/// The caller hands in its storage here, e.g. the game's WebRequestsCachePortal.
+		/// </summary>
+		public ICachePortal Portal
+		{
+			get { return portal; }
+			set { portal = value; }
+		}
 
 		internal bool Read(Uri URI, ref byte[] Data)
 		{
@@ -65,7 +74,10 @@ namespace Networking
 		private string GetName(Uri URI)
 		{
 			// The name is the 32-character uppercase hex form of the 16-byte MD5 of the URI text.
-			byte[] byteHash = md5.ComputeHash(Encoding.ASCII.GetBytes(URI.ToString()));
+			byte[] byteHash;
+			// Reads and writes run on different threads, and one MD5 object hashes one input at a time.
+			lock (md5)
+				byteHash = md5.ComputeHash(Encoding.ASCII.GetBytes(URI.ToString()));
 			string name = "";
 
 			foreach (byte by in byteHash)

@@ -13,6 +13,7 @@ namespace Networking
 		private Uri uRI;
 		private int retryCount;
 		private string iD;
+		private Dictionary<string, string> headers;
 		private ProgressChangedEventHandler progressChanged;
 		private FailedEventHandler failed;
 		private GetCompletedEventHandler getCompleted;
@@ -24,6 +25,7 @@ namespace Networking
 			uRI = new Uri(URI);
 			// TryCount counts every attempt, so TryCount 3 gives two retries.
 			retryCount = TryCount - 1;
+			headers = Headers;
 			// Virtual call from the constructor: it runs overrides before any derived constructor
 			// body.
 			RefineClient();
@@ -87,7 +89,7 @@ namespace Networking
 
 		protected virtual void RefineClient()
 		{
-			client = Singleton<WebClients>.Instance.Get(null);
+			client = Singleton<WebClients>.Instance.Get(headers);
 		}
 
 		protected void OnProgressChanged(ProgressChangedEventArgs e)

@@ -13,7 +13,7 @@ namespace Networking
 		private ProgressChangedEventHandler progressChanged;
 		private FailedEventHandler failed;
 		private GetCompletedEventHandler getCompleted;
-		private SendCompletedEventHandler SendCompleted;
+		private SendCompletedEventHandler sendCompleted;
 		private Uri uRI = null;
 		private ProgressChangedEventArgs progressChangedEvent = null;
 		private GetCompletedEventArgs getCompletedEvent = null;
@@ -56,6 +56,12 @@ namespace Networking
 		{
 			add { getCompleted += value; }
 			remove { getCompleted -= value; }
+		}
+
+		public event SendCompletedEventHandler SendCompleted
+		{
+			add { sendCompleted += value; }
+			remove { sendCompleted -= value; }
 		}
 
 		public void Cancel()
@@ -105,8 +111,28 @@ namespace Networking
 			state = State.Complete;
 			sendCompletedEvent = e;
 
-			if (!Singleton<WebRequest>.Instance.SingleThreadedCallback && SendCompleted != null)
-				SendCompleted(sendCompletedEvent);
+			if (!Singleton<WebRequest>.Instance.SingleThreadedCallback && sendCompleted != null)
+				sendCompleted(sendCompletedEvent);
+		}
+
+		/// <summary>
+		/// Called by WebRequest.Update in single-threaded mode: raises the latest progress once, then
+		/// the final event, and returns true once the final event is raised.
+		/// </summary>
+		internal bool RaiseStoredEvents()
+		{
+			ProgressChangedEventArgs progress = System.Threading.Interlocked.Exchange(ref progressChangedEvent, null);
+			if (progress != null && progressChanged != null)
+				progressChanged(progress);
+
+			RequestEventArgs last = (RequestEventArgs)getCompletedEvent ?? (RequestEventArgs)sendCompletedEvent ?? failedEvent;
+			if (last is GetCompletedEventArgs && getCompleted != null)
+				getCompleted((GetCompletedEventArgs)last);
+			else if (last is SendCompletedEventArgs && sendCompleted != null)
+				sendCompleted((SendCompletedEventArgs)last);
+			else if (last is FailedEventArgs && failed != null)
+				failed((FailedEventArgs)last);
+			return last != null;
 		}
 	}
 }

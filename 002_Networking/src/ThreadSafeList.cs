@@ -3,12 +3,12 @@ using System.Collections.Generic;
 namespace Networking
 {
 	/// <summary>
-	/// Add and Clear each take syncLock, so calls from different threads run one at a time.
+	/// Add, Clear and Take each take syncLock, so calls from different threads run one at a time.
 	/// </summary>
 	internal class ThreadSafeList<T>
 	{
-		private List<T> items;
-		private object syncLock;
+		private List<T> items = new List<T>();
+		private object syncLock = new object();
 
 		public void Clear()
 		{
@@ -23,6 +23,19 @@ namespace Networking
 			lock (syncLock)
 			{
 				items.Add(Item);
+			}
+		}
+
+		/// <summary>
+		/// Removes and returns up to Count items from the front.
+		/// </summary>
+		public List<T> Take(int Count)
+		{
+			lock (syncLock)
+			{
+				List<T> taken = items.GetRange(0, System.Math.Max(0, System.Math.Min(Count, items.Count)));
+				items.RemoveRange(0, taken.Count);
+				return taken;
 			}
 		}
 	}

@@ -9,9 +9,10 @@ namespace Networking
 	/// </summary>
 	public class WebRequest : Singleton<WebRequest>
 	{
-		private bool isConnectionAvailable;
+		private bool isConnectionAvailable = true;
+		private bool reportedConnectionAvailable = true;
 		private float currentTime;
-		private ThreadSafeList<RequestResult> results;
+		private ThreadSafeList<RequestResult> results = new ThreadSafeList<RequestResult>();
 		/// <summary>
 		/// When true, RequestResult stores events instead of raising them, and results are kept in
 		/// a list.
@@ -20,7 +21,8 @@ namespace Networking
 		private DecompressionMethods decompressionMethod;
 		private int concurrentConnectionsCount;
 		private int inProgressRequestsCount;
-		private ThreadSafeList<Request> requestsQueue;
+		private ThreadSafeList<Request> requestsQueue = new ThreadSafeList<Request>();
+		private Timer timer = new Timer(10);
 		private ConnectionLostEventHandler connectionLost;
 		private ConnectionFoundEventHandler connectionFound;
 
@@ -52,9 +54,43 @@ namespace Networking
 			remove { connectionFound -= value; }
 		}
 
+		private WebRequest()
+		{
+			timer.Elapsed += new ElapsedEventHandler(StartQueuedRequests);
+			timer.Start();
+		}
+
 		~WebRequest()
 		{
 			requestsQueue.Clear();
+		}
+
+		/// <summary>
+		/// Call once per frame. In single-threaded mode it raises the stored events of the results
+		/// and the connection events on the calling thread.
+		/// </summary>
+		public void Update()
+		{
+			RaiseConnectionEvents();
+			foreach (RequestResult result in results.Take(int.MaxValue))
+				if (!result.RaiseStoredEvents())
+					results.Add(result);
+		}
+
+		/// <summary>
+		/// Runs on the timer's thread and starts queued requests while fewer than
+		/// ConcurrentConnectionsCount are in progress.
+		/// </summary>
+		private void StartQueuedRequests(object sender, ElapsedEventArgs e)
+		{
+			lock (timer)
+			{
+				foreach (Request request in requestsQueue.Take(concurrentConnectionsCount - inProgressRequestsCount))
+				{
+					System.Threading.Interlocked.Increment(ref inProgressRequestsCount);
+					request.Do();
+				}
+			}
 		}
 
 		/// <summary>
@@ -104,17 +140,45 @@ namespace Networking
 		/// </summary>
 		private void GetRequestComplete(GetCompletedEventArgs e)
 		{
-			--inProgressRequestsCount;
+			System.Threading.Interlocked.Decrement(ref inProgressRequestsCount);
+			SetConnectionAvailable(e);
 		}
 
 		private void SendRequestCompleted(SendCompletedEventArgs e)
 		{
-			--inProgressRequestsCount;
+			System.Threading.Interlocked.Decrement(ref inProgressRequestsCount);
+			SetConnectionAvailable(e);
 		}
 
 		private void RequestFailed(FailedEventArgs e)
 		{
-			--inProgressRequestsCount;
+			System.Threading.Interlocked.Decrement(ref inProgressRequestsCount);
+			SetConnectionAvailable(e);
+		}
+
+		/// <summary>
+		/// The network was reached when there is no error or the error carries the server's answer.
+		/// </summary>
+		private void SetConnectionAvailable(RequestEventArgs e)
+		{
+			isConnectionAvailable = e.Error == null || e.Error.Response != null;
+			if (!singleThreadedCallback)
+				RaiseConnectionEvents();
+		}
+
+		/// <summary>
+		/// Raises ConnectionLost or ConnectionFound when the state differs from the one last told.
+		/// </summary>
+		private void RaiseConnectionEvents()
+		{
+			if (isConnectionAvailable == reportedConnectionAvailable)
+				return;
+			reportedConnectionAvailable = isConnectionAvailable;
+
+			if (reportedConnectionAvailable && connectionFound != null)
+				connectionFound(new ConnectionFoundEventArgs());
+			else if (!reportedConnectionAvailable && connectionLost != null)
+				connectionLost(new ConnectionLostEventArgs());
 		}
 	}
 }
