@@ -126,7 +126,7 @@ class AchievementButtonContent : ButtonContent {
                 button.interactable = true;
                 Timer.gameObject.SetActive(false);
                 Logo.color = new Color(Logo.color.r, Logo.color.g, Logo.color.b, 1);
-                Achievements.CheckCategoryAchievement();
+                Achievements.CheckCategoryAchievement(-1);
             }
         }
 

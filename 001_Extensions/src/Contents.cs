@@ -14,7 +14,10 @@ public enum AchivementState
 public enum AchivementType
 {
 	Daily,
-	Regular
+	Regular,
+	Category,
+	Star,
+	Level
 }
 
 public enum DataType
@@ -54,7 +57,11 @@ public enum DailyChallengeState
 	IsNew,
 	IsActive,
 	IsDone,
-	IsNotValid
+	IsNotValid,
+	NotPlayed,
+	UnComitted,
+	Comitted,
+	Claimed
 }
 
 public enum PrefabType

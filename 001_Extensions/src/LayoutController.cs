@@ -25,6 +25,8 @@ public enum SceneState
 	Party,
 	MainMenu1,
 	SongBook1,
+	None,
+	SongBook,
 }
 
 /// <summary>

@@ -64,7 +64,7 @@ internal class LevelMusicUnlockPopup : Popup
 		if (text.Equals("OK"))
 		{
 			int asInt = info["Data"]["Gold"].AsInt;
-			bool flag = MonoBehaviourSingleton<Contents>.Instance.PurchaseSong(songId, fromNetwork: true);
+			bool flag = MonoBehaviourSingleton<Contents>.Instance.PurchaseSong(songId, updateScreen: true);
 			if (flag)
 			{
 				// The animation takes the change, so this must run before SetGold. For example,

@@ -741,7 +741,7 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
     {
         tryToCommit--;
 
-        if (LayoutController.PreviousScene == SceneState.Challenge)
+        if (LayoutController.PreviousScene == SceneState.DailyChallenge)
         {
             if (Contents.Instance.IsEndOfDay())
             {
@@ -1032,7 +1032,7 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
         NoApplyForLateAnswer = true;
 
         if (PlayerInfo.OfflineMode == false
-            && LayoutController.PreviousScene != SceneState.Challenge)
+            && LayoutController.PreviousScene != SceneState.DailyChallenge)
         {
             if (info["Data"] != null)
             {

@@ -52,7 +52,7 @@ internal class MusicPurchasePopup : Popup
 		if (text.Equals("OK"))
 		{
 			int asInt = info["Data"]["Gold"].AsInt;
-			bool flag = MonoBehaviourSingleton<Contents>.Instance.PurchaseSong(songId, fromNetwork: true);
+			bool flag = MonoBehaviourSingleton<Contents>.Instance.PurchaseSong(songId, updateScreen: true);
 			if (flag)
 			{
 				PlayTimeData.CoinBar.StartAnim(asInt - PlayerInfo.Gold);

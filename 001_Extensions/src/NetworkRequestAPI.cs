@@ -8,7 +8,7 @@ using SimpleJSON;
 static class NetworkRequestAPI
 {
     //change this to either make the whole game go online or not go at all.
-    static NetWorkRequestAPIMode networkRequestAPI = NetWorkRequestAPIMode.None;
+    static NetWorkRequestAPIMode networkRequestAPI = NetWorkRequestAPIMode.WWWNetworking;
 
     //so we know by who to deal.
     public static NetWorkRequestAPIMode RequestMode { get { return networkRequestAPI; } }

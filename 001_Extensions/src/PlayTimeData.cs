@@ -130,5 +130,5 @@ static class PlayTimeData
     // reference to achievement class
     public static AchievementReachedPopup AchievementReachedscene;
 
-    public static VersionUpdater VersionUpdatorInstance;
+    public static VersionUpdater VersionUpdatorInstance = new VersionUpdater();
 }

@@ -62,6 +62,7 @@ class ServerAPI : MonoBehaviourSingleton<ServerAPI>
     {
         WebRequest.Instance.SingleThreadedCallback = true;
         WebRequest.Instance.ConcurrentConnectionsCount = 5;
+        CacheSystem.Instance.Portal = new WebRequestsCachePortal();
 
         WebRequest.Instance.ConnectionLost += ConnectionLost;
         WebRequest.Instance.ConnectionFound += ConnectionFound;
@@ -70,7 +71,7 @@ class ServerAPI : MonoBehaviourSingleton<ServerAPI>
     // Update is called once per frame
     void Update()
     {
-
+        WebRequest.Instance.Update();
     }
 
     private void ConnectionLost(ConnectionLostEventArgs e)
@@ -117,7 +118,7 @@ class ServerAPI : MonoBehaviourSingleton<ServerAPI>
     {
         Dictionary<string, string> headers = new System.Collections.Generic.Dictionary<string, string>();
         headers.Add("content-type", "application/json");
-        RequestResult RResult = WebRequest.Instance.AsyncSend(BaseURL + URL, ASCIIEncoding.ASCII.GetBytes(data.ToString()), headers, TryCount);
+        RequestResult RResult = WebRequest.Instance.AsyncSend(Constants.Site + BaseURL + URL, ASCIIEncoding.ASCII.GetBytes(data.ToString()), headers, TryCount);
 
         RResult.Failed += JSONRequestFailed;
         RResult.GetCompleted += JSONRequestGetCompleted;
@@ -133,7 +134,7 @@ class ServerAPI : MonoBehaviourSingleton<ServerAPI>
 
     public string AddJSONRequest(string URL, string Params, Action<string, JSONNode> OnComplete, Action<string> OnFailed)
     {
-        RequestResult RResult = WebRequest.Instance.AsyncGet(BaseURL + URL + Params, null, TryCount);
+        RequestResult RResult = WebRequest.Instance.AsyncGet(Constants.Site + BaseURL + URL + Params, null, TryCount);
 
         RResult.Failed += JSONRequestFailed;
         RResult.GetCompleted += JSONRequestGetCompleted;

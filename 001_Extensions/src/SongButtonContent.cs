@@ -301,7 +301,7 @@ class SongButtonContent : ButtonContent
 		if (skipDifficulty)
 		{
 			LayoutController.PreviousScene = SceneState.DailyChallenge;
-			Popup.Show(Constants.Popup_DownloadSong,song,songID,skipDifficulty);
+			Popup.Show(Constants.Popup_DownloadSong,this.song,songID,skipDifficulty);
 			return;
 		}
 

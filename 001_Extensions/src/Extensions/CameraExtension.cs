@@ -1,7 +1,5 @@
 using UnityEngine;
 
-namespace Extensions
-{
 	static class CameraExtension
 	{
 		/// <summary>
@@ -43,4 +41,3 @@ namespace Extensions
             return a.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, 1f));
         }
     }
-}

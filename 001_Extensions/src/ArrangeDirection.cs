@@ -1,0 +1,9 @@
+public enum ArrangeDirection
+{
+    LeftToRight,
+    RightToLeft
+}
+
+namespace arrange
+{
+}

@@ -1,0 +1,6 @@
+public enum DownloadVersionStatus
+{
+    NoDownload,
+    Done,
+    Error
+}

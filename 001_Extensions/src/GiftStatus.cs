@@ -1,0 +1,7 @@
+public enum GiftStatus
+{
+    Unavailable,
+    NotCompleted,
+    Claimable,
+    Claimed
+}

@@ -1,0 +1,7 @@
+public enum Instrument
+{
+    EPiano,
+    Piano,
+    Guitar,
+    Violin
+}

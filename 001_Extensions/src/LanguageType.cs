@@ -1,0 +1,6 @@
+public enum LanguageType
+{
+    English,
+    Persian,
+    Arabic
+}

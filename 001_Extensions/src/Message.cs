@@ -1,0 +1,11 @@
+public enum Message
+{
+    None,
+    Slower,
+    Faster,
+    TooFarLeft,
+    TooFarRight,
+    Miss,
+    Perfect,
+    Good
+}

@@ -1,0 +1,5 @@
+public enum MessageType
+{
+    Info,
+    Error
+}

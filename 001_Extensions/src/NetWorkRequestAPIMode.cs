@@ -1,0 +1,6 @@
+public enum NetWorkRequestAPIMode
+{
+    None,
+    HTTPRequest,
+    WWWNetworking
+}

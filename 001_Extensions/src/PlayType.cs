@@ -1,0 +1,7 @@
+public enum PlayType
+{
+    Midi,
+    MP3,
+    Harmony = MP3,
+    Challenge = Midi
+}

@@ -1,0 +1,9 @@
+public enum RequsetState
+{
+    NotDownloaded,
+    NotSent,
+    Pending,
+    WaitForAction,
+    Done,
+    Error
+}

@@ -1,0 +1,8 @@
+public enum SongPrePlayMode
+{
+    Playable,
+    HasPlayedBefore,
+    Purchasable,
+    LevelBase,
+    PurchasableAndLevelBase
+}

@@ -1,0 +1,6 @@
+public enum StarStatus
+{
+    FadeIn,
+    FadeOut,
+    Blinking
+}

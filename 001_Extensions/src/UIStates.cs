@@ -1,0 +1,6 @@
+public enum UIStates
+{
+    Default,
+    Main,
+    Popup
+}
