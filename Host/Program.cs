@@ -32,7 +32,7 @@ static class Program
             if (Popup.CurrentPopup != null || scene.RetryButton.gameObject.activeSelf) break;
         }
         foreach (string error in EngineHost.Errors) System.Console.WriteLine("error: " + error);
-        System.Console.WriteLine(EngineHost.LoadedScene != null ? "scene loaded: " + EngineHost.LoadedScene : EngineHost.QuitCalled ? "quit" : "stopped");
+        System.Console.WriteLine(EngineHost.LoadedScene != null ? "scene loaded: " + EngineHost.LoadedScene : EngineHost.QuitCalled ? "quit" : DateTime.Now < end ? "waiting for the player" : "time limit reached");
         return 0;
     }
 

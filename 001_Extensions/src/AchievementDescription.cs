@@ -160,20 +160,13 @@ class AchievementDescription : Popup
 	void OnClaimFailed(string err)
 	{
 		isClaiming = false;
-		// In the game scene the error popup's callback resumes the achievement sequence so it does
-		// not stall on a failed claim.
+		// In the game scene closing the error popup resumes the achievement sequence (ErrorPopUp.Close),
+		// so it does not stall on a failed claim.
 		if(LayoutController.CurrentScene == SceneState.Game)
 		{
 			Close();
 			object[] parameter = {
-				Language.GetSentence(Sentence.NoServerContactForAchievement),
-				new System.Action(() => 
-				                  {
-									if(PlayTimeData.AchievementReachedscene != null)
-									{
-										PlayTimeData.AchievementReachedscene.StartNewAnim();
-									}
-								})
+				Language.GetSentence(Sentence.NoServerContactForAchievement), null
 				};
 			Popup.Show("ErrorPopup", parameter);
 		}

@@ -34,6 +34,7 @@ internal class AndroidBridge : MonoBehaviour
             if (sku.Equals(bazaarSKUNames [i]))
             {
                 purchasePopup.OnBazarPurchaseComplete();
+                break;
 		    }
         }
     }
@@ -122,7 +123,7 @@ internal class AndroidBridge : MonoBehaviour
     public void Purchase(CoinPurchaseConfirm popup, int skuIndex = 0)
     {
         purchasePopup = popup;
-        DoPurchase(Random.Range(0 , 3) );
+        DoPurchase(skuIndex);
     }
 
     

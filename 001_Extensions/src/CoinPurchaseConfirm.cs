@@ -95,7 +95,7 @@ class CoinPurchaseConfirm : Popup {
 		MonoBehaviourSingleton<Contents>.Instance.SetCurrentMoneyPackId((int)Parameters[0]);
 		MonoBehaviourSingleton<SoundManager>.Instance.PlaySound(Sound.NormalBtnClick, false);
 		Message.text = NBidi.NBidi.LogicalToVisual(Language.GetSentence(Sentence.Loading));
-		AndroidBridge.Instance.Purchase(this, 0);
+		AndroidBridge.Instance.Purchase(this, (int)Parameters[0]);
 	}
 	
 	public void OnChangePhoneNumber()

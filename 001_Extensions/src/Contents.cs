@@ -892,7 +892,7 @@ class Contents : MonoBehaviourSingleton <Contents>
 				return (false);
 			}
 			DailyChallengeInfo node = new DailyChallengeInfo ();
-			node.SetChallengeInfo (info [info.Count - 1]);
+			node.SetChallengeInfo (info ["Data"] ["Challenges"] [0]);
 			dailyChallengeList.Insert (0, node);
 			challengeRemainingTime = info ["Data"] ["RemainingSeconds"].AsInt;
 			return (true);
@@ -1403,8 +1403,8 @@ class Contents : MonoBehaviourSingleton <Contents>
 	}
 	
 	/// <summary>
-	/// Offline mode never adds to My Songs. The save key uses the new ItemCount, so it is written
-	/// after AddToCategorySongList.
+	/// Offline mode never adds to My Songs. The save key is the new song's 0-based slot, the new
+	/// ItemCount - 1, so it is written after AddToCategorySongList.
 	/// </summary>
 	public void AddPlayedSongToMySongs (int songID, bool updateScreen = false)
 	{
@@ -1418,7 +1418,7 @@ class Contents : MonoBehaviourSingleton <Contents>
 		
 		item.Add (songID);
 		AddToCategorySongList (categoryListOrder [0], item, updateScreen);
-		PlayerPrefs.SetString ("Song" + categoryList [categoryListOrder [0]].ItemCount, songList [songID].GetInfoAsString ());
+		PlayerPrefs.SetString ("Song" + (categoryList [categoryListOrder [0]].ItemCount - 1), songList [songID].GetInfoAsString ());
 	}
 	
 	/// <summary>

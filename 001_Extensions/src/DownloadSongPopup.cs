@@ -69,9 +69,8 @@ internal class DownloadSongPopup : Popup
 		// in the correct order.
 		SongNode songNode = (SongNode)Parameters[0];
 		SongName.text = NBidi.NBidi.LogicalToVisual(songNode.Name);
-		// Clear the MP3 path so one left from an earlier song can't be played with this song's
-		// MIDI.
-		PlayTimeData.MP3FilePathToPlay = string.Empty;
+		// Clear both paths so files left from an earlier song can't be played for this one.
+		PlayTimeData.MidiFilePathToPlay = PlayTimeData.MP3FilePathToPlay = string.Empty;
 		// The MP3 is only requested when there is a MIDI. With no MIDI, filesCount stays 0, and
 		// Update goes straight to the missing-MIDI error.
 		if (!string.IsNullOrEmpty(songNode.Midi))

@@ -145,15 +145,15 @@ internal class LoadManager : MonoBehaviourSingleton<LoadManager>
 	}
 
 	/// <summary>
-	/// readingMoneyPackCount starts at 1 and is never incremented here, so whether this path
-	/// retries depends only on ContentsMaxTryCount.
+	/// readingMoneyPackCount starts at 1, so the packs are asked for ContentsMaxTryCount times in
+	/// all before Error_MoneyPack is set.
 	/// </summary>
 	public void OnMoneyPackFailed(string error)
 	{
 		if (readingMoneyPackCount < Constants.ContentsMaxTryCount)
 		{
-			NetworkRequestAPI.GetChallenges(ReadDailyChallengeIDsCompleted, ReadDailyChallengeIDsFailed);
-			readingDailyChallengeCount++;
+			LoadMoneyPack();
+			readingMoneyPackCount++;
 		}
 		else
 		{
@@ -413,12 +413,12 @@ internal class LoadManager : MonoBehaviourSingleton<LoadManager>
 	}
 
 	/// <summary>
-	/// Retries only while the counter is above the limit; at or below it, the error flag is set
+	/// Retries while the counter is below the limit; once it reaches it, the error flag is set
 	/// instead.
 	/// </summary>
 	public void ReadDailyChallengeIDsFailed(string error)
 	{
-		if (readingDailyChallengeCount > Constants.ContentsMaxTryCount)
+		if (readingDailyChallengeCount < Constants.ContentsMaxTryCount)
 		{
 			NetworkRequestAPI.GetChallenges(ReadDailyChallengeIDsCompleted, ReadDailyChallengeIDsFailed);
 			readingDailyChallengeCount++;
@@ -450,7 +450,7 @@ internal class LoadManager : MonoBehaviourSingleton<LoadManager>
 
 	public void ReadDailyChallengeListFailed(string error)
 	{
-		if (readingDailyChallengeCount > Constants.ContentsMaxTryCount)
+		if (readingDailyChallengeCount < Constants.ContentsMaxTryCount)
 		{
 			NetworkRequestAPI.GetChallengeInfo(MonoBehaviourSingleton<Contents>.Instance.GetChallengeInfo(dailyChallengeNumber).ChallengeID, ReadDailyChallengeListCompleted, ReadDailyChallengeListFailed);
 			readingDailyChallengeCount++;
@@ -479,7 +479,7 @@ internal class LoadManager : MonoBehaviourSingleton<LoadManager>
 		if (this.dailyChallengeNumber < dailyChallengeNumber)
 		{
 			dailyChallengeInfo = MonoBehaviourSingleton<Contents>.Instance.GetChallengeInfo(this.dailyChallengeNumber);
-			if (dailyChallengeInfo.RequsetState == RequsetState.NotDownloaded || dailyChallengeInfo.RequsetState == RequsetState.Error)
+			if (dailyChallengeInfo.RequsetState == RequsetState.NotDownloaded || dailyChallengeInfo.RequsetState == RequsetState.NotSent || dailyChallengeInfo.RequsetState == RequsetState.Error)
 			{
 				NetworkRequestAPI.GetChallengeInfo(dailyChallengeInfo.ChallengeID, ReadDailyChallengeListCompleted, ReadDailyChallengeListFailed);
 				dailyChallengeInfo.RequsetState = RequsetState.Pending;

@@ -115,6 +115,7 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
         {
             var prefab = ResourcesManager.InstantiateFromPrefab("NoteDestroy");
             var note = prefab.GetComponent<SpriteAnim>();
+            note.Reset();
             note.transform.parent = noteDestroyAnimGroup.transform;
             DestroyAnimList.Add(note);
             return note;

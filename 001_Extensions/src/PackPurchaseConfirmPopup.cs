@@ -139,7 +139,7 @@ internal class PackPurchaseConfirmPopup : Popup
     {
         button.interactable = false;
         // A low balance is caught locally, so no request is sent.
-        if (PlayerInfo.Gold < Constants.PackPurchaseGoldAmount)
+        if (PlayerInfo.Gold < Constants.PackPurchaseCoinAmount)
         {
             this.Noback = false;
             Close();

@@ -295,7 +295,7 @@ internal static class PlayerInfo
             Achievements.SetInfo(info["Achievements"]);
         }
         else {
-            Achievements.SetInfo(null);
+            Achievements.ClearAchievement();
         }
     }
 

@@ -747,11 +747,9 @@ static class ScoreSystem
         // Clears the shared totalXp, so calling this twice does not double the XP.
         TotalXp.Reset();
         // loop through all the group to abce total matching score for xp
-        for (int index = 0; index < ComboScoreMultiplierTable.GetLongLength(0)-1; index++)
+        for (int index = 0; index < ComboScoreMultiplierTable.GetLongLength(0); index++)
         {
-            // Only rows 0 to 2 of the table are summed here, since the loop stops one short of the
-            // row count. Example: two entries into tier 0 and one into tier 1 give 2*2 + 1*5 = 9
-            // XP.
+            // Example: two entries into tier 0 and one into tier 1 give 2*2 + 1*5 = 9 XP.
             TotalXp.Add(ComboScoreMultiplierTable[index, 2] * ComboGroupCount[index]);
         }
 

@@ -125,8 +125,8 @@ internal class SignIn : Popup
 	{
 		if (this.Message)
 		{
-			// Restores the player info held before login.
-			PlayerInfo.RestoreInfo();
+			// Rolls back to the token held before login.
+			PlayerInfo.RollBackTemproryInfo();
 			playerInfo = null;
 			Message.color = Color.red;
 			Message.text = NBidi.NBidi.LogicalToVisual(Language.GetSentence(Sentence.ErrorInLoadingInfo));

@@ -84,7 +84,7 @@ internal class SignUp : Popup
 			// Email confirm is offered only when an email is stored.
 			if (!string.IsNullOrEmpty(PlayerInfo.Email))
 			{
-				Popup.Show("EmailConfirm", null);
+				Popup.Show("EmailConfirm", (object)null);
 			}
 		}else
 		{

@@ -375,7 +375,7 @@ class StartUpScene : MonoBehaviour
     
     private void OnTutorialDownloadProgress(float percent)
     {        
-        ScaleMaskObject(percent);
+        SetDownloadPercent(percent);
     }
 
     private void OnTutorialDownloadComplete(string midiPath)

@@ -57,6 +57,7 @@ public class State
 	public JsonObject Update;
 	public List<Player> Players = new List<Player>();
 	public Dictionary<string, Player> Devices = new Dictionary<string, Player>();
+	public Dictionary<string, int> Fail = new Dictionary<string, int>();	// for tests: calls to these paths answer 500 and are counted
 
 	public Player ByToken(string token) { return string.IsNullOrEmpty(token) ? null : Players.Find(p => p.Token == token); }
 	public Song Song(int id) { return Songs.Find(s => s.Id == id); }
@@ -177,7 +178,7 @@ public static class GameServer
 		Action<string, Func<Req, object>> post = (path, h) => app.MapPost("/v1/" + path, async (HttpRequest r) =>
 		{
 			IFormCollection f = r.HasFormContentType ? await r.ReadFormAsync() : FormCollection.Empty;
-			lock (s) return Reply(h(new Req { R = r, F = f }));
+			lock (s) return s.Fail.ContainsKey(path) && ++s.Fail[path] > 0 ? Results.StatusCode(500) : Reply(h(new Req { R = r, F = f }));
 		});
 		// Calls that act for the player holding the Token field.
 		Action<string, Func<Req, Player, object>> user = (path, h) => post(path, q =>
@@ -187,7 +188,7 @@ public static class GameServer
 		});
 		Action<string, Func<Req, object>> get = (path, h) => app.MapGet("/v1/" + path, (HttpRequest r) =>
 		{
-			lock (s) return Reply(h(new Req { R = r, F = FormCollection.Empty }));
+			lock (s) return s.Fail.ContainsKey(path) && ++s.Fail[path] > 0 ? Results.StatusCode(500) : Reply(h(new Req { R = r, F = FormCollection.Empty }));
 		});
 		Func<Player, Req, object> login = (p, q) =>
 		{

@@ -23,6 +23,7 @@ public abstract class GameTest : IDisposable
         Constants.Site = App.Urls.First() + "/";
         Constants.FinalAddress = Constants.Site + "v1/";
         Constants.TutorialMidiAddress = Constants.FinalAddress + "/song/getsongfile/";
+        typeof(WWWNetworking).GetField("BaseURL", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Constants.FinalAddress);
         EngineHost.Build<Camera>(new GameObject("Main Camera"));
     }
 
