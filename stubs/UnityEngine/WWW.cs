@@ -27,6 +27,8 @@ namespace UnityEngine
         string err;
         byte[] data;
         Dictionary<string, string> headers = new Dictionary<string, string>();
+        // As in the engine, an answer is seen no earlier than the frame after the request was made.
+        readonly int frame = EngineHost.frame;
 
         public WWW(string url) : this(url, null) { }
 
@@ -80,12 +82,12 @@ namespace UnityEngine
 
         void Finish() { loaded = 1f; done = true; }
 
-        public bool isDone => done;
+        public bool isDone => done && EngineHost.frame > frame;
         public float progress => loaded;
-        public string error => done ? err : null;
-        public byte[] bytes => done ? data : null;
-        public string text => done && data != null ? Encoding.UTF8.GetString(data) : "";
-        public Dictionary<string, string> responseHeaders => done ? headers : new Dictionary<string, string>();
+        public string error => isDone ? err : null;
+        public byte[] bytes => isDone ? data : null;
+        public string text => isDone && data != null ? Encoding.UTF8.GetString(data) : "";
+        public Dictionary<string, string> responseHeaders => isDone ? headers : new Dictionary<string, string>();
         public Texture2D texture => new Texture2D();
         public AudioClip GetAudioClip(bool threeD, bool stream, AudioType audioType) =>
             new AudioClip { loadState = error == null ? AudioDataLoadState.Loaded : AudioDataLoadState.Failed };

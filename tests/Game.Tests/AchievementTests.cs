@@ -7,7 +7,6 @@ public class AchievementTests : GameTest
     // A logged-in player (3 stars on song 1) whose song book is loaded, as the main menu leaves it.
     Player LogIn(System.Action<Player> set = null)
     {
-        Achievements.ClearAchievement();
         Player p = Server.Device(EngineHost.DeviceId);
         p.Step = 3;
         p.Songs[1] = new SongRecord { Plays = 1, Stars = new[] { 3, 0, 0 } };

@@ -19,6 +19,7 @@ public abstract class GameTest : IDisposable
         EngineHost.DeviceId = Guid.NewGuid().ToString("N");
         typeof(PlayerInfo).GetField("offlineMode", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         LayoutController.ClearLayouts();
+        Achievements.ClearAchievement();
         App = GameServer.Start("http://127.0.0.1:0");
         Constants.Site = App.Urls.First() + "/";
         Constants.FinalAddress = Constants.Site + "v1/";
