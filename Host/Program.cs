@@ -29,7 +29,7 @@ static class Program
                 + (scene.OfflineButton.gameObject.activeSelf ? " | [Offline]" : "")
                 + (Popup.CurrentPopup != null ? " | popup: " + Popup.Name : "");
             if (now != shown) System.Console.WriteLine(shown = now);
-            if (Popup.CurrentPopup != null || scene.RetryButton.gameObject.activeSelf) break;
+            if (Popup.CurrentPopup != null || scene.RetryButton.gameObject.activeSelf || scene.UpdateMenu.activeSelf) break;
         }
         foreach (string error in EngineHost.Errors) System.Console.WriteLine("error: " + error);
         System.Console.WriteLine(EngineHost.LoadedScene != null ? "scene loaded: " + EngineHost.LoadedScene : EngineHost.QuitCalled ? "quit" : DateTime.Now < end ? "waiting for the player" : "time limit reached");
