@@ -14,7 +14,6 @@ using System.Text.RegularExpressions;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
-using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 
@@ -125,7 +124,7 @@ public class State
 
 public static class GameServer
 {
-	/// <summary>State of the server started last (each app also holds its own as a service).</summary>
+	/// <summary>State of the server started last.</summary>
 	public static State State;
 
 	static readonly JsonSerializerOptions Json = new JsonSerializerOptions { IncludeFields = true, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
@@ -145,21 +144,19 @@ public static class GameServer
 	}
 
 	/// <summary>Starts the server on url (loopback only; port 0 picks a free one, read it from app.Urls).</summary>
-	public static WebApplication Start(string url, string seedPath = null)
+	public static WebApplication Start(string url)
 	{
 		string host = new Uri(url).Host.Trim('[', ']');
 		IPAddress ip;
 		if (host != "localhost" && !(IPAddress.TryParse(host, out ip) && IPAddress.IsLoopback(ip)))
 			throw new ArgumentException("The server stand-in binds to loopback only: " + url);
-		seedPath = seedPath ?? Path.Combine(AppContext.BaseDirectory, "seed.json");
-		State s = JsonSerializer.Deserialize<State>(File.ReadAllText(seedPath), Json);
+		State s = JsonSerializer.Deserialize<State>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")), Json);
 		s.Players.ForEach(p => s.Init(p));
 		WebApplicationBuilder b = WebApplication.CreateSlimBuilder(new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory });
 		b.WebHost.UseUrls(url);
 		b.Logging.SetMinimumLevel(LogLevel.Warning);
-		b.Services.AddSingleton(s);
 		WebApplication app = b.Build();
-		Map(app, s, Path.Combine(Path.GetDirectoryName(Path.GetFullPath(seedPath)), "files"));
+		Map(app, s, Path.Combine(AppContext.BaseDirectory, "files"));
 		app.StartAsync().GetAwaiter().GetResult();
 		State = s;
 		return app;

@@ -156,7 +156,7 @@ namespace SimpleJSON
 		public override string ToString() { return "{" + string.Join(",", items.Select(p => Quote(p.Key) + ":" + p.Value.ToString())) + "}"; }
 	}
 
-	public class JSONArray : JSONNode
+	internal class JSONArray : JSONNode
 	{
 		internal List<JSONNode> items = new List<JSONNode>();
 

@@ -1,4 +1,4 @@
-// Plain stand-in for Unity's Animator and Animation: they record what was asked, nothing moves (the engine is not rebuilt).
+// Plain stand-in for Unity's Animator and Animation: Animator records its triggers, nothing moves (the engine is not rebuilt).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -15,8 +15,6 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         public WrapMode wrapMode { get; set; }
-        // Host-side count of Play calls.
-        public int PlayCount { get; private set; }
-        public bool Play() { PlayCount++; return true; }
+        public bool Play() => true;
     }
 }

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 
 namespace UnityEngine
 {
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning = 2, Log, Exception }
 
     public static class Application
     {
@@ -44,7 +44,6 @@ namespace UnityEngine
             lock (EngineHost.Errors)
                 if (type == LogType.Error || type == LogType.Exception)
                     EngineHost.Errors.Add(stackTrace == "" ? text : text + "\n" + stackTrace);
-            if (EngineHost.Verbose) Console.WriteLine("[" + type + "] " + text + (stackTrace == "" ? "" : "\n" + stackTrace));
             EngineHost.logCallback?.Invoke(text, stackTrace, type);
         }
     }

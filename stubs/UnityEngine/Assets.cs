@@ -3,8 +3,8 @@ namespace UnityEngine
 {
     public class Texture : Object
     {
-        public int width { get; internal set; }
-        public int height { get; internal set; }
+        public int width { get; }
+        public int height { get; }
     }
 
     public class Texture2D : Texture { }
@@ -13,8 +13,6 @@ namespace UnityEngine
 
     public class TextAsset : Object
     {
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { this.text = text; }
         public string text { get; }
     }
 
@@ -28,14 +26,14 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public Material sharedMaterial { get; set; }
-        // World-space box: the mesh's local size (a unit quad here) times the world scale, around the position.
+        // World-space size: the mesh's local size (a unit quad here) times the world scale.
         public Bounds bounds
         {
             get
             {
                 Vector3 size = LocalSize;
                 for (Transform t = transform; t != null; t = t.parent) size = Vector3.Scale(size, t.localScale);
-                return new Bounds(transform.position, new Vector3(System.Math.Abs(size.x), System.Math.Abs(size.y), System.Math.Abs(size.z)));
+                return new Bounds(new Vector3(System.Math.Abs(size.x), System.Math.Abs(size.y), System.Math.Abs(size.z)));
             }
         }
         internal virtual Vector3 LocalSize => new Vector3(1, 1, 0);

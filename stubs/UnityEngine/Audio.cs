@@ -6,7 +6,7 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        public float length { get; internal set; }
+        public float length { get; }
         public AudioDataLoadState loadState { get; internal set; } = AudioDataLoadState.Loaded;
     }
 

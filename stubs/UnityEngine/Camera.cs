@@ -38,9 +38,9 @@ namespace UnityEngine
 
     public class Canvas : Behaviour
     {
-        public RenderMode renderMode { get; set; }
+        public RenderMode renderMode { get; }
         public Camera worldCamera { get; set; }
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera }
 }

@@ -25,11 +25,9 @@ namespace UnityEngine
         static string pendingScene;
 
         public static string LoadedScene { get; private set; }
-        public static event Action<string> SceneLoaded;
         public static string OpenedUrl { get; internal set; }
         public static bool QuitCalled { get; internal set; }
         public static List<string> Errors { get; } = new List<string>();
-        public static bool Verbose { get; set; }
         // The device id SystemInfo reports; when null, a stable id kept under persistentDataPath.
         public static string DeviceId { get; set; }
 
@@ -94,7 +92,7 @@ namespace UnityEngine
             touches = new Touch[0];
             keys = new HashSet<KeyCode>();
             pressed = new HashSet<KeyCode>();
-            SetScreen(1280, 720);
+            screenWidth = 1280; screenHeight = 720;
             Screen.sleepTimeout = SleepTimeout.SystemSetting;
             frame = 0;
             time = deltaTime = realtime = 0;
@@ -102,7 +100,6 @@ namespace UnityEngine
             logCallback = null;
             pendingScene = LoadedScene = OpenedUrl = DeviceId = null;
             QuitCalled = false;
-            SceneLoaded = null;
             lock (Errors) Errors.Clear();
             AndroidJavaObject.Calls.Clear();
             AndroidJavaObject.answerPaid = false;
@@ -148,8 +145,6 @@ namespace UnityEngine
         // The key reads as pressed and released during the next frame only.
         public static void PressKey(KeyCode key) => pressed.Add(key);
 
-        public static void SetScreen(int w, int h) { screenWidth = w; screenHeight = h; }
-
         internal static void LoadLevel(string name) => pendingScene = name;
 
         static void LoadScene()
@@ -159,7 +154,6 @@ namespace UnityEngine
             foreach (GameObject g in objects.ToArray())
                 if (!g.destroyed && !g.asset && !g.keep && g.transform.parent == null) DestroyNow(g);
             LoadedScene = name;
-            SceneLoaded?.Invoke(name);
             foreach (GameObject g in objects.ToArray())
                 foreach (Component c in g.components.ToArray())
                     if (c is Behaviour b && b.awoken && g.activeInHierarchy) Call(b, LevelLoaded, 0);

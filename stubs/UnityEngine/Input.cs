@@ -16,7 +16,7 @@ namespace UnityEngine
         public Vector2 position { get; set; }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 
     public enum KeyCode { Escape = 27, BackQuote = 96 }
 }

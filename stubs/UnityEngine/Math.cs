@@ -11,7 +11,6 @@ namespace UnityEngine
         public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
-        public override string ToString() => $"({x:F1}, {y:F1})";
     }
 
     public struct Vector3
@@ -30,7 +29,6 @@ namespace UnityEngine
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
         public override bool Equals(object o) => o is Vector3 v && x == v.x && y == v.y && z == v.z;
         public override int GetHashCode() => HashCode.Combine(x, y, z);
-        public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
         internal static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         // Divides by each scale component; a zero scale gives 0 rather than infinity.
         internal static Vector3 Unscale(Vector3 a, Vector3 s) => new Vector3(s.x == 0 ? 0 : a.x / s.x, s.y == 0 ? 0 : a.y / s.y, s.z == 0 ? 0 : a.z / s.z);
@@ -60,16 +58,6 @@ namespace UnityEngine
         // Unity's order: z, then x, then y.
         public static Quaternion Euler(Vector3 e) =>
             AngleAxis(e.y, new Vector3(0, 1, 0)) * AngleAxis(e.x, new Vector3(1, 0, 0)) * AngleAxis(e.z, new Vector3(0, 0, 1));
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                float m12 = 2 * (y * z - w * x), m02 = 2 * (x * z + w * y), m22 = 1 - 2 * (x * x + y * y);
-                float m10 = 2 * (x * y + w * z), m11 = 1 - 2 * (x * x + z * z);
-                return new Vector3(Deg(MathF.Asin(Math.Clamp(-m12, -1f, 1f))), Deg(MathF.Atan2(m02, m22)), Deg(MathF.Atan2(m10, m11)));
-            }
-        }
-        static float Deg(float r) { float d = r * 180f / MathF.PI; return d < 0 ? d + 360f : d; }
     }
 
     public struct Rect
@@ -86,9 +74,8 @@ namespace UnityEngine
 
     public struct Bounds
     {
-        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-        public Vector3 center { get; set; }
-        public Vector3 size { get; set; }
+        public Bounds(Vector3 size) { this.size = size; }
+        public Vector3 size { get; }
     }
 
     public static class Mathf
@@ -102,7 +89,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public class RangeAttribute : Attribute
     {
-        public readonly float min, max;
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+        public RangeAttribute(float min, float max) { }
     }
 }

@@ -18,7 +18,6 @@ namespace UnityEngine
         public static implicit operator bool(Object exists) => !IsNull(exists);
         public override bool Equals(object other) => base.Equals(other);
         public override int GetHashCode() => base.GetHashCode();
-        public override string ToString() => name + " (" + GetType().FullName + ")";
 
         public static void Destroy(Object obj) => EngineHost.DestroyLater(obj);
         public static void DestroyObject(Object obj) => EngineHost.DestroyLater(obj);

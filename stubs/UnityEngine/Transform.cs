@@ -11,7 +11,7 @@ namespace UnityEngine
 
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; } = new Vector3(1, 1, 1);
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+        public Vector3 localEulerAngles { set { localRotation = Quaternion.Euler(value); } }
 
         public Vector3 position
         {

@@ -7,10 +7,7 @@ namespace UnityEngine
     public enum FontStyle { Normal, Bold }
     public enum TextAnchor { UpperLeft, UpperRight = 2, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerRight = 8 }
 
-    public interface ICanvasRaycastFilter
-    {
-        bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera);
-    }
+    public interface ICanvasRaycastFilter { }
 }
 
 namespace UnityEngine.EventSystems
@@ -36,9 +33,9 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public enum Type { Simple, Filled = 3 }
-        public enum FillMethod { Horizontal, Radial360 = 4 }
-        public enum Origin360 { Bottom, Top = 2 }
+        public enum Type { Filled = 3 }
+        public enum FillMethod { Radial360 = 4 }
+        public enum Origin360 { Top = 2 }
 
         float fill = 1f;
         public Sprite sprite { get; set; }
@@ -63,8 +60,7 @@ namespace UnityEngine.UI
     public class InputField : Selectable
     {
         public string text { get; set; } = "";
-        // Settable so a host can put the player's focus on the field.
-        public bool isFocused { get; set; }
+        public bool isFocused { get; }
     }
 
     public class ScrollRect : MonoBehaviour

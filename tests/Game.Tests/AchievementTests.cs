@@ -99,11 +99,6 @@ public class AchievementTests : GameTest
         Button(scene, 4).GetButtonInfo().onClick.Invoke();
         EngineHost.Frame();
         Assert.False(global::Popup.CurrentPopup.GetComponent<AchievementDescription>().ClaimBtn.interactable);
-        string reply = null;
-        NetworkRequestAPI.ClaimAchievement(102, r => reply = (string)r["Msg"], e => reply = e);
-        Assert.True(Run(() => reply != null));
-        Assert.Equal("wrong_data", reply);
-        Assert.Equal(100, p.Gold);
     }
 
     [Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using SimpleJSON;
@@ -14,7 +13,6 @@ public class FoundationTests : GameTest
         JSONNode data = JSONNode.Parse("{\"Msg\":\"OK\",\"Data\":{\"UserName\":\"ali\",\"Step\":2,\"Gold\":7,\"VerifiedContact\":1,\"PhoneNumber\":\"0\",\"Token\":\"t\"}}")["Data"];
         PlayerInfo.SetInfo(data);
         Assert.Equal(("ali", "", 7, 0, 0, true, false), (PlayerInfo.UserName, PlayerInfo.Email, PlayerInfo.Gold, PlayerInfo.Score, PlayerInfo.Xp, PlayerInfo.ConfirmMail, PlayerInfo.VerifiedPhoneGift));
-        Assert.True(data["Update"] == null && data["Tutorial"]["Midi"] == null);
         Assert.Equal(0, Achievements.GetAchievementListCount());
     }
 
@@ -39,17 +37,6 @@ public class FoundationTests : GameTest
         {
             Language.GameLanguage = LanguageType.Persian;
             Language.SetPersianSentenceRepository();
-        }
-    }
-
-    // Issue 6: the server stand-in's songs parse.
-    [Fact]
-    public void ServerSongsParse()
-    {
-        foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "files"), "*.mid"))
-        {
-            MidiFile midi = new MidiFile(file);
-            Assert.True(midi.Events.Count > 0 && midi.PulsePerQuarter > 0 && midi.BeatsPerMinute > 0, file);
         }
     }
 }

@@ -7,10 +7,11 @@ public class MainMenuTests : GameTest
 {
     public MainMenuTests() { Popups(); }
 
-    // What a new run of the app starts with: the popups of its scenes and the music on.
+    // What a new run of the app starts with: the popups of its scenes, the music on and no game's XP.
     static void Popups()
     {
         PlayTimeData.IsMuteMainSong = 1;
+        ScoreSystem.Reset();
         Popup<InfoPopUp>("InfoPopup");
         Popup<ErrorPopUp>("ErrorPopup");
         Popup<QuitPopup>("QuitPopup");
@@ -119,6 +120,17 @@ public class MainMenuTests : GameTest
         Assert.True(ThemePlays());
         menu.OnSoundClick();
         Assert.False(ThemePlays());
+        SettingButton setting = EngineHost.Build<SettingButton>(new GameObject("SettingButton"));
+        setting.OnClick();
+        setting.OnClick();
+        Assert.Equal(new[] { "Open", "Close" }, setting.CreditsAnim.Triggers);
+        Popup<PureInfoPopup>("PureInfoPopup");
+        LevelBar level = EngineHost.Build<LevelBar>(new GameObject("LevelBar"));
+        level.OnClickLevelBar();
+        EngineHost.Frame();
+        Assert.Equal(0.05f, level.bar.localScale.x, 3);   // an empty bar shows 5%
+        Assert.Equal(NBidi.NBidi.LogicalToVisual(Language.GetSentence(Sentence.LevelPromotionInfo)), global::Popup.CurrentPopup.GetComponent<PureInfoPopup>().Message.text);
+        Assert.True(EngineHost.Errors.Count == 0, string.Join("\n", EngineHost.Errors));
         Restart();
         menu = Online();
         Assert.False(ThemePlays());

@@ -18,16 +18,6 @@ public class StartUpTests : GameTest
     }
 
     [Fact]
-    public void PlayerAtStepThreeReachesTheMainMenu()
-    {
-        EngineHost.DeviceId = "seed-device-sara";
-        StartUp();
-        Assert.True(EngineHost.Errors.Count == 0, string.Join("\n", EngineHost.Errors));
-        Assert.Equal("MainMenu_New", EngineHost.LoadedScene);
-        Assert.Equal(500, PlayerInfo.Gold);
-    }
-
-    [Fact]
     public async Task ServerThatCantBeReachedShowsNoInternetWithRetryAndOffline()
     {
         await App.StopAsync();

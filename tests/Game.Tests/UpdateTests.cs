@@ -36,6 +36,11 @@ public class UpdateTests : GameTest, IDisposable
         scene.DownloadVersionBackground();
         Assert.True(Run(() => PlayTimeData.NewVersionDownloadStatus == DownloadVersionStatus.Done && global::Popup.Name == "NickName"));
         Assert.True(File.Exists(PlayTimeData.VersionUpdatorInstance.GetAddress()));
+        Popup<InfoPopUp>("InfoPopup");
+        Popup<InstallNewVersion>("InstallNewVersion");
+        EngineHost.Build<MainMenuScene>(new GameObject("MainMenuScene"));
+        EngineHost.Frame();
+        Assert.Equal("InstallNewVersion", global::Popup.Name);
         Assert.True(EngineHost.Errors.Count == 0, string.Join("\n", EngineHost.Errors));
     }
 
