@@ -125,14 +125,13 @@ public class DailyChallengeTests : GameTest
         Assert.Equal((480, 480, 1), (Sara.Gold, PlayerInfo.Gold, Sara.Challenges[17].Attempts));
         Assert.Equal((1, DifficultyLevel.Hard), (PlayTimeData.SongID, PlayTimeData.DifficultyLevel));
 
-        // The game's end saves the score the way MidiPlayer.SendCommitGame does.
-        string saved = null;
-        NetworkRequestAPI.CommitDailyRecord(Contents.Instance.GetTodaysChallengeID(), 700, info => saved = info["Msg"], error => saved = error);
-        Assert.True(Run(() => saved != null));
-        Assert.Equal("OK", saved);
+        // Every note played: the game's end saves the score with challenge/record/save.
+        PlayTests.PlayAll(PlayTests.Scene());
+        ResultScreenPopup result = PlayTests.Result();
+        Assert.Equal(("34", false), (result.score.text, result.Again.activeSelf));
         scene = Scene();
-        Assert.Equal(new[] { "1 sara 700", "2 nima 640", "3 leila 410" }, Rows(scene));
-        Assert.Equal(("1", "700"), (scene.playerChallengeInfo.Index.text, scene.playerChallengeInfo.Score.text));
+        Assert.Equal(new[] { "1 nima 640", "2 leila 410", "3 sara 34" }, Rows(scene));
+        Assert.Equal(("3", "34"), (scene.playerChallengeInfo.Index.text, scene.playerChallengeInfo.Score.text));
         Assert.True(scene.TryAgainButton.activeSelf);
         Assert.True(EngineHost.Errors.Count == 0, string.Join("\n", EngineHost.Errors));
     }

@@ -20,6 +20,7 @@ public abstract class GameTest : IDisposable
         typeof(PlayerInfo).GetField("offlineMode", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         LayoutController.ClearLayouts();
         Achievements.ClearAchievement();
+        PlayTimeData.CurrentSong = new SongNode(Language.GetSentence(Sentence.Welcome), string.Empty);
         App = GameServer.Start("http://127.0.0.1:0");
         Constants.Site = App.Urls.First() + "/";
         Constants.FinalAddress = Constants.Site + "v1/";

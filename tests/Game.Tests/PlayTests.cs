@@ -47,7 +47,7 @@ public class PlayTests : GameTest
     }
 
     // The Game (or Tutorial) scene's objects and the prefabs and popups they load.
-    static MidiPlayer Scene()
+    internal static MidiPlayer Scene()
     {
         EngineHost.Build<NotePlayer>(EngineHost.CreatePrefab("Prefabs/NotePlayer"));
         EngineHost.CreatePrefab("Prefabs/NotePlayerGroup").AddComponent<NotePlayerGroup>();
@@ -123,13 +123,13 @@ public class PlayTests : GameTest
     }
 
     // Touches every group as it reaches the line, until the song ends.
-    static void PlayAll(MidiPlayer player)
+    internal static void PlayAll(MidiPlayer player)
     {
         for (int i = 0; i < 100 && Run(() => player.GameFinished || Below(player, Constants.GameLineYPosition) && player.AllowTouch) && !player.GameFinished; i++)
             Tap(player);
     }
 
-    static ResultScreenPopup Result()
+    internal static ResultScreenPopup Result()
     {
         Assert.True(Run(() => global::Popup.Name == "ResultScreen_rtl"));
         EngineHost.Frame();

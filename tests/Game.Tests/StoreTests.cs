@@ -107,6 +107,8 @@ public class StoreTests : GameTest
         EngineHost.Frame();
         Assert.Null(Object.FindObjectOfType(typeof(ErrorPopUp)));
         Assert.Equal("RealMoney", LayoutController.GetCurrentLayout().Name);
+        for (int i = 0; i < 2; i++) { EngineHost.PressKey(KeyCode.Escape); EngineHost.Frame(); }  // back closes RealMoney, then leaves the store
+        Assert.Equal("MainMenu_New", EngineHost.LoadedScene);
         Assert.True(EngineHost.Errors.Count == 0, string.Join("\n", EngineHost.Errors));
     }
 
