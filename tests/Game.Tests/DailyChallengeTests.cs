@@ -20,15 +20,7 @@ public class DailyChallengeTests : GameTest
         Popup<InstrumentPopup>("ChooseInstrument");
         Popup<DailyChallengeTryPopup>("DailyChallengeTryPopup");
         Popup<StartChallenge>("StartChallenegeConfirm");
-        GameObject loading = new GameObject("loading");
-        loading.AddComponent<Text>();
-        foreach (string name in new[] { "Canvas", "Background" })
-        {
-            GameObject parent = new GameObject(name);
-            loading.transform.SetParent(parent.transform, false);
-            loading = parent;
-        }
-        loading.transform.SetParent(Popup<DownloadSongPopup>("DownloadSong").transform, false);
+        DownloadSongPrefab();
         Loads.LoadAll();    // as the main menu does
     }
 

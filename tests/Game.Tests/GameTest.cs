@@ -43,6 +43,19 @@ public abstract class GameTest : IDisposable
         return EngineHost.Build<T>(prefab);
     }
 
+    // The DownloadSong popup prefab, with the loading text it finds at Background/Canvas/loading.
+    protected static void DownloadSongPrefab()
+    {
+        Transform parent = Popup<DownloadSongPopup>("DownloadSong").transform;
+        foreach (string name in new[] { "Background", "Canvas", "loading" })
+        {
+            GameObject g = new GameObject(name);
+            g.transform.SetParent(parent, false);
+            parent = g.transform;
+        }
+        parent.gameObject.AddComponent<UnityEngine.UI.Text>();
+    }
+
     protected static bool Run(Func<bool> done, int frames = 3000)
     {
         return EngineHost.RunUntil(done, frames);

@@ -14,7 +14,7 @@ public class SongBookTests : GameTest
         Server.Devices[EngineHost.DeviceId].Gold = gold;
         StartUp();
         MonoBehaviourSingleton<LoadManager>.Instance.LoadSongBookContent();    // as the main menu does
-        Ui("Background/Canvas/loading", Popup<DownloadSongPopup>("DownloadSong").transform, 0, 0).AddComponent<Text>();
+        DownloadSongPrefab();
         InstrumentPopup instruments = Popup<InstrumentPopup>("ChooseInstrument");
         HorizontalScrollList insList = List<HorizontalScrollList>(instruments.transform, Menu.InstrumentMenu, 400, 100, Row<InstrumentButtonContent>(PrefabType.InstrumentButton, 100, 100));
         insList.gameObject.AddComponent<SingleSelectScrollList>();
