@@ -6,7 +6,7 @@ using Xunit;
 
 public class FoundationTests : GameTest
 {
-    // Issue 4: keys a login reply leaves out read as null, 0 and false (a full reply: StartUpTests).
+    // Keys a login reply leaves out read as null, 0 and false (a full reply: StartUpTests).
     [Fact]
     public void LoginReplyWithKeysMissingReadsThemAsNothing()
     {
@@ -16,22 +16,22 @@ public class FoundationTests : GameTest
         Assert.Equal(0, Achievements.GetAchievementListCount());
     }
 
-    // Issue 5: a sentence that had no text and the enum's last one have one in both languages.
+    // Every sentence is looked up in both languages within the tables, and a code name reads the
+    // first commit's text it stands for (the English table gives OpenUrl its own).
     [Fact]
-    public void SentencesHaveTextsInBothLanguages()
+    public void SentencesReadTheFirstCommitTextsInBothLanguages()
     {
         FieldInfo table = typeof(Language).GetField("sentenceRepository", BindingFlags.NonPublic | BindingFlags.Static);
-        Sentence last = Enum.GetValues<Sentence>().Max();
         try
         {
             string[] texts = new[] { LanguageType.English, LanguageType.Persian }.SelectMany(language =>
             {
                 Language.GameLanguage = language;
                 table.SetValue(null, null);
-                return new[] { Language.GetSentence(Sentence.BazarPurchaseFailed), Language.GetSentence(last) };
+                Assert.All(Enum.GetValues<Sentence>(), s => Language.GetSentence(s));
+                return new[] { Language.GetSentence(Sentence.NewSongs), Language.GetSentence(Sentence.OpenUrl) };
             }).ToArray();
-            Assert.All(texts, Assert.NotEmpty);
-            Assert.Equal(4, texts.Distinct().Count());
+            Assert.Equal(new[] { "New Songs", "Open Link", "جدیدها", "بازکردن آدرس" }, texts);
         }
         finally
         {

@@ -131,7 +131,7 @@ public class SongBookTests : GameTest
     public void SongBookListsCategoriesAndSongsAndACategoryClickMovesTheList()
     {
         SongBookScene scene = Open();
-        string[] names = { "آهنگ های من", "آهنگ های رایگان", "جدید ها", "بهترین", "بین المللی", "همه آهنگ ها" };
+        string[] names = { "آهنگ های من", "آهنگ های رایگان", "جدیدها", "بهترین", "بین المللی", "همه آهنگ ها" };
         Assert.Equal(names.Select(V), Items<CategoryButtonContent>(scene.categoryList).Select(c => c.text.text));
         Assert.Equal(new[] { V(names[0]), "1", "2", V(names[1]), "1", "5" }, Items<ButtonContent>(scene.cardList).Select(Label));
 
@@ -147,6 +147,7 @@ public class SongBookTests : GameTest
         SongButtonContent played = (SongButtonContent)rows[5];
         Assert.True(played.difficultyBoard.gameObject.activeSelf);
         Assert.Equal(new[] { 3, 2, 0 }, played.difficultyBoard.nodes.Select(n => n.stars.Count(s => s.activeSelf)));
+        Assert.True(played.newSong.activeSelf && !song3.newSong.activeSelf);   // song 1 is in the new-songs category
         NoErrors();
     }
 
