@@ -503,6 +503,7 @@ internal class LoadManager : MonoBehaviourSingleton<LoadManager>
 	/// </summary>
 	public void LoadDailyChallengeContent()
 	{
+		Error_DailyChallenge = false;
 		if (!IsLoaded_ChallengeIDs)
 		{
 			NetworkRequestAPI.GetChallenges(ReadDailyChallengeIDsCompleted, ReadDailyChallengeIDsFailed);

@@ -321,8 +321,8 @@ class SongNode
 
     public int GetStar(DifficultyLevel difficulty)
     {
-        // This throws when the song is not owned (playedInfo null).
-        return playedInfo.getStarsNumber((int)difficulty - 1);
+        // A song never played (playedInfo null) has no stars yet.
+        return playedInfo != null ? playedInfo.getStarsNumber((int)difficulty - 1) : 0;
     }
 
     public int GetTotalStarCount()

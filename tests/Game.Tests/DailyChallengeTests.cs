@@ -24,8 +24,8 @@ public class DailyChallengeTests : GameTest
         Loads.LoadAll();    // as the main menu does
     }
 
-    // The DailyChallenge scene as its scene file holds it, run until today's leaderboard shows.
-    static DailyChallengeScene Scene()
+    // The DailyChallenge scene as its scene file holds it, run until today's leaderboard shows (unless not listed).
+    static DailyChallengeScene Scene(bool listed = true)
     {
         GameObject root = new GameObject("DailyChallenge");
         root.SetActive(false);
@@ -44,6 +44,7 @@ public class DailyChallengeTests : GameTest
         scene.NameList.prefabs = new[] { row, null, null, null };
         EngineHost.Build<CoinBar>(new GameObject("CoinBar")).transform.SetParent(root.transform, false);
         root.SetActive(true);
+        if (!listed) return scene;
         Assert.True(Run(() => scene.NameList.GetNumberOfItems() > 0), string.Join("\n", EngineHost.Errors));
         EngineHost.Frame();
         return scene;
@@ -101,6 +102,7 @@ public class DailyChallengeTests : GameTest
     [Fact]
     public void TodaysChallengeTakesTheAttemptCostLoadsTheGameAtHardAndTheSavedScoreIsListed()
     {
+        Sara.Songs.Remove(1);   // today's song never played
         LogIn(10);
         DailyChallengeScene scene = Scene();
         DailyChallengeTryPopup pay = Attempt(scene);
@@ -177,13 +179,14 @@ public class DailyChallengeTests : GameTest
         Assert.Equal(Constants.ContentsMaxTryCount, Server.Fail[list]);
 
         lock (Server) { Server.Fail.Remove(list); Server.Fail[one] = 0; }
-        Loads.LoadDailyChallengeContent();  // as the scene does on Error_DailyChallenge
+        DailyChallengeScene scene = Scene(false);   // loads again while Error_DailyChallenge is set
         Assert.True(Run(() => Contents.Instance.GetChallengeInfo(1) != null && Contents.Instance.GetChallengeInfo(1).RequsetState == RequsetState.Error));
         Assert.Equal(Constants.ContentsMaxTryCount, Server.Fail[one]);
 
         lock (Server) Server.Fail.Remove(one);
         Loads.LoadDailyChallengeContent();
-        Assert.True(Run(() => Loads.IsLoaded_DailyChallenge));
+        Assert.True(Run(() => scene.NameList.GetNumberOfItems() > 0));
         Assert.Equal(new[] { 4, 1 }, Enumerable.Range(1, 2).Select(i => Contents.Instance.GetChallengeInfo(i).Count));
+        Assert.Equal(Server.Challenges.Count, Contents.Instance.GetDailyChallengesCount());   // each listed once
     }
 }
