@@ -79,7 +79,7 @@ internal class ChestButtonContent : ButtonContent
         if (info.Off > 0)
         {
             OriginalCost.text = info.Price.ToString();
-            MoneyText.text = ((int)(info.Price * 0.01 * info.Off)).ToString();
+            MoneyText.text = (info.Price * (100 - info.Off) / 100).ToString();
             Percent.text = info.Off.ToString();
             Original.SetActive(true);
             Offer.SetActive(true);

@@ -21,9 +21,10 @@ class CoinPurchaseConfirm : Popup {
 		
 		// Parameters[0] must be a money pack id known to Contents.
 		pack = MonoBehaviourSingleton<Contents>.Instance.GetMoneyPackInfo((int)Parameters[0]);
-		// "%s" is replaced by the price and "%d" by the phone number, both as plain text.
+		// "%s" is replaced by the price after the discount, as the chest shows it, and "%d" by the phone
+		// number, both as plain text.
 		Question.text = NBidi.NBidi.LogicalToVisual(Language.GetSentence(Sentence.Question_CoinPurchaseConfirm).
-		                                            Replace("%s", pack.Price.ToString()).
+		                                            Replace("%s", (pack.Price * (100 - pack.Off) / 100).ToString()).
 		                                            Replace("%d", PlayerInfo.PhoneNumber)
 		                                            );
 

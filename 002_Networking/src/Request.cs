@@ -1,5 +1,6 @@
 using System;
 using System.Net;
+using System.Net.Http;
 using System.Collections.Generic;
 
 namespace Networking
@@ -157,6 +158,9 @@ namespace Networking
 					return true;
 				case WebExceptionStatus.TrustFailure:
 					return true;
+				case WebExceptionStatus.UnknownError:
+					// A refused connection comes as UnknownError on this runtime: a connection failure too.
+					return Exception.InnerException is HttpRequestException inner && inner.HttpRequestError == HttpRequestError.ConnectionError;
 			}
 			return false;
 		}

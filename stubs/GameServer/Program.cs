@@ -203,14 +203,6 @@ public static class GameServer
 			s.Devices[q["DeviceId"]] = p;
 			return login(p, q);
 		});
-		post("account/registeruser/", q =>
-		{
-			Player p = s.Device(q["ID"]);
-			if (s.Players.Any(x => x != p && same(x.UserName, q["UserName"]))) return Err("duplicate_username");
-			if (q["Email"] != "" && s.Players.Any(x => x != p && same(x.Email, q["Email"]))) return Err("duplicate_email");
-			p.UserName = q["UserName"]; p.Password = q["Password"]; p.Email = q["Email"] == "" ? null : q["Email"];
-			return Ok();
-		});
 		user("account/setemail/", (q, p) =>
 		{
 			string e = q["Email"];
@@ -289,11 +281,6 @@ public static class GameServer
 			return Ok(new { p.Gold, Songs = rows });
 		});
 		get("shop/marketitems", q => Ok(s.MarketItems));
-		user("shop/buymarketitem", (q, p) =>
-		{
-			if (!s.MarketItems.Any(m => (int)m["Id"] == q.Int("ItemId"))) return Err("wrong_data");
-			return Err("insufficient_credit");	// billing by phone credit can't be had here: it answers unpaid
-		});
 
 		user("record/commit", (q, p) =>
 		{

@@ -126,15 +126,20 @@ public class NetworkingTests : IDisposable
 	}
 
 	[Fact]
-	public void ConnectionLostThenFound()
+	public void RefusedConnectionFailsAndConnectionIsLostThenFound()
 	{
 		int lost = 0, found = 0;
 		ConnectionLostEventHandler onLost = e => lost++;
 		ConnectionFoundEventHandler onFound = e => found++;
 		WebRequest.Instance.ConnectionLost += onLost;
 		WebRequest.Instance.ConnectionFound += onFound;
-		WebRequest.Instance.AsyncGet("http://127.0.0.1:" + FreePort() + "/");
-		WaitFor(() => lost == 1);
+		FailedEventArgs refused = null;
+		bool completed = false;
+		RequestResult get = WebRequest.Instance.AsyncGet("http://127.0.0.1:" + FreePort() + "/", null, 2);	// nothing listens there
+		get.Failed += e => refused = e;
+		get.GetCompleted += e => completed = true;
+		WaitFor(() => lost == 1 && refused != null);
+		Assert.False(completed);
 		WebRequest.Instance.AsyncGet(site + "back");
 		WaitFor(() => found == 1);
 		WebRequest.Instance.ConnectionLost -= onLost;

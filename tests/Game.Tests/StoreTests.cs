@@ -82,10 +82,12 @@ public class StoreTests : GameTest
         Assert.Equal("100", money.chestButton.CoinNumber.text);
         Assert.Equal("1000", money.chestButton.MoneyText.text);
         money.OnNextButtonClick(1);
-        Assert.Equal("300", money.chestButton.CoinNumber.text);
+        Assert.Equal(("300", "2500", "10", "2250"), (money.chestButton.CoinNumber.text, money.chestButton.OriginalCost.text, money.chestButton.Percent.text, money.chestButton.MoneyText.text));
         Assert.True(money.PreviousBtn.activeSelf && money.NextBtn.activeSelf);
         money.chestButton.Money.onClick.Invoke();
-        Shown<CoinPurchaseConfirm>().Onclick();
+        CoinPurchaseConfirm confirm = Shown<CoinPurchaseConfirm>();
+        Assert.Contains("2250", confirm.Question.text);     // the price after the discount, as the chest shows it
+        confirm.Onclick();
         Assert.Equal(Said(Sentence.BazarPurchaseFailed), Shown<ErrorPopUp>().message.text);
         Assert.Contains(AndroidJavaObject.Calls, c => c.StartsWith("com.bazaar.purchase.BuyActivity.OpenActivityForPurchase(coin2,"));
         Assert.Equal(200, PlayerInfo.Gold);
