@@ -33,7 +33,17 @@ abstract class ScrollList : MonoBehaviour
     protected Vector3 parentScale = new Vector3(1, 1, 1);						// This feild is because the canvas' scale maybe less or more than (1,1,1), for instance when it's parent gets SetActive(false)
 
     // creates empty items and return it.
-    protected abstract GameObject CreateNewItem(Direction direction);
+    protected virtual GameObject CreateNewItem(Direction direction)
+    {
+        GameObject newPlaceObj = MonoBehaviourSingleton<Contents>.Instance.CreateNextItem(direction, listInfo);
+
+        if (newPlaceObj != null)
+        {
+            newPlaceObj.transform.SetParent(gameObject.transform);
+        }
+
+        return newPlaceObj;
+    }
 
     private void Awake()
     {

@@ -59,16 +59,4 @@ class VerticalScrollList : ScrollList
             itemList.AddLast(newPlaceObj);
         }
     }
-
-    protected override GameObject CreateNewItem(Direction direction)
-    {
-        GameObject newPlaceObj = MonoBehaviourSingleton<Contents>.Instance.CreateNextItem(direction, listInfo);
-
-        if (newPlaceObj != null)
-        {
-            newPlaceObj.transform.SetParent(gameObject.transform);
-        }
-
-        return newPlaceObj;
-    }
 }
