@@ -102,12 +102,11 @@ class AchievementDescription : Popup
 	public void OnClaimClick()
 	{
 		MonoBehaviourSingleton<SoundManager>.Instance.PlaySound(Sound.NormalBtnClick, false);
-		NetworkRequestAPI.ClaimAchievement(achievement.ID,OnClaimComplete,OnClaimFailed);
 		ButtonText.text = NBidi.NBidi.LogicalToVisual(Language.GetSentence(Sentence.Loading));
 		ClaimBtn.interactable = false;
-		// Set last so a failure callback that runs synchronously has its reset of isClaiming
-		// overwritten.
 		isClaiming = true;
+		// Asked last, so a failure callback that runs synchronously resets the state set above.
+		NetworkRequestAPI.ClaimAchievement(achievement.ID,OnClaimComplete,OnClaimFailed);
 	}
 	
 	void OnClaimComplete(JSONNode info)

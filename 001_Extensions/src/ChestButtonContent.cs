@@ -64,7 +64,7 @@ internal class ChestButtonContent : ButtonContent
 
         if (chestBtn == null)
         {
-            Start();
+            chestBtn = Chest.gameObject.GetComponent<Button>();
         }
 
         chestBtn.onClick.RemoveAllListeners();

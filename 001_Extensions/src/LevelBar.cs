@@ -56,7 +56,7 @@ public class LevelBar : MonoBehaviour
             range = PlayerInfo.GetXpRange();
             currentXp = PlayerInfo.Xp - ScoreSystem.TotalXp.GetNumber() - PlayerInfo.MinXP;
 
-            addingScale = 1.0f / range;
+            addingScale = range == 0 ? 1 : 1.0f / range;
 
             SetLevel(PlayerInfo.Level);
             StartAddingAnim(ScoreSystem.TotalXp.GetNumber());
@@ -67,7 +67,7 @@ public class LevelBar : MonoBehaviour
             range = ScoreSystem.OldXpRange[1] - ScoreSystem.OldXpRange[0];
             currentXp = PlayerInfo.Xp - ScoreSystem.TotalXp.GetNumber() - ScoreSystem.OldXpRange[0];
 
-            addingScale = 1.0f / range;
+            addingScale = range == 0 ? 1 : 1.0f / range;
 
             SetLevel(PlayerInfo.Level - 1);
             StartAddingAnim(ScoreSystem.TotalXp.GetNumber());
@@ -92,8 +92,8 @@ public class LevelBar : MonoBehaviour
 
         // A gain that overflows the range is split: currentAddingAmount fills the bar,
         // nextAddingAmount carries into the next level. E.g. range 100, currentXp 80, amount 50
-        // gives 20 now and 30 next.
-        if (amount + currentXp <= range)
+        // gives 20 now and 30 next. A zero range has no next level to carry into.
+        if (amount + currentXp <= range || range == 0)
             currentAddingAmount = amount;
         else
         {
@@ -127,7 +127,7 @@ public class LevelBar : MonoBehaviour
                     currentAddingAmount = nextAddingAmount;
                     nextAddingAmount = 0;
                     bar.localScale = new Vector3(0, 1, 1);
-                    addingScale = 1.0f / PlayerInfo.GetXpRange();
+                    addingScale = PlayerInfo.GetXpRange() == 0 ? 1 : 1.0f / PlayerInfo.GetXpRange();
                     SetLevel(PlayerInfo.Level);
                 }
                 else

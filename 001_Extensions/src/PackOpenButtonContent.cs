@@ -60,6 +60,9 @@ internal class PackOpenButtonContent : ButtonContent {
 
     public void OnClick()
     {
+        // A card turns once: taps while it turns or after it has turned are ignored.
+        if (isRotating || !backRotating)
+            return;
         PlaySoundEffect();
         isRotating = true;
 

@@ -66,7 +66,9 @@ public class StoreTests : GameTest
         {
             GameObject card = new GameObject("Card");
             card.transform.SetParent(opening.transform, false);
-            EngineHost.Build<SongButtonContent>(EngineHost.Build<PackOpenButtonContent>(card).front).gameObject.AddComponent<Button>();
+            PackOpenButtonContent content = EngineHost.Build<PackOpenButtonContent>(card);
+            content.Anim.sprites = new Sprite[0];
+            EngineHost.Build<SongButtonContent>(content.front).gameObject.AddComponent<Button>();
             opening.cards[i] = card;
         }
     }
@@ -93,6 +95,20 @@ public class StoreTests : GameTest
         Assert.Equal(200, PlayerInfo.Gold);
         Assert.Equal(200, Server.Devices[EngineHost.DeviceId].Gold);
         Assert.True(EngineHost.Errors.Count == 0, string.Join("\n", EngineHost.Errors));
+    }
+
+    [Fact]
+    public void ALeftToRightChestMirrorsItsPriceOnce()
+    {
+        MoneyPopups();
+        Resources.Load<GameObject>("Prefabs/Popups/RealMoney").GetComponent<RealMoneyPurchase>().chestButton.MoneyText.transform.localPosition = new Vector3(10, 0, 0);
+        Language.LanguageDirection = ArrangeDirection.LeftToRight;
+        try
+        {
+            Store(200).OnMoneyPurchaseClick();
+            Assert.Equal(-10f, Shown<RealMoneyPurchase>().chestButton.MoneyText.transform.localPosition.x);
+        }
+        finally { Language.LanguageDirection = ArrangeDirection.RightToLeft; }
     }
 
     [Fact]
@@ -130,7 +146,11 @@ public class StoreTests : GameTest
         Assert.Equal(new[] { 2, 3, 4 }, cards.Select(c => c.GetSongButton().GetComponent<SongButtonContent>().SongID).OrderBy(i => i));
         Assert.Equal(new[] { 2 }, cards.Where(c => c.sold.activeSelf).Select(c => c.GetSongButton().GetComponent<SongButtonContent>().SongID));
         for (int i = 0; i < 3; i++) opening.addCardFliped(i);
+        cards[0].OnClick();
         EngineHost.Frames(120);
+        cards[0].OnClick();     // a second tap on a turned card leaves it as it is
+        EngineHost.Frames(60);
+        Assert.Equal(1f, cards[0].GetSongButton().transform.localScale.x);
         Assert.Equal(25, Server.Devices[EngineHost.DeviceId].Gold);
         Assert.Equal(25, PlayerInfo.Gold);
         Assert.Equal("25", PlayTimeData.CoinBar.coinText.text);
