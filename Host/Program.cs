@@ -10,7 +10,7 @@ static class Program
         string site = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://127.0.0.1:5080/";
         Constants.Site = site.EndsWith("/") ? site : site + "/";
         Constants.FinalAddress = Constants.Site + "v1/";
-        Constants.TutorialMidiAddress = Constants.FinalAddress + "/song/getsongfile/";
+        Constants.TutorialMidiAddress = Constants.FinalAddress + "song/getsongfile/";
         EngineHost.Build<Camera>(new GameObject("Main Camera"));
         EngineHost.Build<NicknamePopup>(PopupPrefab("NickName"));
         EngineHost.Build<AppUpdateError>(PopupPrefab("AppUpdateError"));

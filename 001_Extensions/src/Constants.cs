@@ -161,7 +161,7 @@ public static class Constants
     /// Built at static initialization from FinalAddress, so changing Site later at runtime does not
     /// update this value.
     /// </summary>
-    public static string TutorialMidiAddress = FinalAddress + "/song/getsongfile/";
+    public static string TutorialMidiAddress = FinalAddress + "song/getsongfile/";
 
     public static Color AchievementButtonDefualtColor=new Color(143/255f, 143 /255f, 143 /255f, 1f);
 

@@ -348,6 +348,7 @@ class DailyChallengeScene : MonoBehaviour
                 NameList.EmptyList();
                 ListMessage.gameObject.SetActive(true);
                 ListMessage.text = NBidi.NBidi.LogicalToVisual(Language.GetSentence(Sentence.NoRecords));
+                resetList = true;
             }
             else
             {

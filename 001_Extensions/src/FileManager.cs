@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
@@ -116,11 +117,14 @@ internal class FileManager : MonoBehaviourSingleton<FileManager>
 
             WWW www = new WWW("file://" + path);
 
-            Texture2D texture = www.texture;
-            // The sprite covers the whole texture, with its pivot at the bottom-left corner.
-            Sprite sprite = Sprite.Create(texture, new Rect(0f, 0f, (float)texture.width, (float)texture.height), new Vector2(0f, 0f));
-            OnComplete(sprite);
-        }, null, null, hasSignature);
+            StartCoroutine(WhenDone(www, delegate
+            {
+                Texture2D texture = www.texture;
+                // The sprite covers the whole texture, with its pivot at the bottom-left corner.
+                Sprite sprite = Sprite.Create(texture, new Rect(0f, 0f, (float)texture.width, (float)texture.height), new Vector2(0f, 0f));
+                OnComplete(sprite);
+            }));
+        }, OnFailed, OnProgressChanged, hasSignature);
     }
 
     public void ServerAPIGetSprite(string URL, Action<Sprite> OnComplete, Action<string> OnFailed = null, Action<float> OnProgressChanged = null)
@@ -129,10 +133,24 @@ internal class FileManager : MonoBehaviourSingleton<FileManager>
         {
             WWW www = new WWW("file://" + path);
 
-            Texture2D texture = www.texture;
-            Sprite sprite = Sprite.Create(texture, new Rect(0f, 0f, (float)texture.width, (float)texture.height), new Vector2(0f, 0f));
-            OnComplete(sprite);
-        }, null, null);
+            StartCoroutine(WhenDone(www, delegate
+            {
+                Texture2D texture = www.texture;
+                Sprite sprite = Sprite.Create(texture, new Rect(0f, 0f, (float)texture.width, (float)texture.height), new Vector2(0f, 0f));
+                OnComplete(sprite);
+            }));
+        }, OnFailed, OnProgressChanged);
+    }
+
+    /// <summary>
+    /// Runs OnDone once www has finished loading; until then its texture is only a dummy image.
+    /// </summary>
+    private IEnumerator WhenDone(WWW www, Action OnDone)
+    {
+        while (www.isDone == false)
+            yield return null;
+
+        OnDone();
     }
 
     /// <summary>

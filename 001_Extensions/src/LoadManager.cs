@@ -96,8 +96,8 @@ internal class LoadManager : MonoBehaviourSingleton<LoadManager>
 	}
 
 	/// <summary>
-	/// A non-OK reply reports failure only after the try count exceeds the limit and the error flag
-	/// is set; otherwise it is silently dropped.
+	/// A non-OK reply counts as a failure like a network error: it is retried, and OnFailed hears of
+	/// it only once the tries are used up and the error flag is set.
 	/// </summary>
 	public void LoadMoneyPack(Action<JSONNode> OnComplete = null, Action<string> OnFailed = null)
 	{
@@ -117,20 +117,17 @@ internal class LoadManager : MonoBehaviourSingleton<LoadManager>
 					OnComplete(info);
 				}
 			}
-			else if (readingMoneyPackCount > Constants.ContentsMaxTryCount && Error_MoneyPack)
+			else
 			{
-				if (OnFailed != null)
+				OnMoneyPackFailed(empty, OnComplete, OnFailed);
+				if (Error_MoneyPack && OnFailed != null)
 				{
 					OnFailed(empty);
-				}
-				else
-				{
-					OnMoneyPackFailed(empty);
 				}
 			}
 		}, delegate(string error)
 		{
-			OnMoneyPackFailed(error);
+			OnMoneyPackFailed(error, OnComplete, OnFailed);
 			if (Error_MoneyPack && OnFailed != null)
 			{
 				OnFailed(error);
@@ -146,13 +143,13 @@ internal class LoadManager : MonoBehaviourSingleton<LoadManager>
 
 	/// <summary>
 	/// readingMoneyPackCount starts at 1, so the packs are asked for ContentsMaxTryCount times in
-	/// all before Error_MoneyPack is set.
+	/// all before Error_MoneyPack is set. A retry keeps the caller's callbacks.
 	/// </summary>
-	public void OnMoneyPackFailed(string error)
+	public void OnMoneyPackFailed(string error, Action<JSONNode> OnComplete = null, Action<string> OnFailed = null)
 	{
 		if (readingMoneyPackCount < Constants.ContentsMaxTryCount)
 		{
-			LoadMoneyPack();
+			LoadMoneyPack(OnComplete, OnFailed);
 			readingMoneyPackCount++;
 		}
 		else

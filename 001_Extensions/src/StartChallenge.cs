@@ -86,6 +86,11 @@ internal class StartChallenge : Popup
 					Popup.Show("ErrorPopup", new object[] { Language.GetSentence(Sentence.ErrorChallengeInitialization), null });
 				}
 			}
+			else
+			{
+				base.Close();
+				Popup.Show("ErrorPopup", new object[] { Language.GetSentence(Sentence.ErrorChallengeInitialization), null });
+			}
 		}
 	}
 

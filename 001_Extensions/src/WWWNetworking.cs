@@ -180,6 +180,7 @@ class WWWNetworking : MonoBehaviourSingleton<WWWNetworking>
                 if (request.OnDownloadComplete != null)
                     request.OnDownloadComplete(RequestList[requestIndex].request);
             }
+            request.request.Dispose();
         }
         // Drop the WWW and the entry so the handle no longer counts as live for
         // StopNetworkRequest.

@@ -189,4 +189,33 @@ public class DailyChallengeTests : GameTest
         Assert.Equal(new[] { 4, 1 }, Enumerable.Range(1, 2).Select(i => Contents.Instance.GetChallengeInfo(i).Count));
         Assert.Equal(Server.Challenges.Count, Contents.Instance.GetDailyChallengesCount());   // each listed once
     }
+
+    [Fact]
+    public void AfterSigningInAsAnotherPlayerAnEmptyLeaderboardDoesNotHideTheNextOnes()
+    {
+        LogIn();
+        Scene();
+        Contents.Instance.OnNewPlayerLogInDaillyChallengeReset();   // what SignIn does for another player
+        Contents.Instance.SetEndOfDay();
+        Assert.True(Run(() => EngineHost.LoadedScene == "DailyChallenge"));
+        DailyChallengeScene scene = Scene();
+        for (int i = 0; i < 4; i++) scene.OnClickNextButton(1);    // challenge 13, its rank fetched again
+        Assert.True(Run(() => Contents.Instance.GetChallengeInfo(4).RequsetState == RequsetState.Done));
+        EngineHost.Frame();
+        Assert.Equal(V(Sentence.NoRecords), scene.ListMessage.text);
+        scene.OnClickNextButton(-3);
+        Assert.Equal(new[] { "1 leila 700", "2 sara 610", "3 nima 520", "4 reza 90" }, Rows(scene));
+    }
+
+    [Fact]
+    public void AStartTheServerKeepsRefusingEndsInAnErrorPopup()
+    {
+        LogIn();
+        DailyChallengeScene scene = Scene();
+        Server.Challenges.Insert(0, new ServerStandIn.Challenge { Id = 18, SongId = 5 });   // the server's day has moved on
+        Attempt(scene).Onclick();
+        Assert.True(Run(() => global::Popup.Name == "ErrorPopup"));
+        Assert.Equal(V(Sentence.ErrorChallengeInitialization), Shown<ErrorPopUp>().message.text);
+        Assert.Equal((500, 500), (Sara.Gold, PlayerInfo.Gold));
+    }
 }

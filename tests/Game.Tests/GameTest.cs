@@ -24,7 +24,7 @@ public abstract class GameTest : IDisposable
         App = GameServer.Start("http://127.0.0.1:0");
         Constants.Site = App.Urls.First() + "/";
         Constants.FinalAddress = Constants.Site + "v1/";
-        Constants.TutorialMidiAddress = Constants.FinalAddress + "/song/getsongfile/";
+        Constants.TutorialMidiAddress = Constants.FinalAddress + "song/getsongfile/";
         typeof(WWWNetworking).GetField("BaseURL", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Constants.FinalAddress);
         EngineHost.Build<Camera>(new GameObject("Main Camera"));
     }

@@ -81,6 +81,18 @@ public class MainMenuTests : GameTest
     }
 
     [Fact]
+    public void ATypeImageThatCannotBeDownloadedIsReportedToTheType()
+    {
+        Server.Types[0].Image = "files/missing.png";
+        Server.Device(EngineHost.DeviceId).Step = 3;
+        StartUp();
+        string log = "";
+        Application.RegisterLogCallback((text, trace, type) => log += text + "\n");
+        Menu();
+        Assert.Contains("Download Texture Failed", log);
+    }
+
+    [Fact]
     public void LoadingRetriesTenTimesThenTheErrorPopupQuits()
     {
         Server.Fail["song/songtypes"] = Server.Fail["shop/marketitems"] = 0;
