@@ -77,7 +77,7 @@ class AccountMenu : Popup {
 	{
         MonoBehaviourSingleton<SoundManager>.Instance.PlaySound(Sound.NormalBtnClick);
         if (PlayerInfo.OfflineMode) {
-            Popup.Show("ErrorPopup", Language.GetSentence(Sentence.ChangeAccount), null);
+            Popup.Show("ErrorPopup", Language.GetSentence(Sentence.NoSignInInOffline), null);
         } else {
             Popup.Show("SignIn");
         }

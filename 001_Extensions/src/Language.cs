@@ -497,8 +497,8 @@ internal static class Language
         sentenceRepository[(int)Sentence.Music_NoteDesc_Low                       ] = "Too Far Right";
         sentenceRepository[(int)Sentence.Music_NoteDesc_Wrong                     ] = "Incorrect";
         sentenceRepository[(int)Sentence.Music_Please_Wait                        ] = "Please wait a few moments";
-        sentenceRepository[(int)Sentence.Music_End_Total_XP                       ] = "Total Score";
-        sentenceRepository[(int)Sentence.Music_End_Score                          ] = "Total Xp";
+        sentenceRepository[(int)Sentence.Music_End_Total_XP                       ] = "Total Xp";
+        sentenceRepository[(int)Sentence.Music_End_Score                          ] = "Total Score";
         sentenceRepository[(int)Sentence.Music_End_Replay                         ] = "Replay";
         sentenceRepository[(int)Sentence.Music_End_NewMusic                       ] = "New Song";
         sentenceRepository[(int)Sentence.Music_LeaderBoard_Title                  ] = "Leader Board";

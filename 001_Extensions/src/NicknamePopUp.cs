@@ -59,6 +59,7 @@ internal class NicknamePopup : Popup
             this.ContinueBtn.interactable = true;
             this.NickName.interactable = true;
             this.Message.text = NBidi.NBidi.LogicalToVisual(Language.GetSentence(Sentence.UserNameTaken));
+            waiting = false;
         }
         else if (msg.Equals("username_already_picked"))
         {
@@ -70,6 +71,7 @@ internal class NicknamePopup : Popup
             this.ContinueBtn.interactable = true;
             this.NickName.interactable = true;
             MonoBehaviourSingleton<LoadManager>.Instance.PrintError(msg, this.Message);
+            waiting = false;
         }
     }
 
@@ -109,7 +111,9 @@ internal class NicknamePopup : Popup
         if (msg.Equals("OK"))
         {
             waiting = false;
-            PlayerInfo.SetUserName(NickName.text);
+            // A name preloaded by Start is stored already; the field shows it in visual form.
+            if (string.IsNullOrEmpty(PlayerInfo.UserName))
+                PlayerInfo.SetUserName(NickName.text);
             Close();
             MonoBehaviourSingleton<LoadManager>.Instance.CheckUserStep(1);
         }
@@ -136,6 +140,7 @@ internal class NicknamePopup : Popup
                 this.NickName.interactable = true;
                 MonoBehaviourSingleton<LoadManager>.Instance.PrintError(error, this.Message);
                 waiting = false;
+                this.tryCommitCount = 3;
             }
         }
     }

@@ -44,22 +44,20 @@ internal static class PlayerInfo
     }
 
     /// <summary>
-    /// Keeps only the current token at index 0 and replaces any earlier backup, so a BackUpInfo
-    /// snapshot taken before is lost.
+    /// Takes a BackUpInfo snapshot in place of any earlier one, so RestoreInfo and
+    /// RollBackTemproryInfo both read it.
     /// </summary>
     public static void SetTemproryInfo(JSONNode info) {
-        backUp = new ArrayList();
-        backUp.Add(token);
+        BackUpInfo();
         token = (string)info["Token"];
     }
     /// <summary>
-    /// Reads index 0 only, which holds the token after SetTemproryInfo but the user name after
-    /// BackUpInfo.
+    /// Restores only the token, kept at index 9 of the BackUpInfo snapshot.
     /// </summary>
     public static bool RollBackTemproryInfo() {
         if (backUp == null)
             return false;
-        token = (string)backUp[0];
+        token = (string)backUp[9];
         return true;
     }
 

@@ -67,6 +67,7 @@ internal class RemovePhoneNumber : Popup
 
 	private void OnRemoveFailed(string s)
 	{
+		this.YesBtn.interactable = true;
 		this.Message.color = Color.red;
 		// An empty status means no server reply, shown as a no-internet message.
 		if (string.IsNullOrEmpty(s))

@@ -118,7 +118,7 @@ class ServerAPI : MonoBehaviourSingleton<ServerAPI>
     {
         Dictionary<string, string> headers = new System.Collections.Generic.Dictionary<string, string>();
         headers.Add("content-type", "application/json");
-        RequestResult RResult = WebRequest.Instance.AsyncSend(Constants.Site + BaseURL + URL, ASCIIEncoding.ASCII.GetBytes(data.ToString()), headers, TryCount);
+        RequestResult RResult = WebRequest.Instance.AsyncSend(Constants.Site + BaseURL + URL, Encoding.UTF8.GetBytes(data.ToString()), headers, TryCount);
 
         RResult.Failed += JSONRequestFailed;
         RResult.GetCompleted += JSONRequestGetCompleted;
@@ -165,8 +165,10 @@ class ServerAPI : MonoBehaviourSingleton<ServerAPI>
     /// </summary>
     public void RegisterUser(string Username, string Password, string Email, Action<JSONNode> OnComplete, Action<string> OnFailed = null)
     {
-        AddJSONRequest("account/registeruser/" + SystemInfo.deviceUniqueIdentifier
-                + "/" + Uri.EscapeDataString(Username ?? string.Empty) + "/" + Uri.EscapeDataString(Password ?? string.Empty) + "/" + Uri.EscapeDataString(Email ?? string.Empty) + string.Empty,
+        // The password goes in the POST body, with the fields the WWWNetworking path sends, not in the URL.
+        JSONNode data = JSONNode.Parse(string.Format("{{\"UserName\":{0},\"Password\":{1},\"Email\":{2},\"ID\":{3}}}", (JSONNode)(Username ?? string.Empty),
+                (JSONNode)(Password ?? string.Empty), (JSONNode)(Email ?? string.Empty), (JSONNode)SystemInfo.deviceUniqueIdentifier));
+        AddJSONRequestPost("account/registeruser/", (JSONClass)data,
             (string s, JSONNode j) => { OnComplete(j); }, OnFailed);
     }
 
@@ -179,7 +181,9 @@ class ServerAPI : MonoBehaviourSingleton<ServerAPI>
 
     public void Login(string Username, string Password, Action<JSONNode> OnComplete, Action<string> OnFailed = null)
     {
-        AddJSONRequest("account/securelogin/{" + Uri.EscapeDataString(Username ?? string.Empty) + "}/{" + Uri.EscapeDataString(Password ?? string.Empty) + "}",
+        // The password goes in the POST body, not in the URL.
+        JSONNode data = JSONNode.Parse(string.Format("{{\"Username\":{0},\"Password\":{1}}}", (JSONNode)(Username ?? string.Empty), (JSONNode)(Password ?? string.Empty)));
+        AddJSONRequestPost("account/securelogin/", (JSONClass)data,
             (string s, JSONNode j) => { OnComplete(j); }, OnFailed);
     }
 

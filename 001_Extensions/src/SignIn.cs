@@ -130,8 +130,8 @@ internal class SignIn : Popup
 			playerInfo = null;
 			Message.color = Color.red;
 			Message.text = NBidi.NBidi.LogicalToVisual(Language.GetSentence(Sentence.ErrorInLoadingInfo));
-			// The button stays disabled here, so Close keeps refusing.
-			signIn.interactable = false;
+			// The button is enabled again, so the user can retry or close.
+			signIn.interactable = true;
 		}
 	}
 

@@ -107,8 +107,8 @@ internal class SignUp : Popup
 	private void OnSetStepFailed(string s)
 	{
 		Message.color = Color.red;
-		// Prints errorMessage, which is always empty after ResetVaiables; s is unused.
-		if (!MonoBehaviourSingleton<LoadManager>.Instance.PrintError(errorMessage, this.Message))
+		// Prints the received error s.
+		if (!MonoBehaviourSingleton<LoadManager>.Instance.PrintError(s, this.Message))
 		{
 			this.Message.text = NBidi.NBidi.LogicalToVisual(Language.GetSentence(Sentence.UnSuccSigningup));
 		}

@@ -56,6 +56,17 @@ public class AccountTests : GameTest
     }
 
     [Fact]
+    public void ARightToLeftNamePickedBeforeIsKeptAsItIsWhenTheStepMovesOn()
+    {
+        Server.Device(EngineHost.DeviceId).UserName = "نیما";
+        NicknamePopup nick = AtNickName();
+        nick.OnContinueClick();
+        Assert.True(Run(() => EngineHost.LoadedScene == "Tutorial"));
+        Assert.Equal("نیما", PlayerInfo.UserName);
+        NoErrors();
+    }
+
+    [Fact]
     public void SignInChecksTheFieldsRefusesAWrongPasswordAndLoadsTheAccount()
     {
         AtNickName().OnSignInClick();
@@ -79,7 +90,7 @@ public class AccountTests : GameTest
     }
 
     [Fact]
-    public void SignInWhoseSongListFailsKeepsTheDevicePlayersToken()
+    public void SignInWhoseSongListFailsKeepsTheDevicePlayersTokenAndCanBeClosed()
     {
         NicknamePopup nick = AtNickName();
         string token = PlayerInfo.Token;
@@ -92,6 +103,8 @@ public class AccountTests : GameTest
         Assert.True(Run(() => s.Message.text == Text(Sentence.ErrorInLoadingInfo) || EngineHost.Errors.Count > 0));
         NoErrors();
         Assert.Equal(token, PlayerInfo.Token);
+        s.Close();
+        Assert.True(Run(() => s == null));
     }
 
     [Fact]
@@ -134,6 +147,10 @@ public class AccountTests : GameTest
         Assert.False(menu.ConfirmPhoneNumber.gameObject.activeSelf);
         menu.RemovePhoneNumber();
         RemovePhoneNumber remove = Shown<RemovePhoneNumber>();
+        Server.Fail["account/setphone"] = 0;
+        remove.OnClickRemove();
+        Assert.True(Run(() => remove.YesBtn.interactable));
+        lock (Server) Server.Fail.Remove("account/setphone");
         remove.OnClickRemove();
         Assert.True(Run(() => remove == null));
         Assert.Equal(("", "0"), (p.Phone, PlayerInfo.PhoneNumber));

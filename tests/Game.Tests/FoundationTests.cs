@@ -16,6 +16,19 @@ public class FoundationTests : GameTest
         Assert.Equal(0, Achievements.GetAchievementListCount());
     }
 
+    // Login keeps a backup while the new account loads: either way back gives the old name and token.
+    [Fact]
+    public void TemporaryLoginInfoRollsBackAndRestoresTheOldToken()
+    {
+        PlayerInfo.SetInfo(JSONNode.Parse("{\"UserName\":\"ali\",\"VerifiedContact\":0,\"PhoneNumber\":\"0\",\"Token\":\"t\"}"));
+        PlayerInfo.SetTemproryInfo(JSONNode.Parse("{\"Token\":\"t2\"}"));
+        Assert.True(PlayerInfo.RestoreInfo());
+        Assert.Equal(("ali", "t"), (PlayerInfo.UserName, PlayerInfo.Token));
+        PlayerInfo.BackUpInfo();
+        Assert.True(PlayerInfo.RollBackTemproryInfo());
+        Assert.Equal("t", PlayerInfo.Token);
+    }
+
     // Every sentence is looked up in both languages within the tables, and a code name reads the
     // first commit's text it stands for (the English table gives OpenUrl its own).
     [Fact]
