@@ -572,11 +572,13 @@ class Contents : MonoBehaviourSingleton <Contents>
 		if (songList [songID] != null) {
 			purchasable = !IsInMySongList (songID);
 			if (purchasable) {
-				// The song is taken out of the purchasable set and shown in My Songs before
-				// SongNode.PurchaseSong runs, and its result is the return value.
-				RemoveFromUnpurchasedSongs (songID);
-				AddPlayedSongToMySongs (songID, updateScreen);
-				return (songList [songID].PurchaseSong ());
+				// Only a song SongNode.PurchaseSong takes is moved out of the purchasable set and
+				// shown in My Songs, already owned when its row is drawn.
+				done = songList [songID].PurchaseSong ();
+				if (done) {
+					RemoveFromUnpurchasedSongs (songID);
+					AddPlayedSongToMySongs (songID, updateScreen);
+				}
 			}
 		}
 		return (done);
@@ -1054,7 +1056,7 @@ class Contents : MonoBehaviourSingleton <Contents>
 	}
 
 	/// <summary>
-	/// Maps known server category names to English. Any other name becomes null.
+	/// Maps known server category names to English. Any other name is kept as the server gave it.
 	/// </summary>
 	string FakeEnglishCategory(string str) {
 		if (str.Equals ("جدید ها")) {
@@ -1068,7 +1070,7 @@ class Contents : MonoBehaviourSingleton <Contents>
 		} else if (str.Equals ("گنجینه")) {				
 			return ("Collection");
 		}
-		return (null);
+		return (str);
 	}
 
 	/// <summary>
@@ -1299,7 +1301,8 @@ class Contents : MonoBehaviourSingleton <Contents>
 		
 		int LastIndex = category.StartIndex + category.ItemCount;
 		category.items.Clear ();
-		for (int i = categoryList [categoryListOrder [0]].StartIndex; i < LastIndex; i++) {
+		// A My Songs that holds only its empty (-2) or loading (-1) placeholder has no song to reset.
+		for (int i = categoryList [categoryListOrder [0]].StartIndex; i < LastIndex && categorySongList [i] >= 0; i++) {
 			songList [categorySongList [i]].SetUnplayed ();
 			// Dictionary.Add throws if the id is already present, so every id in the My Songs
 			// range has to be absent from unPurchasedSongs at this point.
@@ -1702,7 +1705,7 @@ class Contents : MonoBehaviourSingleton <Contents>
 					AdjustPrefab (retob, listInfo.listWidth);
 				}
 				
-				loading.SetInfo (categoryList [key / -100].Name, key);
+				loading.SetInfo (GetCategoryNameByID (key / -100), key);
 				
 				loading.SetInfo ("در حال بارگذاری", key);
 				
@@ -2055,8 +2058,8 @@ class Contents : MonoBehaviourSingleton <Contents>
 		switch (direction) {
 		case Direction.Up:
 			if (listInfo.frontIndex > -1) {
-				// Upward creation here uses endIndex as the key.
-				tempo = InstantiatePrefabs ((int)searchedSongs [listInfo.endIndex], listInfo);
+				// Scrolling up creates the row at frontIndex, just above the window.
+				tempo = InstantiatePrefabs ((int)searchedSongs [listInfo.frontIndex], listInfo);
 				
 				SetItemIndexInCategory (listInfo.frontIndex, listInfo);
 				listInfo.frontIndex -= 1;
@@ -2075,7 +2078,7 @@ class Contents : MonoBehaviourSingleton <Contents>
 				tempo = InstantiatePrefabs ((int)searchedSongs [listInfo.endIndex], listInfo);
 				
 				
-				SetItemIndexInCategory (listInfo.frontIndex, listInfo);
+				SetItemIndexInCategory (listInfo.endIndex, listInfo);
 				listInfo.endIndex += 1;
 				
 				if (listInfo.endIndex - listInfo.frontIndex - 1 > listInfo.itemCount) {
@@ -2107,7 +2110,7 @@ class Contents : MonoBehaviourSingleton <Contents>
 		switch (direction) {
 		case Direction.Up:
 			if (listInfo.frontIndex > -1) {
-				tempo = InstantiatePrefabs (listInfo.endIndex, listInfo);
+				tempo = InstantiatePrefabs (listInfo.frontIndex, listInfo);
 				
 				listInfo.frontIndex -= 1;
 				if (listInfo.endIndex - listInfo.frontIndex - 1 > listInfo.itemCount) {

@@ -16,9 +16,9 @@ class DifficultyPopup : Popup {
 
 	
 	void Start() {
-		// Coming from StartUp lets the body run even when CurrentSong is null, which would then
-		// fail at the first access.
-		if(LayoutController.PreviousScene == SceneState.StartUp || PlayTimeData.CurrentSong != null)
+		// With no current song, whatever scene came before, there is nothing to show, and the popup
+		// closes.
+		if(PlayTimeData.CurrentSong != null)
 		{
 			PlayedSongInfo playedInfo = PlayTimeData.CurrentSong.PlayedInfo;
 			if(playedInfo == null)

@@ -133,9 +133,9 @@ internal class DownloadSongPopup : Popup
 			}
 			if (timer >= 0.5f)
 			{
-				// With two files the error only shows when both paths are empty, so a song whose
-				// MP3 failed still goes on with its MIDI.
-				if ((filesCount == 1 && string.IsNullOrEmpty(PlayTimeData.MidiFilePathToPlay)) || (filesCount == 2 && string.IsNullOrEmpty(PlayTimeData.MidiFilePathToPlay) && string.IsNullOrEmpty(PlayTimeData.MP3FilePathToPlay)))
+				// The error shows whenever there is no MIDI path (none to download, or its download
+				// failed), so a song whose MP3 failed still goes on with its MIDI.
+				if (string.IsNullOrEmpty(PlayTimeData.MidiFilePathToPlay))
 				{
 					Close();
 					Popup.Show("ErrorPopup", Language.GetSentence(Sentence.ErrorInLoadingMusic), null);

@@ -51,7 +51,9 @@ internal class InstrumentPopup : Popup
 	private void SetLogo(Sprite sp)
 	{
 		Logo.sprite = sp;
-		// Clearing the name stops Close from removing a listener a second time.
+		// The listener is removed once the logo has come, and clearing the name stops Close from
+		// removing it a second time.
+		Messenger.RemoveListener<Sprite>(typeNameForLogo, SetLogo);
 		typeNameForLogo = null;
 	}
 

@@ -93,7 +93,7 @@ abstract class ScrollList : MonoBehaviour
     protected virtual void SetParentScale()
     {
         Transform t = transform.parent;
-        parentScale = transform.parent.localScale;
+        parentScale = new Vector3(1, 1, 1);
         do
         {
             Canvas can = t.gameObject.GetComponent<Canvas>();

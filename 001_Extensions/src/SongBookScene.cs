@@ -122,7 +122,7 @@ class SongBookScene : MonoBehaviour
                                 {
                                     currentCategoryIndex--;
                                     string titleText = MonoBehaviourSingleton<Contents>.Instance.GetCategoryNameByIndex(currentCategoryIndex);
-                                    title.GetComponent<TitleButtonContent>().SetInfo(titleText, currentCategoryIndex);
+                                    title.GetComponent<TitleButtonContent>().SetInfo(titleText, MonoBehaviourSingleton<Contents>.Instance.GetCategoryID(currentCategoryIndex));
                                     categoryList.GetElementAt(currentCategoryIndex).GetComponent<CategoryButtonContent>().OnSongBookCategoryClick(cardList.gameObject, false);
                                     // Clearing changeText allows only one step back per title row;
                                     // the flag is set again only when a new title row reaches the
@@ -148,7 +148,7 @@ class SongBookScene : MonoBehaviour
               {
                 currentCategoryIndex--;
                 string titleText = MonoBehaviourSingleton<Contents>.Instance.GetCategoryNameByIndex(currentCategoryIndex);
-                title.GetComponent<TitleButtonContent>().SetInfo(titleText, currentCategoryIndex);
+                title.GetComponent<TitleButtonContent>().SetInfo(titleText, MonoBehaviourSingleton<Contents>.Instance.GetCategoryID(currentCategoryIndex));
                 categoryList.GetElementAt(currentCategoryIndex).GetComponent<CategoryButtonContent>().OnSongBookCategoryClick(cardList.gameObject, false);
                 changeText = false;
               }

@@ -98,8 +98,9 @@ public class TypeNode
     public string GetInfoAsString()
     {
         // Colour is stored as separate r, g and b fields, and the image as the MD5 of its URL.
-        // RestoreInfo reads them in this order.
-        return name + "%" + typeColor.r + "%" + typeColor.g + "%" + typeColor.b + "%" + FileManager.Md5Hash(imageUrl) + "%" + id + "%";
+        // Offline, as in FileManager.WWWGet, the URL already is that stored name. RestoreInfo reads
+        // them in this order.
+        return name + "%" + typeColor.r + "%" + typeColor.g + "%" + typeColor.b + "%" + (PlayerInfo.OfflineMode ? imageUrl : FileManager.Md5Hash(imageUrl)) + "%" + id + "%";
     }
 
     public void RestoreInfo(string info)

@@ -216,7 +216,7 @@ class VerticalInfiniteScrollList : InfiniteScrollList {
                     }
                     else
                     {
-                        newRect.position = new Vector3(containerRectOriginalMaxOffset.x - listInfo.itemPadding[listInfo.TemproryPadding] - newRect.rect.width * newRect.localScale.x * parentScale.x / 2, prevRect.position.y + prevRect.rect.height * prevRect.localScale.y * parentScale.y / 2 + listInfo.margin + newRect.rect.height * newRect.localScale.y * parentScale.y / 2, prevRect.position.z);
+                        newRect.position = new Vector3(containerRectOriginalMinOffset.x + listInfo.itemPadding[listInfo.TemproryPadding] + newRect.rect.width * newRect.localScale.x * parentScale.x / 2, prevRect.position.y + prevRect.rect.height * prevRect.localScale.y * parentScale.y / 2 + listInfo.margin + newRect.rect.height * newRect.localScale.y * parentScale.y / 2, prevRect.position.z);
                     }
                     break;
                 case Direction.Down:
@@ -564,21 +564,23 @@ class VerticalInfiniteScrollList : InfiniteScrollList {
             itemList.RemoveFirst();
         }
 
-        newPlaceObj = UpdateNewItem(Direction.Down, ((GameObject)tempItemList[0]));
+        // An empty list has no object to refill, and is left as it is below.
+        newPlaceObj = tempItemList.Count > 0 ? UpdateNewItem(Direction.Down, ((GameObject)tempItemList[0])) : null;
         float paddingTop = this.TopPadding ? listInfo.padding : 0;
 
         if (newPlaceObj != null)
         {
             RectTransform placeRect = newPlaceObj.GetComponent<RectTransform>();
             
+            // As in Initialize: the max x edge for LeftToRight, the min x edge otherwise.
             if (arrangeDirection == ArrangeDirection.LeftToRight)
             {
-                placeRect.position = new Vector3(containerRectOriginalMinOffset.x + listInfo.itemPadding[listInfo.TemproryPadding] + placeRect.rect.width * placeRect.localScale.x * parentScale.x / 2,
+                placeRect.position = new Vector3(containerRectOriginalMaxOffset.x - listInfo.itemPadding[listInfo.TemproryPadding] - placeRect.rect.width * placeRect.localScale.x * parentScale.x / 2,
                     containerRectOriginalMaxOffset.y - paddingTop - placeRect.rect.height * placeRect.localScale.y * parentScale.y / 2 + listInfo.padding, containerRectTransform.position.z * parentScale.z);
             }
             else
             {
-                placeRect.position = new Vector3(containerRectOriginalMaxOffset.x - listInfo.itemPadding[listInfo.TemproryPadding] - placeRect.rect.width * placeRect.localScale.x * parentScale.x / 2,
+                placeRect.position = new Vector3(containerRectOriginalMinOffset.x + listInfo.itemPadding[listInfo.TemproryPadding] + placeRect.rect.width * placeRect.localScale.x * parentScale.x / 2,
                     containerRectOriginalMaxOffset.y - paddingTop - placeRect.rect.height * placeRect.localScale.y * parentScale.y / 2 + listInfo.padding, containerRectTransform.position.z * parentScale.z);
             }
 
@@ -650,6 +652,11 @@ class VerticalInfiniteScrollList : InfiniteScrollList {
                     MonoBehaviourSingleton<Contents>.Instance.DeleteObject(deleteObj);
                 }
                 itemList.AddFirst(newPlaceObj);
+            }
+            else
+            {
+                // Nothing is left to show above either, so the object goes back to Contents.
+                MonoBehaviourSingleton<Contents>.Instance.DeleteObject((GameObject)tempItemList[j]);
             }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -8,10 +9,10 @@ using Xunit;
 public class SongBookTests : GameTest
 {
     // Sara (seed: level 2, owns songs 1 and 2) logged in, and the SongBook scene as its scene file holds it, run until its content shows.
-    SongBookScene Open(int gold = 500)
+    SongBookScene Open(int gold = 500, string device = "seed-device-sara")
     {
-        EngineHost.DeviceId = "seed-device-sara";
-        Server.Devices[EngineHost.DeviceId].Gold = gold;
+        EngineHost.DeviceId = device;
+        Server.Device(device).Gold = gold;
         StartUp();
         MonoBehaviourSingleton<LoadManager>.Instance.LoadSongBookContent();    // as the main menu does
         DownloadSongPrefab();
@@ -37,6 +38,8 @@ public class SongBookTests : GameTest
         Board(rows[0].GetComponent<SongButtonContent>().difficultyBoard);
         scene.cardList = List<VerticalInfiniteScrollList>(Ui("Cards", root.transform, 600, 800).AddComponent<InfiniteScrollRect>().transform, Menu.SongMenu, 600, 800, rows);
         scene.cardList.itemCount = 6;
+        scene.cardList.padding = 0.05f;
+        scene.cardList.transform.parent.localScale = new Vector3(0.5f, 0.5f, 1);    // the scroll view is scaled in the scene
         scene.categoryList = List<HorizontalScrollList>(root.transform, Menu.TitleMenu, 600, 50, Row<CategoryButtonContent>(PrefabType.CategoryButton, 100, 50));
         scene.categoryList.gameObject.AddComponent<SingleSelectScrollList>();
         scene.Search = Ui("Search", root.transform, 600, 800).AddComponent<SearchBar>();
@@ -135,14 +138,17 @@ public class SongBookTests : GameTest
         Assert.Equal(names.Select(V), Items<CategoryButtonContent>(scene.categoryList).Select(c => c.text.text));
         Assert.Equal(new[] { V(names[0]), "1", "2", V(names[1]), "1", "5" }, Items<ButtonContent>(scene.cardList).Select(Label));
 
+        float title = scene.cardList.GetElementAt(0).transform.position.x, song = scene.cardList.GetElementAt(1).transform.position.x;
         Items<CategoryButtonContent>(scene.categoryList)[4].button.onClick.Invoke();
         ButtonContent[] rows = Items<ButtonContent>(scene.cardList);
         Assert.Equal(new[] { V(names[4]), "3", "4", "5", V(names[5]), "1" }, rows.Select(Label));
+        Assert.Equal(new[] { title, song, song, song, title, song }, rows.Select(r => r.transform.position.x));
         SongButtonContent song3 = (SongButtonContent)rows[1], song4 = (SongButtonContent)rows[2];
         Assert.True(song3.coinInfo.activeSelf && !song3.levelInfo.activeSelf);
         Assert.Equal("150", song3.coinNumber.text);
         Assert.True(song4.coinInfo.activeSelf && song4.levelInfo.activeSelf);
         Assert.Equal(("80", "3"), (song4.coinNumber.text, song4.levelNumber.text));
+        Assert.Equal(0.9f, song3.transform.localScale.x, 0.001f);   // the list's width less its padding, at any scale of the scroll view
         Assert.Equal(UIConstants.TypeColors[2], song4.card.color);
         SongButtonContent played = (SongButtonContent)rows[5];
         Assert.True(played.difficultyBoard.gameObject.activeSelf);
@@ -194,17 +200,20 @@ public class SongBookTests : GameTest
     [Fact]
     public void AFailedOrMissingMidiShowsAnErrorNotThePreviousSongsFile()
     {
-        Server.Song(5).MidiFile = "files/missing.mid";
+        Server.Song(5).MidiFile = Server.Song(2).MidiFile = "files/missing.mid";
         SongBookScene scene = Open();
         PlayTimeData.MidiFilePathToPlay = Path.Combine(Application.persistentDataPath, "previous.mid");
-        Click(scene.cardList, 5);   // song 5 under Free Songs
-        Assert.True(Run(() => global::Popup.Name != "DownloadSong"));
-        Assert.Equal("ErrorPopup", global::Popup.Name);
-        ErrorPopUp error = Shown<ErrorPopUp>();
-        Assert.Equal(V(Language.GetSentence(Sentence.ErrorInLoadingMusic)), error.message.text);
+        foreach (int row in new[] { 5, 2 })   // song 5 under Free Songs; song 2, whose MP3 does come, under My Songs
+        {
+            Click(scene.cardList, row);
+            Assert.True(Run(() => global::Popup.Name != "DownloadSong"));
+            Assert.Equal("ErrorPopup", global::Popup.Name);
+            ErrorPopUp error = Shown<ErrorPopUp>();
+            Assert.Equal(V(Language.GetSentence(Sentence.ErrorInLoadingMusic)), error.message.text);
+            error.Close();
+        }
 
         // Offline, a song whose MIDI was never downloaded here has no file to play.
-        error.Close();
         PlayerInfo.SetOffline();
         Click(scene.cardList, 1);   // song 1 under My Songs
         Assert.True(Run(() => global::Popup.Name == "ErrorPopup"));
@@ -260,5 +269,70 @@ public class SongBookTests : GameTest
         NoErrors();
         Shown<NoMoneyPopup>().OnClick();
         Assert.Equal("RealMoney", global::Popup.Name);
+    }
+
+    // My Songs is on screen behind the search results: the bought song's new row there is already owned.
+    [Fact]
+    public void ASongBoughtFromSearchJoinsMySongsAsPlayable()
+    {
+        SongBookScene scene = Open();
+        scene.OnSearchClick();
+        EngineHost.Frame();
+        scene.Search.inputField.text = "Fall";
+        scene.Search.OnSearchClick();
+        Click(scene.Search.list, 0);
+        Shown<MusicPurchasePopup>().Onclick();
+        Assert.True(Run(() => global::Popup.Name == "DownloadSong"));
+        SongButtonContent row = Items<ButtonContent>(scene.cardList)[3] as SongButtonContent;
+        Assert.Equal(3, row.SongID);
+        Assert.True(row.play.activeSelf && !row.coinInfo.activeSelf);
+        NoErrors();
+    }
+
+    [Fact]
+    public void DifficultyWithNoCurrentSongCloses()
+    {
+        Open();     // right after start-up
+        PlayTimeData.CurrentSong = null;    // as the result screen leaves it
+        global::Popup.Show("Difficulty");
+        EngineHost.Frame();
+        EngineHost.Frame();
+        Assert.True(global::Popup.CurrentPopup == null);
+        NoErrors();
+    }
+
+    [Fact]
+    public void InEnglishACategoryWithNoEnglishNameKeepsTheServersName()
+    {
+        Language.GameLanguage = LanguageType.English;
+        typeof(Language).GetField("sentenceRepository", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        try
+        {
+            SongBookScene scene = Open();
+            Assert.Equal(new[] { "My Songs", "Free Songs", "جدیدها", "Best Songs", "International", "All Songs" }.Select(V), Items<CategoryButtonContent>(scene.categoryList).Select(c => c.text.text));
+            NoErrors();
+        }
+        finally
+        {
+            Language.GameLanguage = LanguageType.Persian;
+            Language.SetPersianSentenceRepository();
+        }
+    }
+
+    // A new player (My Songs holds only its empty row) signs in to sara's account from the song book.
+    [Fact]
+    public void APlayerWithNoSongsWhoSignsInGetsTheAccountsSongs()
+    {
+        Server.Device(EngineHost.DeviceId).Step = 3;
+        Open(500, EngineHost.DeviceId);
+        Popup<SignIn>("SignIn");
+        global::Popup.Show("SignIn");
+        SignIn signIn = Shown<SignIn>();
+        signIn.username.text = "sara";
+        signIn.password.text = "sara-pass";
+        signIn.OnClickSignIn();
+        Assert.True(Run(() => global::Popup.CurrentPopup == null));
+        Assert.True(MonoBehaviourSingleton<Contents>.Instance.IsInMySongList(1) && MonoBehaviourSingleton<Contents>.Instance.IsInMySongList(2));
+        NoErrors();
     }
 }
