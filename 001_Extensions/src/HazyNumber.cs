@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Holds an integer as quotient*divisor + remainder, with a random divisor taken from [min, max).
 /// </summary>
-public class HazyNumber : MonoBehaviour {
+public class HazyNumber {
 
     private float aaa = 0;
 

@@ -175,6 +175,8 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
         startTime = 0;
         gameFinished = false;
         tryToCommit = 3;
+        NoApplyForLateAnswer = false;
+        SetStepTurn = false;
         maxTimeToWait =0;
         if (PlayTimeData.PlayType == PlayType.Harmony
             && melodySource.clip != null)
@@ -188,6 +190,7 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
         if (PlayTimeData.PlayType == PlayType.Harmony)
         {
             melodySource.clip = null;
+            soundLoaded = false;
         }
         TObjectPool<NotePlayer>.Instance.Reserve(30);
         TObjectPool<NotePlayerGroup>.Instance.Reserve(10);
@@ -726,6 +729,7 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
 
         if (PlayerInfo.OfflineMode == true)
         {
+            ExtraCountAllow = false;
             //send game result to result screen
             ShowResultScreen(string.Empty);
         }
@@ -789,9 +793,9 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
     void OnChallengeCommitFailed(string error)
     {
 
-        // LightList being null is used as the check that this object has gone with a scene change,
-        // so callbacks arriving later do nothing.
-        if(LightList == null)
+        // This object compares as null once it has gone with a scene change, so callbacks arriving
+        // later do nothing.
+        if(this == null)
         {
             //button not availabel scene changed
             return;
@@ -836,7 +840,7 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
 
     void OnChallengeCommitComplete(JSONNode info)
     {
-        if (LightList == null)
+        if (this == null)
         {
             //button not availabel scene changed
             return;
@@ -862,7 +866,7 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
     void OnNormalCommitFailed(string error)
     {
 
-        if (LightList == null)
+        if (this == null)
         {
             //button not availabel scene changed
             return;
@@ -930,7 +934,7 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
     }
     void OnNormalCommitComplete(JSONNode info)
     {
-        if (LightList == null)
+        if (this == null)
         {
             //button not availabel scene changed
             return;
@@ -963,7 +967,7 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
     void OnCompleteSetStep(JSONNode info)
     {
 
-        if (LightList == null)
+        if (this == null)
         {
             //button not availabel scene changed
             return;
@@ -987,7 +991,7 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
     void OnFailedSetStep(string error)
     {
 
-        if (LightList == null)
+        if (this == null)
         {
             //button not availabel scene changed
             return;
@@ -1017,7 +1021,7 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
     void DeployServerInfo(JSONNode info)
     {
 
-        if (LightList == null)
+        if (this == null)
         {
             //button not availabel scene changed
             return;

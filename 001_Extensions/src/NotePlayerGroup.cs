@@ -164,7 +164,7 @@ class NotePlayerGroup : TPoolObject<NotePlayerGroup>
     void ClearChildren()
     {
         allPlayers.Clear();
-        for (int i = 0; i < this.transform.childCount; i++)
+        for (int i = this.transform.childCount - 1; i >= 0; i--)
         {
             this.transform.GetChild(i).parent = null;
         }
@@ -412,7 +412,7 @@ class NotePlayerGroup : TPoolObject<NotePlayerGroup>
         // spacing, others 3.25.
         if(Size == 4)
         {
-            if (minIndex + 5 * 2f > 12f)
+            if (minIndex + 3 * 2.5f > 12f)
             {
                 minIndex = 4;
             }

@@ -149,9 +149,9 @@ class PlayTimeHint : MonoBehaviour
         text.color = tColor;
 
         
-        // Any call sets isVisible from its own text, so fading the names also turns the label fade
-        // on or off.
-        this.isVisible = Value > 0 ? true : false;
+        // Only the label's own alpha turns the label fade on or off.
+        if (text == label)
+            this.isVisible = Value > 0 ? true : false;
     }
 
     void SetXpAlpha(float Value)

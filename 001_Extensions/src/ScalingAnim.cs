@@ -29,7 +29,7 @@ public class ScalingAnim : MonoBehaviour {
     }
 	void Start () {
         // Start snaps to startScale, so any scale set earlier in the editor is replaced.
-        transform.localScale = new Vector2(startScale, startScale);
+        transform.localScale = new Vector3(startScale, startScale, transform.localScale.z);
         runAnim = false;
 		// Going from 1 to 0 over 0.5 s gives 2 per second. Update picks the direction by comparing
 		// startScale and finalScale.

@@ -22,15 +22,18 @@ class SoundManager : MonoBehaviourSingleton<SoundManager>
 		if (soundList.ContainsKey (soundName))
 			return true;
 
-		// The AudioSource is added before the clip is checked, so a failed load still leaves an
-		// unused component on the object.
+		// The AudioSource is added before the clip is checked, and removed again when the load
+		// fails.
 		AudioSource newSound = gameObject.AddComponent<AudioSource> ();
 		newSound.playOnAwake = false;
 		newSound.loop = loop;
 		string name = soundName.ToString ();
         newSound.clip = ResourcesManager.GetSoundEffectClip(name);
 		if (newSound.clip == null)
+		{
+			Destroy (newSound);
 			return false;
+		}
 		soundList.Add (soundName, newSound);
 
 		return true;
@@ -40,6 +43,8 @@ class SoundManager : MonoBehaviourSingleton<SoundManager>
 	{
 		for (int i = 0; i < noteSoundList.Length; i++)
 		{
+			if (noteSoundList[i] != null)
+				Destroy (noteSoundList[i]);
 			noteSoundList[i] = null;
 		}
 
@@ -60,7 +65,10 @@ class SoundManager : MonoBehaviourSingleton<SoundManager>
 		newSound.loop = false;
         newSound.clip = ResourcesManager.GetInsrumentNote(PlayTimeData.Instrument, NoteUtilities.GetFullNoteName(noteID));
 		if (newSound.clip == null)
+		{
+			Destroy (newSound);
 			return null;
+		}
 		noteSoundList[noteID] = newSound;
 	
 		return newSound.clip;
@@ -98,7 +106,10 @@ class SoundManager : MonoBehaviourSingleton<SoundManager>
 			newSound.playOnAwake = false;
             newSound.clip = ResourcesManager.GetInsrumentNote(instrument, note);
 			if (newSound.clip == null)
+			{
+				Destroy (newSound);
 				return false;
+			}
 			instrumentList.Add (instrument, newSound);
 		}
 

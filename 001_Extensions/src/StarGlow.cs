@@ -111,11 +111,11 @@ class StarGlow : MonoBehaviourBase
                 case StarStatus.Blinking:
                     // Blinking bounces alpha between 0.5 and 1 by reversing the glow direction at
                     // either bound.
-                    if (spriteRenderer.color.a <= 0.5 || spriteRenderer.color.a >= 1)
+                    if (spriteRenderer.color.a <= 0.5 && GlowSpeed < 0 || spriteRenderer.color.a >= 1 && GlowSpeed > 0)
                         GlowSpeed = -GlowSpeed;
                     spriteRenderer.color = new Color(spriteRenderer.color.r, spriteRenderer.color.g, spriteRenderer.color.b, spriteRenderer.color.a + GlowSpeed * Time.deltaTime);
                     // Scale bounces between 0.3 and maxScale the same way.
-                    if (transform.localScale.x > maxScale || transform.localScale.x < 0.3f)
+                    if (transform.localScale.x > maxScale && ScaleSpeed > 0 || transform.localScale.x < 0.3f && ScaleSpeed < 0)
                         ScaleSpeed = -ScaleSpeed;
                     scope = ScaleSpeed * Time.deltaTime;
                     transform.localScale = new Vector3(transform.localScale.x + scope, transform.localScale.y + scope, 1);

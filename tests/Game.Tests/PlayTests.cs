@@ -177,6 +177,12 @@ public class PlayTests : GameTest
         Assert.Equal(15, ScoreSystem.TotalMissedPlayedCount);
         Assert.Equal(0, Sara.Songs[2].Plays);
         Assert.Equal(700, Sara.Xp);
+        // Nothing waits for the server offline; played again, the backing track is scheduled anew.
+        EngineHost.Frames(31 * 60);
+        Assert.Equal("ResultScreen_rtl", global::Popup.Name);
+        player.Reset();
+        EngineHost.Frame();
+        Assert.True(player.GetComponent<AudioSource>().isPlaying);
     }
 
     [Fact]
@@ -219,18 +225,24 @@ public class PlayTests : GameTest
         Assert.True(EngineHost.Errors.Count == 0, string.Join("\n", EngineHost.Errors));
     }
 
-    [Fact]
-    public void ComboTiersRaiseTheMultiplierAndEachTierGivesXp()
+    // The song to play: `count` groups a half beat apart, each of the notes given raised by i % 12.
+    static void Song(int count, params int[] notes)
     {
-        PickSong(1, DifficultyLevel.Easy);
-        // 70 single notes a half beat apart.
         List<byte> track = new List<byte>();
-        for (int i = 0; i < 70; i++)
-            track.AddRange(i == 0 ? new byte[] { 0, 0x90, 60, 100 } : new byte[] { 0x81, 0x70, (byte)(60 + i % 12), 100 });
+        for (int i = 0; i < count; i++)
+            for (int n = 0; n < notes.Length; n++)
+                track.AddRange(i > 0 && n == 0 ? new byte[] { 0x81, 0x70, 0x90, (byte)(notes[n] + i % 12), 100 } : new byte[] { 0, 0x90, (byte)(notes[n] + i % 12), 100 });
         track.AddRange(new byte[] { 0, 0xFF, 0x2F, 0 });
         byte[] head = { 0x4D, 0x54, 0x68, 0x64, 0, 0, 0, 6, 0, 0, 0, 1, 0x01, 0xE0, 0x4D, 0x54, 0x72, 0x6B, 0, 0, (byte)(track.Count >> 8), (byte)track.Count };
         PlayTimeData.MidiFilePathToPlay = Path.Combine(Application.persistentDataPath, "long.mid");
         File.WriteAllBytes(PlayTimeData.MidiFilePathToPlay, head.Concat(track).ToArray());
+    }
+
+    [Fact]
+    public void ComboTiersRaiseTheMultiplierAndEachTierGivesXp()
+    {
+        PickSong(1, DifficultyLevel.Easy);
+        Song(70, 60);
         MidiPlayer player = Scene();
         PlayAll(player);
         Result();
@@ -239,6 +251,20 @@ public class PlayTests : GameTest
         // 2 + 5 + 10 + 20 XP for the tiers and 10 for the new record; Easy already had three stars.
         Assert.Equal(700 + 47, Sara.Xp);
         Assert.Equal(500, Sara.Gold);
+    }
+
+    [Fact]
+    public void GroupTakenAgainFromThePoolHoldsOnlyItsOwnNotes()
+    {
+        PickSong(1, DifficultyLevel.Medium);
+        Song(14, 60, 64);
+        MidiPlayer player = Scene();
+        for (int i = 0; i < 14; i++)
+        {
+            Assert.True(Run(() => Below(player, Constants.GameLineYPosition) && player.AllowTouch));
+            Assert.Equal(2, player.FirstNotePlayerGroup.transform.childCount);
+            Tap(player);
+        }
     }
 
     [Fact]
@@ -301,6 +327,25 @@ public class PlayTests : GameTest
     }
 
     [Fact]
+    public void AnswerAfterLeavingTheFinishedSongShowsNothing()
+    {
+        PickSong(1, DifficultyLevel.Hard);
+        MidiPlayer player = Scene();
+        TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+        silent.Start();
+        Address("http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/v1/");
+        PlayAll(player);
+        ScoreSystem.GamePlayTimeHint.OnPauseButtonClick();
+        global::Popup.CurrentPopup.GetComponent<PauseMenu>().OnExitToMenu();
+        Assert.True(Run(() => EngineHost.LoadedScene == "SongBook"));
+        Address(Constants.FinalAddress);
+        silent.Stop();
+        // The commit fails once the song is left: its cleared score is not sent again, nor shown over the song book.
+        Assert.False(Run(() => global::Popup.Name != "Loading", 600));
+        Assert.Equal(4, Sara.Songs[1].Plays);
+    }
+
+    [Fact]
     public void TutorialPlayedThroughSetsStepThree()
     {
         Popup<NicknamePopup>("NickName");
@@ -322,6 +367,15 @@ public class PlayTests : GameTest
         Assert.Equal(3, Server.Devices[SystemInfo.deviceUniqueIdentifier].Step);
         // 40 a star and 10 for the tutorial, 2 for the x2 tier.
         Assert.Equal(132, Server.Devices[SystemInfo.deviceUniqueIdentifier].Xp);
+        // Played again: committed and shown again, with the note sounds loaded anew in place of the old.
+        Func<int> notes = () => MonoBehaviourSingleton<SoundManager>.Instance.GetComponents<AudioSource>().Count(a => a.clip.name.Contains("Notes/"));
+        int sources = notes();
+        player.Reset();
+        global::Popup.Name = null;
+        PlayAll(player);
+        Result();
+        Assert.Equal(264, Server.Devices[SystemInfo.deviceUniqueIdentifier].Xp);
+        Assert.Equal(sources, notes());
         Assert.True(EngineHost.Errors.Count == 0, string.Join("\n", EngineHost.Errors));
     }
 }
