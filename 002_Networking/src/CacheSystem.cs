@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Globalization;
 using System.Security.Cryptography;
 
 namespace Networking
@@ -31,15 +32,17 @@ namespace Networking
 
 			if (!portal.Exists(name))
 				return false;
-			// Entry layout: 4-byte length N, then N data bytes, then the write time as ASCII text.
-			// For 10 bytes of data the time text starts at offset 14.
+			// Entry layout: 4-byte length N, then N data bytes, then the write time as ASCII text in
+			// the round-trip ("o") form. For 10 bytes of data the time text starts at offset 14.
 			byte[] cachedData = portal.Read(name);
 			int dataStart = BitConverter.ToInt32(cachedData, 0);
 			int timeStart = 4 + dataStart;
-			DateTime time = DateTime.Parse(Encoding.ASCII.GetString(cachedData, timeStart, cachedData.Length - timeStart));
+			DateTime time;
+			bool timeRead = DateTime.TryParseExact(Encoding.ASCII.GetString(cachedData, timeStart, cachedData.Length - timeStart), "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out time);
 
-			// Entries 60 seconds old or older count as misses, and Data is left untouched.
-			if ((DateTime.Now - time).TotalSeconds >= 60)
+			// Entries whose time is in another form (written in the locale's format) and entries 60
+			// seconds old or older count as misses, and Data is left untouched.
+			if (!timeRead || (DateTime.Now - time).TotalSeconds >= 60)
 				return false;
 
 			Data = new byte[dataStart];
@@ -57,7 +60,7 @@ namespace Networking
 				return;
 
 			byte[] dataStart = BitConverter.GetBytes(Data.Length);
-			byte[] timeStart = Encoding.ASCII.GetBytes(DateTime.Now.ToString());
+			byte[] timeStart = Encoding.ASCII.GetBytes(DateTime.Now.ToString("o", CultureInfo.InvariantCulture));
 			byte[] cache = new byte[dataStart.Length + Data.Length + timeStart.Length];
 
 			int index = 0;

@@ -16,6 +16,9 @@ namespace Networking
 		/// </summary>
 		~GetRequest()
 		{
+			// A request whose URI was refused in the constructor got no client.
+			if (Client == null)
+				return;
 			Client.DownloadProgressChanged -= new DownloadProgressChangedEventHandler(DownloadProgressChanged);
 			Client.DownloadDataCompleted -= new DownloadDataCompletedEventHandler(DownloadDataCompleted);
 		}
@@ -53,6 +56,8 @@ namespace Networking
 		/// </summary>
 		private void DownloadDataCompleted(object sender, DownloadDataCompletedEventArgs e)
 		{
+			// A cancelled download has no error and no Result; it carries a RequestCanceled error.
+			WebException error = e.Cancelled && e.Error == null ? new WebException("The request was canceled.", WebExceptionStatus.RequestCanceled) : (WebException)e.Error;
 			bool failed = e.Error != null && IsThatFailed((WebException)e.Error);
 
 			if (failed && RetryCount > 0)
@@ -71,10 +76,10 @@ namespace Networking
 			{
 				// Only successful downloads are cached, so an error result never overwrites a
 				// cached entry.
-				if (useCacheSystem && e.Error == null)
+				if (useCacheSystem && error == null)
 					Singleton<CacheSystem>.Instance.Write(URI, e.Result);
 
-				OnGetCompleted(new GetCompletedEventArgs(ID, e.Error == null ? e.Result : null, e.Error == null ? null : (WebException)e.Error, URI));
+				OnGetCompleted(new GetCompletedEventArgs(ID, error == null ? e.Result : null, error, URI));
 			}
 		}
 	}

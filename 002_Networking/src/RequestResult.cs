@@ -71,20 +71,20 @@ namespace Networking
 		}
 
 		/// <summary>
-		/// Cancel is read before the caller's handler runs, so a flag set in the handler takes
-		/// effect on the next progress event.
+		/// Cancel is read after the caller's handler runs, so a flag set in the handler cancels the
+		/// transfer.
 		/// </summary>
 		private void Request_ProgressChanged(ProgressChangedEventArgs e)
 		{
-			if (e.Cancel)
-				Cancel();
-
 			progressChangedEvent = e;
 
 			// In single-threaded mode callbacks are not raised here; the event is only stored for
 			// later delivery.
 			if (!Singleton<WebRequest>.Instance.SingleThreadedCallback && progressChanged != null)
 				progressChanged(progressChangedEvent);
+
+			if (e.Cancel)
+				Cancel();
 		}
 
 		private void Request_Failed(FailedEventArgs e)
@@ -124,6 +124,8 @@ namespace Networking
 			ProgressChangedEventArgs progress = System.Threading.Interlocked.Exchange(ref progressChangedEvent, null);
 			if (progress != null && progressChanged != null)
 				progressChanged(progress);
+			if (progress != null && progress.Cancel)
+				Cancel();
 
 			RequestEventArgs last = (RequestEventArgs)getCompletedEvent ?? (RequestEventArgs)sendCompletedEvent ?? failedEvent;
 			if (last is GetCompletedEventArgs && getCompleted != null)

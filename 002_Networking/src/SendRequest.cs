@@ -22,6 +22,9 @@ namespace Networking
 
 		~SendRequest()
 		{
+			// A request whose URI was refused in the constructor got no client.
+			if (Client == null)
+				return;
 			Client.UploadProgressChanged -= new UploadProgressChangedEventHandler(UploadProgressChanged);
 			Client.UploadDataCompleted -= new UploadDataCompletedEventHandler(UploadDataCompleted);
 		}

@@ -157,11 +157,13 @@ namespace Networking
 		}
 
 		/// <summary>
-		/// The network was reached when there is no error or the error carries the server's answer.
+		/// The network was reached when there is no error or the error carries the server's answer;
+		/// a cancelled request tells nothing about it.
 		/// </summary>
 		private void SetConnectionAvailable(RequestEventArgs e)
 		{
-			isConnectionAvailable = e.Error == null || e.Error.Response != null;
+			if (e.Error == null || e.Error.Status != WebExceptionStatus.RequestCanceled)
+				isConnectionAvailable = e.Error == null || e.Error.Response != null;
 			if (!singleThreadedCallback)
 				RaiseConnectionEvents();
 		}

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -24,6 +25,7 @@ public class NetworkingTests : IDisposable
 	string site = "http://127.0.0.1:" + FreePort() + "/";
 	byte[] body = new byte[100000];
 	int status = 200, hits;
+	ManualResetEventSlim rest = new ManualResetEventSlim(true);	// the body's first 1000 bytes go at once, the rest once set
 	byte[] posted;
 	string contentType;
 
@@ -38,7 +40,7 @@ public class NetworkingTests : IDisposable
 		CacheSystem.Instance.Portal = portal;
 	}
 
-	public void Dispose() { listener.Close(); }
+	public void Dispose() { listener.Close(); CultureInfo.DefaultThreadCurrentCulture = null; }
 
 	static int FreePort()
 	{
@@ -63,7 +65,9 @@ public class NetworkingTests : IDisposable
 				hits++;
 				c.Response.StatusCode = status;
 				c.Response.ContentLength64 = body.Length;
-				c.Response.OutputStream.Write(body, 0, body.Length);
+				c.Response.OutputStream.Write(body, 0, 1000);
+				rest.Wait();
+				c.Response.OutputStream.Write(body, 1000, body.Length - 1000);
 				c.Response.Close();
 			}
 		}
@@ -111,6 +115,7 @@ public class NetworkingTests : IDisposable
 	public void SingleThreadedModeWaitsForUpdateAndSecondGetComesFromCache()
 	{
 		WebRequest.Instance.SingleThreadedCallback = true;
+		CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("ko-KR");	// local time "2026. 12. 14. 오후 4:12:20"
 		byte[] first = null, second = null;
 		WebRequest.Instance.AsyncGet(site + "cached").GetCompleted += e => first = e.Data;
 		WaitFor(() => portal.Writes == 1);
@@ -123,6 +128,35 @@ public class NetworkingTests : IDisposable
 		WaitFor(() => { WebRequest.Instance.Update(); return second != null; });
 		Assert.Equal(body, second);
 		Assert.Equal(1, hits);
+	}
+
+	[Fact]
+	public void CancelSetInAProgressHandlerCancelsTheDownloadAndLosesNoConnection()
+	{
+		WebRequest.Instance.SingleThreadedCallback = true;
+		int lost = 0;
+		ConnectionLostEventHandler onLost = e => lost++;
+		WebRequest.Instance.ConnectionLost += onLost;
+		rest.Reset();
+		bool asked = false;
+		GetCompletedEventArgs got = null;
+		RequestResult get = WebRequest.Instance.AsyncGet(site + "cancel");
+		get.ProgressChanged += e => e.Cancel = asked = true;
+		get.GetCompleted += e => got = e;
+		WaitFor(() => { WebRequest.Instance.Update(); if (asked) rest.Set(); return got != null; });
+		WebRequest.Instance.Update();
+		WebRequest.Instance.ConnectionLost -= onLost;
+		Assert.Equal(WebExceptionStatus.RequestCanceled, got.Error.Status);
+		Assert.Equal(0, lost);
+	}
+
+	[Fact]
+	public void RelativeUrlIsRefusedAtOnceAndLeavesNothingToFailLater()
+	{
+		Assert.Throws<UriFormatException>(() => WebRequest.Instance.AsyncGet("songs/a.mid"));
+		Assert.Throws<UriFormatException>(() => WebRequest.Instance.AsyncSend("songs/a", new byte[1]));
+		GC.Collect();
+		GC.WaitForPendingFinalizers();	// the refused requests are finalized here
 	}
 
 	[Fact]
