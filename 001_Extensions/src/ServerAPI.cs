@@ -121,7 +121,7 @@ class ServerAPI : MonoBehaviourSingleton<ServerAPI>
         RequestResult RResult = WebRequest.Instance.AsyncSend(Constants.Site + BaseURL + URL, Encoding.UTF8.GetBytes(data.ToString()), headers, TryCount);
 
         RResult.Failed += JSONRequestFailed;
-        RResult.GetCompleted += JSONRequestGetCompleted;
+        RResult.SendCompleted += JSONRequestSendCompleted;
 
         jsonRequests[RResult.ID] = new RequestCallback<JSONNode>(RResult.ID, OnComplete, OnFailed);
         return RResult.ID;
@@ -156,6 +156,12 @@ class ServerAPI : MonoBehaviourSingleton<ServerAPI>
         jsonRequests.Remove(e.ID);
     }
 
+    private void JSONRequestSendCompleted(SendCompletedEventArgs e)
+    {
+        jsonRequests[e.ID].OnComplete(ParseData(e.Data));
+        jsonRequests.Remove(e.ID);
+    }
+
     JSONNode ParseData(byte[] Data)
     {
         return JSONNode.Parse(Encoding.UTF8.GetString(Data).Replace("null", string.Empty));
@@ -166,9 +172,12 @@ class ServerAPI : MonoBehaviourSingleton<ServerAPI>
     public void RegisterUser(string Username, string Password, string Email, Action<JSONNode> OnComplete, Action<string> OnFailed = null)
     {
         // The password goes in the POST body, with the fields the WWWNetworking path sends, not in the URL.
-        JSONNode data = JSONNode.Parse(string.Format("{{\"UserName\":{0},\"Password\":{1},\"Email\":{2},\"ID\":{3}}}", (JSONNode)(Username ?? string.Empty),
-                (JSONNode)(Password ?? string.Empty), (JSONNode)(Email ?? string.Empty), (JSONNode)SystemInfo.deviceUniqueIdentifier));
-        AddJSONRequestPost("account/registeruser/", (JSONClass)data,
+        JSONClass data = new JSONClass();
+        data.Add("UserName", Username ?? string.Empty);
+        data.Add("Password", Password ?? string.Empty);
+        data.Add("Email", Email ?? string.Empty);
+        data.Add("ID", SystemInfo.deviceUniqueIdentifier);
+        AddJSONRequestPost("account/registeruser/", data,
             (string s, JSONNode j) => { OnComplete(j); }, OnFailed);
     }
 
@@ -182,8 +191,10 @@ class ServerAPI : MonoBehaviourSingleton<ServerAPI>
     public void Login(string Username, string Password, Action<JSONNode> OnComplete, Action<string> OnFailed = null)
     {
         // The password goes in the POST body, not in the URL.
-        JSONNode data = JSONNode.Parse(string.Format("{{\"Username\":{0},\"Password\":{1}}}", (JSONNode)(Username ?? string.Empty), (JSONNode)(Password ?? string.Empty)));
-        AddJSONRequestPost("account/securelogin/", (JSONClass)data,
+        JSONClass data = new JSONClass();
+        data.Add("Username", Username ?? string.Empty);
+        data.Add("Password", Password ?? string.Empty);
+        AddJSONRequestPost("account/securelogin/", data,
             (string s, JSONNode j) => { OnComplete(j); }, OnFailed);
     }
 

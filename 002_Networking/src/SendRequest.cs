@@ -57,7 +57,7 @@ namespace Networking
 			if (failed)
 				OnSendFailed(new FailedEventArgs(ID, e.Error == null ? null : (WebException)e.Error, URI));
 			else
-				OnSendCompleted(new SendCompletedEventArgs(ID, e.Error == null ? null : (WebException)e.Error, URI));
+				OnSendCompleted(new SendCompletedEventArgs(ID, e.Error == null ? e.Result : null, e.Error == null ? null : (WebException)e.Error, URI));
 		}
 	}
 }

@@ -1,6 +1,7 @@
 // Small replacement of the SimpleJSON parser, written from the callers: JSONNode (indexers, AsInt,
 // AsBool, AsFloat, Count, Parse, string conversions, == null for a missing key or a JSON null) and
-// JSONClass. A missing key reads as a node whose string is null; a JSON null keeps the text "null".
+// JSONClass (with Add, for a POST body). A missing key reads as a node whose string is null; a JSON
+// null keeps the text "null".
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -152,6 +153,7 @@ namespace SimpleJSON
 		public override JSONNode this[string aKey] { get { int k = items.FindLastIndex(p => p.Key == aKey); return k < 0 ? new JSONNode() : items[k].Value; } }
 		public override JSONNode this[int aIndex] { get { return aIndex >= 0 && aIndex < items.Count ? items[aIndex].Value : new JSONNode(); } }
 		public override int Count { get { return items.Count; } }
+		public void Add(string aKey, JSONNode aItem) { items.Add(new KeyValuePair<string, JSONNode>(aKey, aItem)); }
 		protected override bool IsNull { get { return false; } }
 		public override string ToString() { return "{" + string.Join(",", items.Select(p => Quote(p.Key) + ":" + p.Value.ToString())) + "}"; }
 	}

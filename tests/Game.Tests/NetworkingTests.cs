@@ -109,6 +109,7 @@ public class NetworkingTests : IDisposable
 		Assert.Null(sent.Error);
 		Assert.Equal(new byte[] { 1, 2, 3 }, posted);
 		Assert.Equal("application/json", contentType);
+		Assert.Equal(body, sent.Data);	// the server's reply
 	}
 
 	[Fact]
