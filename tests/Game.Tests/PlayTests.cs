@@ -28,6 +28,15 @@ public class PlayTests : GameTest
 
     Player Sara { get { return Server.Devices["seed-device-sara"]; } }
 
+    // A server that takes the connection and never answers, as the game's address.
+    static TcpListener Silent()
+    {
+        TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+        silent.Start();
+        Address("http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/v1/");
+        return silent;
+    }
+
     // Sara logged in, the song book loaded and the song picked as the song book's popups leave it.
     void PickSong(int id, DifficultyLevel level)
     {
@@ -311,9 +320,7 @@ public class PlayTests : GameTest
     {
         PickSong(1, DifficultyLevel.Hard);
         MidiPlayer player = Scene();
-        TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
-        silent.Start();
-        Address("http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/v1/");
+        TcpListener silent = Silent();
         PlayAll(player);
         Assert.True(player.GameFinished);
         EngineHost.Frames(29 * 60);
@@ -331,9 +338,7 @@ public class PlayTests : GameTest
     {
         PickSong(1, DifficultyLevel.Hard);
         MidiPlayer player = Scene();
-        TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
-        silent.Start();
-        Address("http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/v1/");
+        TcpListener silent = Silent();
         PlayAll(player);
         ScoreSystem.GamePlayTimeHint.OnPauseButtonClick();
         global::Popup.CurrentPopup.GetComponent<PauseMenu>().OnExitToMenu();
