@@ -11,9 +11,9 @@ namespace Networking
 	internal abstract class Request
 	{
 		private WebClient client = null;
-		private Uri uRI;
+		private Uri uri;
 		private int retryCount;
-		private string iD;
+		private string id;
 		private Dictionary<string, string> headers;
 		private ProgressChangedEventHandler progressChanged;
 		private FailedEventHandler failed;
@@ -22,8 +22,8 @@ namespace Networking
 
 		public Request(string URI, Dictionary<string, string> Headers, int TryCount)
 		{
-			iD = Utilites.NewID;
-			uRI = new Uri(URI);
+			id = Utilites.NewID;
+			uri = new Uri(URI);
 			// TryCount counts every attempt, so TryCount 3 gives two retries.
 			retryCount = TryCount - 1;
 			headers = Headers;
@@ -34,7 +34,7 @@ namespace Networking
 
 		public string ID
 		{
-			get { return iD; }
+			get { return id; }
 		}
 
 		protected WebClient Client
@@ -44,7 +44,7 @@ namespace Networking
 
 		public Uri URI
 		{
-			get { return uRI; }
+			get { return uri; }
 		}
 
 		public int RetryCount

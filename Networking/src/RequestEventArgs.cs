@@ -8,14 +8,14 @@ namespace Networking
 	/// </summary>
 	public class RequestEventArgs : NetworkingEventArgs
 	{
-		private string iD;
-		private Uri uRI;
+		private string id;
+		private Uri uri;
 		private WebException error;
 
 		internal RequestEventArgs(string ID, Uri URI) : base()
 		{
-			iD = ID;
-			uRI = URI;
+			id = ID;
+			uri = URI;
 		}
 
 		/// <summary>
@@ -28,12 +28,12 @@ namespace Networking
 
 		public string ID
 		{
-			get { return iD; }
+			get { return id; }
 		}
 
 		public Uri URI
 		{
-			get { return uRI; }
+			get { return uri; }
 		}
 
 		public WebException Error
