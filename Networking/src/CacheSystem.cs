@@ -35,8 +35,8 @@ namespace Networking
 			// Entry layout: 4-byte length N, then N data bytes, then the write time as ASCII text in
 			// the round-trip ("o") form. For 10 bytes of data the time text starts at offset 14.
 			byte[] cachedData = portal.Read(name);
-			int dataStart = BitConverter.ToInt32(cachedData, 0);
-			int timeStart = 4 + dataStart;
+			int dataLength = BitConverter.ToInt32(cachedData, 0);
+			int timeStart = 4 + dataLength;
 			DateTime time;
 			bool timeRead = DateTime.TryParseExact(Encoding.ASCII.GetString(cachedData, timeStart, cachedData.Length - timeStart), "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out time);
 
@@ -45,8 +45,8 @@ namespace Networking
 			if (!timeRead || (DateTime.Now - time).TotalSeconds >= 60)
 				return false;
 
-			Data = new byte[dataStart];
-			for (int i = 0; i < dataStart; ++i)
+			Data = new byte[dataLength];
+			for (int i = 0; i < dataLength; ++i)
 				Data[i] = cachedData[i + 4];
 			return true;
 		}
@@ -59,17 +59,17 @@ namespace Networking
 			if (portal == null)
 				return;
 
-			byte[] dataStart = BitConverter.GetBytes(Data.Length);
-			byte[] timeStart = Encoding.ASCII.GetBytes(DateTime.Now.ToString("o", CultureInfo.InvariantCulture));
-			byte[] cache = new byte[dataStart.Length + Data.Length + timeStart.Length];
+			byte[] lengthBytes = BitConverter.GetBytes(Data.Length);
+			byte[] timeBytes = Encoding.ASCII.GetBytes(DateTime.Now.ToString("o", CultureInfo.InvariantCulture));
+			byte[] cache = new byte[lengthBytes.Length + Data.Length + timeBytes.Length];
 
 			int index = 0;
-			for (int i = 0; i < dataStart.Length; ++i)
-				cache[index++] = dataStart[i];
+			for (int i = 0; i < lengthBytes.Length; ++i)
+				cache[index++] = lengthBytes[i];
 			for (int i = 0; i < Data.Length; ++i)
 				cache[index++] = Data[i];
-			for (int i = 0; i < timeStart.Length; ++i)
-				cache[index++] = timeStart[i];
+			for (int i = 0; i < timeBytes.Length; ++i)
+				cache[index++] = timeBytes[i];
 
 			portal.Write(GetName(URI), cache);
 		}
