@@ -5,19 +5,13 @@ namespace Networking
 {
     public class GetCompletedEventArgs : RequestEventArgs
     {
-        // Fields
-
         private byte[] data;
-
-        // Constructors
 
         internal GetCompletedEventArgs(string ID, byte[] Data, WebException Error, Uri URI) : base(ID, Error, URI)
         {
             // The array is kept by reference, not copied.
             this.data = Data;
         }
-
-        // Properties
 
         public byte[] Data
         {
