@@ -18,7 +18,7 @@ namespace Networking
 			totalBytesToTransfer = TotalBytesToTransfer;
 			// Ratio from 0 to 1, not a percent. When the total is unknown (-1) or 0, the value is
 			// negative, infinite or NaN.
-			percentage = (float)totalTransferedBytes / (float)totalBytesToTransfer;
+			percentage = (float)totalTransferedBytes / totalBytesToTransfer;
 		}
 
 		public float Percentage

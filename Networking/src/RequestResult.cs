@@ -14,7 +14,7 @@ namespace Networking
 		private FailedEventHandler failed;
 		private GetCompletedEventHandler getCompleted;
 		private SendCompletedEventHandler sendCompleted;
-		private Uri uRI = null;
+		private Uri uri = null;
 		private ProgressChangedEventArgs progressChangedEvent = null;
 		private GetCompletedEventArgs getCompletedEvent = null;
 		private SendCompletedEventArgs sendCompletedEvent = null;
@@ -27,7 +27,7 @@ namespace Networking
 		internal RequestResult(Request Request)
 		{
 			request = Request;
-			uRI = request.URI;
+			uri = request.URI;
 			request.ProgressChanged += new ProgressChangedEventHandler(Request_ProgressChanged);
 			request.GetCompleted += new GetCompletedEventHandler(Request_GetCompleted);
 			request.SendCompleted += new SendCompletedEventHandler(Request_SendCompleted);
@@ -127,7 +127,7 @@ namespace Networking
 			if (progress != null && progress.Cancel)
 				Cancel();
 
-			RequestEventArgs last = (RequestEventArgs)getCompletedEvent ?? (RequestEventArgs)sendCompletedEvent ?? failedEvent;
+			RequestEventArgs last = getCompletedEvent ?? (RequestEventArgs)sendCompletedEvent ?? failedEvent;
 			if (last is GetCompletedEventArgs && getCompleted != null)
 				getCompleted((GetCompletedEventArgs)last);
 			else if (last is SendCompletedEventArgs && sendCompleted != null)
