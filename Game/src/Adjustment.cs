@@ -5,7 +5,7 @@ class Adjustment : Popup {
 	public Image SoundBtn;
 	bool changeSoundState = false;
 	/// <summary>
-	/// Indexed by IsMuteMainSong: 0 picks "SoundOff", 1 picks "SoundOn", so the flag must stay 0 or
+	/// Indexed by IsMainSongOn: 0 picks "SoundOff", 1 picks "SoundOn", so the flag must stay 0 or
 	/// 1.
 	/// </summary>
 	Sprite[] soundSprites = new Sprite[2];
@@ -14,9 +14,8 @@ class Adjustment : Popup {
 	{
 		soundSprites[0] =ResourcesManager.GetSprite("SoundOff");
 		soundSprites[1] = ResourcesManager.GetSprite("SoundOn");
-		SoundBtn.sprite = soundSprites[PlayTimeData.IsMuteMainSong];
-		// Despite the name, a value of 1 means music is on.
-		if(PlayTimeData.IsMuteMainSong == 1)
+		SoundBtn.sprite = soundSprites[PlayTimeData.IsMainSongOn];
+		if(PlayTimeData.IsMainSongOn == 1)
 		{
 			MonoBehaviourSingleton<SoundManager>.Instance.PlaySound(Sound.MainTheme, true);
 		}
@@ -24,17 +23,17 @@ class Adjustment : Popup {
 	
 	public void OnSoundClick()
 	{
-		if(PlayTimeData.IsMuteMainSong == 1)
+		if(PlayTimeData.IsMainSongOn == 1)
 		{
-			PlayTimeData.IsMuteMainSong = 0;
+			PlayTimeData.IsMainSongOn = 0;
 			MonoBehaviourSingleton<SoundManager>.Instance.StopSound(Sound.MainTheme);
 		}
 		else
 		{
-			PlayTimeData.IsMuteMainSong = 1;
+			PlayTimeData.IsMainSongOn = 1;
 			MonoBehaviourSingleton<SoundManager>.Instance.PlaySound(Sound.MainTheme, false);
 		}
-		SoundBtn.sprite = soundSprites[PlayTimeData.IsMuteMainSong];
+		SoundBtn.sprite = soundSprites[PlayTimeData.IsMainSongOn];
 		changeSoundState = true;
 		SaveSoundState();
 	}
@@ -43,7 +42,7 @@ class Adjustment : Popup {
 		if(changeSoundState)
 		{
 			// Persisted under "isMute" with the same 1-means-on value.
-			PlayerPrefs.SetInt("isMute", PlayTimeData.IsMuteMainSong);
+			PlayerPrefs.SetInt("isMute", PlayTimeData.IsMainSongOn);
 			PlayerPrefs.Save();
 		}
 	}

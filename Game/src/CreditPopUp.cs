@@ -12,7 +12,7 @@ class CreditPopUp : Popup {
 	// Use this for initialization
 	void Start () {
 		// Music is swapped only when the main theme is on (value 1).
-		if(PlayTimeData.IsMuteMainSong == 1)
+		if(PlayTimeData.IsMainSongOn == 1)
 		{
 			MonoBehaviourSingleton<SoundManager>.Instance.StopSound(Sound.MainTheme);
 			MonoBehaviourSingleton<SoundManager>.Instance.PlaySound(Sound.Credits, false);
@@ -21,7 +21,7 @@ class CreditPopUp : Popup {
 	}
 	public override void Close()
 	{
-		if(PlayTimeData.IsMuteMainSong == 1)
+		if(PlayTimeData.IsMainSongOn == 1)
 		{
 			MonoBehaviourSingleton<SoundManager>.Instance.StopSound(Sound.Credits);
 			MonoBehaviourSingleton<SoundManager>.Instance.PlaySound(Sound.MainTheme, false);

@@ -20,7 +20,7 @@ public class MainMenuScene : MonoBehaviour
     public Text Conversation;
 
     /// <summary>
-    /// Index 0 is the sound-off sprite and index 1 sound-on, so IsMuteMainSong (0 or 1) picks the
+    /// Index 0 is the sound-off sprite and index 1 sound-on, so IsMainSongOn (0 or 1) picks the
     /// sprite; 1 means the theme plays.
     /// </summary>
     private Sprite[] soundSprites = new Sprite[2];
@@ -34,7 +34,7 @@ public class MainMenuScene : MonoBehaviour
 
         soundSprites[0] = ResourcesManager.GetSprite("SoundOff");
         soundSprites[1] = ResourcesManager.GetSprite("SoundOn");
-        SoundBtn.sprite = soundSprites[PlayTimeData.IsMuteMainSong];
+        SoundBtn.sprite = soundSprites[PlayTimeData.IsMainSongOn];
 
         LayoutController.LoadNewScene(SceneState.MainMenu, gameObject);
 
@@ -52,7 +52,7 @@ public class MainMenuScene : MonoBehaviour
             MonoBehaviourSingleton<LoadManager>.Instance.LoadSongBookContent();
         }
 
-        if (PlayTimeData.IsMuteMainSong == 1)
+        if (PlayTimeData.IsMainSongOn == 1)
         {
             MonoBehaviourSingleton<SoundManager>.Instance.PlaySound(Sound.MainTheme, true);
         }
@@ -156,18 +156,18 @@ public class MainMenuScene : MonoBehaviour
     {
         // Flips between 1 (playing) and 0 (stopped); the sprite and the saved value follow the new
         // state.
-        if (PlayTimeData.IsMuteMainSong == 1)
+        if (PlayTimeData.IsMainSongOn == 1)
         {
-            PlayTimeData.IsMuteMainSong = 0;
+            PlayTimeData.IsMainSongOn = 0;
             MonoBehaviourSingleton<SoundManager>.Instance.StopSound(Sound.MainTheme);
         }
         else
         {
-            PlayTimeData.IsMuteMainSong = 1;
+            PlayTimeData.IsMainSongOn = 1;
             MonoBehaviourSingleton<SoundManager>.Instance.PlaySound(Sound.MainTheme, false);
         }
 
-        SoundBtn.sprite = soundSprites[PlayTimeData.IsMuteMainSong];
+        SoundBtn.sprite = soundSprites[PlayTimeData.IsMainSongOn];
         changeSoundState = true;
         SaveSoundState();
     }
@@ -180,7 +180,7 @@ public class MainMenuScene : MonoBehaviour
         if (changeSoundState)
         {
             // Saved under "isMute" with the same 0/1 meaning, where 1 means sound on.
-            PlayerPrefs.SetInt("isMute", PlayTimeData.IsMuteMainSong);
+            PlayerPrefs.SetInt("isMute", PlayTimeData.IsMainSongOn);
             PlayerPrefs.Save();
         }
     }

@@ -33,7 +33,7 @@ internal class NicknamePopup : Popup
             this.pickedName = true;
         }
 
-        if (PlayTimeData.IsMuteMainSong == 1)
+        if (PlayTimeData.IsMainSongOn == 1)
         {
             MonoBehaviourSingleton<SoundManager>.Instance.PlaySound(Sound.MainTheme, true);
         }

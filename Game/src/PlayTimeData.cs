@@ -123,7 +123,7 @@ static class PlayTimeData
     public static DownloadVersionStatus NewVersionDownloadStatus = DownloadVersionStatus.NoDownload; /*!< The status of downloading a new version. */
     #endregion
 
-    public static int IsMuteMainSong = 1;
+    public static int IsMainSongOn = 1;
 
     public static bool IsInRealMoneyPopup = false;
 

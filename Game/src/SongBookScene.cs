@@ -22,7 +22,7 @@ class SongBookScene : MonoBehaviour
 
     void Start()
     {
-        if (PlayTimeData.IsMuteMainSong == 1)
+        if (PlayTimeData.IsMainSongOn == 1)
         {
             MonoBehaviourSingleton<SoundManager>.Instance.PlaySound(Sound.MainTheme, false);
         }

@@ -44,7 +44,7 @@ class StartUpScene : MonoBehaviour
         ShowDownlaodMenu();
         if (PlayerPrefs.HasKey("isMute"))
         {
-            PlayTimeData.IsMuteMainSong = PlayerPrefs.GetInt("isMute");
+            PlayTimeData.IsMainSongOn = PlayerPrefs.GetInt("isMute");
         }
 
         if (PlayerPrefs.HasKey("seenMessages"))
@@ -315,7 +315,7 @@ class StartUpScene : MonoBehaviour
                 // The stored prefs are wiped, then the three locally kept values read in Start are
                 // written back, so only they outlast a successful login.
                 PlayerPrefs.DeleteAll();
-                PlayerPrefs.SetInt("isMute", PlayTimeData.IsMuteMainSong);
+                PlayerPrefs.SetInt("isMute", PlayTimeData.IsMainSongOn);
                 PlayerPrefs.SetString("seenMessages", seenMessages);
                 PlayerPrefs.SetInt("canChangeName", canChangeName);
                 PlayerInfo.SetInfo(data["Data"]);

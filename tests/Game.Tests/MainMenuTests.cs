@@ -10,7 +10,7 @@ public class MainMenuTests : GameTest
     // What a new run of the app starts with: the popups of its scenes, the music on and no game's XP.
     static void Popups()
     {
-        PlayTimeData.IsMuteMainSong = 1;
+        PlayTimeData.IsMainSongOn = 1;
         ScoreSystem.Reset();
         Popup<InfoPopUp>("InfoPopup");
         Popup<ErrorPopUp>("ErrorPopup");
