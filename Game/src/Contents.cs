@@ -1040,11 +1040,11 @@ class Contents : MonoBehaviourSingleton <Contents>
 	{
 		CategoryNode category = categoryList [1];
 		/// adding intro 
-		categorySongList.Add (-1 * 100); 
+		categorySongList.Add (UIConstants.CategoryMultiplier); 
 		
 		category.StartIndex = categorySongList.Count;
 		if (category.items.Count == 0) {
-			categorySongList.Add (-2);
+			categorySongList.Add (UIConstants.NoItem);
 			category.ItemCount = 1;
 		} else {
 			category.ItemCount = category.items.Count;
@@ -1151,10 +1151,10 @@ class Contents : MonoBehaviourSingleton <Contents>
 		// My Songs, handled by OfflineInitializeCategory.
 		for (i = 0; i < categoryListOrder.Count - 1; i++) {
 			tempoCat = categoryList [categoryListOrder [i]];
-			categorySongList.Add (-1 * 100 * categoryListOrder [i]);
+			categorySongList.Add (UIConstants.CategoryMultiplier * categoryListOrder [i]);
 			tempoCat.StartIndex = categorySongList.Count;
 			if (tempoCat.items.Count == 0) {
-				categorySongList.Add (-2);
+				categorySongList.Add (UIConstants.NoItem);
 				tempoCat.ItemCount = 1;
 			} else {
 				tempoCat.ItemCount = tempoCat.items.Count;
@@ -1170,7 +1170,7 @@ class Contents : MonoBehaviourSingleton <Contents>
 		
 		if (!PlayerInfo.OfflineMode) {
 			tempoCat = categoryList [categoryListOrder [categoryListOrder.Count - 1]];
-			categorySongList.Add (-1 * 100 * categoryListOrder [categoryListOrder.Count - 1]);
+			categorySongList.Add (UIConstants.CategoryMultiplier * categoryListOrder [categoryListOrder.Count - 1]);
 			tempoCat.StartIndex = categorySongList.Count;
 			tempoCat.ItemCount = songList.Count;
 			
@@ -1189,8 +1189,8 @@ class Contents : MonoBehaviourSingleton <Contents>
 	{
 		int i = 0;
 		int j = 0;
-		int last = 0;
-		int tempo = 0;
+		int categoryId = 0;
+		int songId = 0;
 		/// If offline mode
 		
 		if (PlayerInfo.OfflineMode) {
@@ -1207,15 +1207,15 @@ class Contents : MonoBehaviourSingleton <Contents>
 			for (i = 0; info["Data"][i] != null; i++) {
 				
 				SongNode node = new SongNode (info ["Data"] [i]);
-				tempo = info ["Data"] [i] ["Id"].AsInt;
+				songId = info ["Data"] [i] ["Id"].AsInt;
 				
 				// Loops until the category array runs out. A song in the new-songs category is
 				// flagged new, even if it belongs to other categories too.
 				for (j = 0; info ["Data"] [i] ["SongCategoryId"] [j] != null; j++) {
-					last = info ["Data"] [i] ["SongCategoryId"] [j].AsInt;
-					categoryList [last].items.Add (tempo);
+					categoryId = info ["Data"] [i] ["SongCategoryId"] [j].AsInt;
+					categoryList [categoryId].items.Add (songId);
 					
-					if (last == newCategoryID) {
+					if (categoryId == newCategoryID) {
 						node.SetNew (true);
 					}
 				}
@@ -1223,12 +1223,12 @@ class Contents : MonoBehaviourSingleton <Contents>
 				// A paid song above the player's level is neither purchasable nor free.
 				// UpdatePurchasableSongs adds it to unPurchasedSongs once the level is reached.
 				if (node.Price > 0 && node.Level <= PlayerInfo.Level) {
-					unPurchasedSongs.Add (tempo, true);
+					unPurchasedSongs.Add (songId, true);
 				} else if (node.Price == 0) {
-					categoryList [freeCategoryID].items.Add (tempo);
+					categoryList [freeCategoryID].items.Add (songId);
 				}
 				
-				songList.Add (tempo, node);
+				songList.Add (songId, node);
 			}
 		}
 	}
@@ -1260,18 +1260,17 @@ class Contents : MonoBehaviourSingleton <Contents>
 		
 		if (info ["Data"] != null) {
 			for (i = 0; info["Data"][i] != null; i++) {	
-				JSONNode temp = info ["Data"] [i];
-				id = temp ["SongId"].AsInt;
+				JSONNode row = info ["Data"] [i];
+				id = row ["SongId"].AsInt;
 				if (songList.ContainsKey (id)) { 	
-					songList [id].SetPlayedInfo (temp);
+					songList [id].SetPlayedInfo (row);
 					categoryList [categoryListOrder [0]].items.Add (id);
 					RemoveFromUnpurchasedSongs (id);
 					
 					// When signIn is true, save slots are not rewritten. The slot index follows
 					// the server row, not the song id.
 					if (!signIn) {
-						string hold = songList [id].GetInfoAsString ();
-						PlayerPrefs.SetString ("Song" + i, hold);
+						PlayerPrefs.SetString ("Song" + i, songList [id].GetInfoAsString ());
 					}
 					AddTotalGatheredStars(songList[id].GetTotalStarCount());
 				}
@@ -1331,8 +1330,8 @@ class Contents : MonoBehaviourSingleton <Contents>
 	
 	public void UpdateScreenInLoadingNewCategory (int start, int end, int newItemCount)
 	{
-		if (menuList [1] != null) {
-			menuList [1].GetComponent <VerticalInfiniteScrollList>().UpdateIndices (start, end, newItemCount);
+		if (menuList [(int)Menu.SongMenu] != null) {
+			menuList [(int)Menu.SongMenu].GetComponent <VerticalInfiniteScrollList>().UpdateIndices (start, end, newItemCount);
 		
 		}
 	}
@@ -1353,7 +1352,7 @@ class Contents : MonoBehaviourSingleton <Contents>
 		
 		index = categoryList [catIndex].StartIndex;
 		if (categoryList [catIndex].ItemCount == 1) {
-			if (categorySongList [index] == -2 || categorySongList [index] == -1) {
+			if (categorySongList [index] == UIConstants.NoItem || categorySongList [index] == UIConstants.IsLoadingItem) {
 				fill = true;
 			} else {
 				fill = false;
@@ -1376,9 +1375,9 @@ class Contents : MonoBehaviourSingleton <Contents>
 				count++;
 			}
 			categoryList [catIndex].ItemCount = categoryList [catIndex].ItemCount + count;
-		} else if (categorySongList [index] == -1){
+		} else if (categorySongList [index] == UIConstants.IsLoadingItem){
 			categoryList [catIndex].ItemCount = 1;
-			categorySongList [index] = -2;
+			categorySongList [index] = UIConstants.NoItem;
 
 		}
 		if (count > 0) {
@@ -1438,7 +1437,7 @@ class Contents : MonoBehaviourSingleton <Contents>
 			categorySongList.RemoveAt (first);
 		}
 		categoryList [catIndex].ItemCount = 1;
-		categorySongList [first] = -2;
+		categorySongList [first] = UIConstants.NoItem;
 		
 		if (end > 0) {
 			UpdateListIndicesLoadingNewCategory (categoryList [catIndex].StartIndex, -end);
@@ -1494,9 +1493,9 @@ class Contents : MonoBehaviourSingleton <Contents>
 			
 			int specificCategory = categorySongList [index];
 			/// In this case , item is a title button
-			if (specificCategory < -2) {
+			if (specificCategory < UIConstants.NoItem) {
 				listInfo.currentIndex = 0;
-				listInfo.currentCategory = specificCategory / -100;
+				listInfo.currentCategory = specificCategory / UIConstants.CategoryMultiplier;
 				return;
 			}
 			
@@ -1524,16 +1523,15 @@ class Contents : MonoBehaviourSingleton <Contents>
 	/// <param name="type">Type.</param>
 	public GameObject BuildPrefab (PrefabType type, float width = 0, float height = 0)
 	{
-		GameObject obj;
 		/// Instantiate
-		obj = (GameObject)Instantiate (prefabList [(int)type]);
+		GameObject clone = Instantiate (prefabList [(int)type]);
 		if (width > 0) {
-			JustifyObjectSizeFromWidth (obj, width);
+			JustifyObjectSizeFromWidth (clone, width);
 		} else {
-			JustifyObjectSizeFromHeight (obj, height);
+			JustifyObjectSizeFromHeight (clone, height);
 		}
 		
-		return (obj);
+		return (clone);
 		
 	}
 	
@@ -1567,10 +1565,9 @@ class Contents : MonoBehaviourSingleton <Contents>
 			return (ret);
 		case Menu.MoneyPackMenu:
 			GameObject ret2 = BuildPrefab (PrefabType.CategoryButton, 0, listInfo.listHeight - (2 * listInfo.padding));
-			CategoryButtonContent node1 = ret2.GetComponent <CategoryButtonContent> ();
+			CategoryButtonContent moneyPackButton = ret2.GetComponent <CategoryButtonContent> ();
 			// The money pack button is given the menu's ancestor three levels up.
-			Transform tr = menuList [5].transform.parent.parent.parent;
-			node1.SetInfo (key, tr.gameObject);
+			moneyPackButton.SetInfo (key, menuList [(int)Menu.MoneyPackMenu].transform.parent.parent.parent.gameObject);
 			
 			return (ret2);
 		case Menu.DaillyChallengeMenu:
@@ -1633,13 +1630,13 @@ class Contents : MonoBehaviourSingleton <Contents>
 			int category = 0;
 			// Song menu keys are split into categories: anything below -2 is a category header, -2
 			// is the empty placeholder, -1 is loading, and everything else is a song id.
-			if (key < -2) {
-				category = -1 * 100;
+			if (key < UIConstants.NoItem) {
+				category = UIConstants.CategoryMultiplier;
 			} else {
 				category = key;
 			}
 			switch (category) {
-			case -1 * 100:
+			case UIConstants.CategoryMultiplier:
 				
 				TitleButtonContent tempoCat = GetTitleButtonFromRepository();
 				
@@ -1660,11 +1657,11 @@ class Contents : MonoBehaviourSingleton <Contents>
 				
 				// key / -100 recovers the category id from the header value. For example, -500
 				// gives 5.
-				tempoCat.SetInfo (categoryList [key / -100].Name, key);
+				tempoCat.SetInfo (categoryList [key / UIConstants.CategoryMultiplier].Name, key);
 				listInfo.TemproryPadding = PrefabType.TitleButton;
 				break;	
 			
-			case -2:
+			case UIConstants.NoItem:
 				
 				ButtonContent noItem = GetNoItemFromRepositpry();
 				
@@ -1686,7 +1683,7 @@ class Contents : MonoBehaviourSingleton <Contents>
 				listInfo.TemproryPadding = PrefabType.NoItem;
 				break;
 			
-			case -1:
+			case UIConstants.IsLoadingItem:
 				
 				TitleButtonContent loading = GetTitleButtonFromRepository();
 				
@@ -1705,7 +1702,7 @@ class Contents : MonoBehaviourSingleton <Contents>
 					AdjustPrefab (retob, listInfo.listWidth);
 				}
 				
-				loading.SetInfo (GetCategoryNameByID (key / -100), key);
+				loading.SetInfo (GetCategoryNameByID (key / UIConstants.CategoryMultiplier), key);
 				
 				loading.SetInfo ("در حال بارگذاری", key);
 				
@@ -1748,15 +1745,15 @@ class Contents : MonoBehaviourSingleton <Contents>
 		// achievement button.
 		case Menu.AchivementMenu:
 			TitleButtonContent tempoConent = null;
-			AchievementNode temp = Achievements.GetAchivementFromList (key);
+			AchievementNode achievement = Achievements.GetAchivementFromList (key);
 			GameObject Selected = null;
-			if (temp.Type == AchivementType.Daily) {
+			if (achievement.Type == AchivementType.Daily) {
 				Selected = BuildPrefab (PrefabType.TitleButton, listInfo.listWidth);
 				tempoConent = Selected.GetComponent <TitleButtonContent> ();
 				tempoConent.SetText (Language.GetSentence (Sentence.DailyAchievement));
 				listInfo.TemproryPadding = PrefabType.TitleButton;
 				
-			} else if (temp.Type == AchivementType.Regular) {
+			} else if (achievement.Type == AchivementType.Regular) {
 				Selected = BuildPrefab (PrefabType.TitleButton, listInfo.listWidth);
 				tempoConent = Selected.GetComponent <TitleButtonContent> ();
 				tempoConent.SetText (Language.GetSentence (Sentence.RegularAchievement));
@@ -1765,8 +1762,8 @@ class Contents : MonoBehaviourSingleton <Contents>
 			} else {
 				
 				Selected = BuildPrefab (PrefabType.AchivementButton, listInfo.itemWidth);
-				AchievementButtonContent obj = Selected.GetComponent <AchievementButtonContent> ();
-				obj.SetInfo (temp, key, menuList [(int)Menu.AchivementMenu]);
+				AchievementButtonContent achievementButton = Selected.GetComponent <AchievementButtonContent> ();
+				achievementButton.SetInfo (achievement, key, menuList [(int)Menu.AchivementMenu]);
 				listInfo.TemproryPadding = PrefabType.AchivementButton;
 			} 
 			return (Selected);
@@ -1818,21 +1815,21 @@ class Contents : MonoBehaviourSingleton <Contents>
 			
 		case Menu.DaillyChallengeMenu:
 			
-			DailyChallengeButtonContent obj = GetDailyChallengeItemFromRepositpry ();
+			DailyChallengeButtonContent challengeButton = GetDailyChallengeItemFromRepositpry ();
 			
-			if (obj == null) {
+			if (challengeButton == null) {
 				GameObject retOb = BuildPrefab (PrefabType.DailyChallengeButton, listInfo.itemWidth);
 				
-				obj = retOb.GetComponent <DailyChallengeButtonContent> ();
-				DailyChallengeListItems.Add (obj);
+				challengeButton = retOb.GetComponent <DailyChallengeButtonContent> ();
+				DailyChallengeListItems.Add (challengeButton);
 			} else {
-				AdjustPrefab (obj.gameObject, listInfo.itemWidth);
+				AdjustPrefab (challengeButton.gameObject, listInfo.itemWidth);
 			}
 			
-			obj.SetInfo ((key + 1).ToString (), dailyChallengeList [listInfo.currentCategory].Name (key), dailyChallengeList [listInfo.currentCategory].Score (key));
+			challengeButton.SetInfo ((key + 1).ToString (), dailyChallengeList [listInfo.currentCategory].Name (key), dailyChallengeList [listInfo.currentCategory].Score (key));
 			
 			listInfo.TemproryPadding = PrefabType.DailyChallengeButton;
-			return (obj.gameObject);
+			return (challengeButton.gameObject);
 		case Menu.SearchSongMenu:
 			SongButtonContent node = GetSongButtonFromRepository();
 			
@@ -1852,22 +1849,22 @@ class Contents : MonoBehaviourSingleton <Contents>
 			return (node.gameObject);
 		case Menu.SongMenu:
 			int category = 0;
-			if (key < -2) {
-				category = -1 * 100;
+			if (key < UIConstants.NoItem) {
+				category = UIConstants.CategoryMultiplier;
 			} else {
 				category = key;
 			}
 			switch (category) {
-			case -1 * 100:
+			case UIConstants.CategoryMultiplier:
 				ButtonContent best = item.GetComponent <ButtonContent> ();
 				if (best.Type == PrefabType.TitleButton) {
-					item.GetComponent <TitleButtonContent> ().SetInfo (categoryList [key / -100].Name, key);
+					item.GetComponent <TitleButtonContent> ().SetInfo (categoryList [key / UIConstants.CategoryMultiplier].Name, key);
 					listInfo.TemproryPadding = PrefabType.TitleButton;
 					return (item);
 				} else {
 					return (InstantiatePrefabs (key, listInfo));
 				}
-			case -2:
+			case UIConstants.NoItem:
 				ButtonContent noItem = item.GetComponent <ButtonContent> ();
 				if (noItem.Type == PrefabType.NoItem) {
 					listInfo.TemproryPadding = PrefabType.NoItem;
@@ -1876,7 +1873,7 @@ class Contents : MonoBehaviourSingleton <Contents>
 					return (InstantiatePrefabs (key, listInfo));
 				}
 			
-			case -1:
+			case UIConstants.IsLoadingItem:
 				ButtonContent loading = item.GetComponent <ButtonContent> ();
 				
 				if (loading.Type == PrefabType.TitleButton) {

@@ -81,13 +81,13 @@ internal static class Language
         switch (GameLanguage)
         {
             case LanguageType.Arabic:
-                return (ArrangeDirection) (LanguageDirection = ArrangeDirection.RightToLeft);
+                return (LanguageDirection = ArrangeDirection.RightToLeft);
 
             case LanguageType.English:
-                return (ArrangeDirection) (LanguageDirection = ArrangeDirection.LeftToRight);
+                return (LanguageDirection = ArrangeDirection.LeftToRight);
 
             case LanguageType.Persian:
-                return (ArrangeDirection) (LanguageDirection = ArrangeDirection.RightToLeft);
+                return (LanguageDirection = ArrangeDirection.RightToLeft);
         }
 
         return ArrangeDirection.RightToLeft;
