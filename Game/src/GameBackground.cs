@@ -23,23 +23,23 @@ public class GameBackground : MonoBehaviour
         transform.position = position;
 
 
-        GameObject temp = null;
+        GameObject element = null;
         float deg = 18f; // 각도 간격
 
         // Angles run from 0 to 342 in 18° steps, giving 20 elements around a full circle. The 350
         // limit stops before a duplicate at 360.
         for (float j = 0f; j < 350f; j += deg)
         {
-            temp = ResourcesManager.InstantiateFromPrefab("BackgroundElement");
-            temp.transform.position = position ;
-            temp.transform.parent = transform;
-            temp.transform.localEulerAngles = new Vector3(0f, 0f , j);
+            element = ResourcesManager.InstantiateFromPrefab("BackgroundElement");
+            element.transform.position = position ;
+            element.transform.parent = transform;
+            element.transform.localEulerAngles = new Vector3(0f, 0f , j);
 
-            SpriteRenderer tempSR = temp.GetComponent<SpriteRenderer>();
+            SpriteRenderer elementRenderer = element.GetComponent<SpriteRenderer>();
             // Only alpha changes, so the prefab's color is kept.
-            tempSR.color = new Color(tempSR.color.r, tempSR.color.g, tempSR.color.b, 0.5f);
+            elementRenderer.color = new Color(elementRenderer.color.r, elementRenderer.color.g, elementRenderer.color.b, 0.5f);
 
-            elements.Add(temp);
+            elements.Add(element);
         }
     }
 	

@@ -15,11 +15,11 @@ public class GameProgressBar : MonoBehaviour
         // its scale passes 1.
         if (bar.localScale.x <= 1f && PlayTimeData.TotalNotesCount != 0)
         {
-            float bumpscore = (float)ScoreSystem.TotalCreatedNoteCount / (float)PlayTimeData.TotalNotesCount;
-            float barscore = bumpscore - bar.transform.localScale.x;
+            float progress = (float)ScoreSystem.TotalCreatedNoteCount / (float)PlayTimeData.TotalNotesCount;
+            float gap = progress - bar.transform.localScale.x;
             // Eases a tenth of the gap per frame. For example, a ratio of 0.5 at scale 0.3 becomes
             // 0.32.
-            bar.transform.localScale = new Vector3(bar.transform.localScale.x + barscore / 10, bar.transform.localScale.y, 1);
+            bar.transform.localScale = new Vector3(bar.transform.localScale.x + gap / 10, bar.transform.localScale.y, 1);
 
 			// Keeps the head at the bar's scaled right edge, pulled back by 8% of the head's
 			// width.

@@ -5,11 +5,11 @@ using UnityEngine;
 /// </summary>
 public class HazyNumber {
 
-    private float aaa = 0;
+    private float quotient = 0;
 
-    private float bbb = 0;
+    private float remainder = 0;
 
-    private float ccc = 0;
+    private float divisor = 0;
 
     private int min = 0;
 
@@ -26,7 +26,7 @@ public class HazyNumber {
         max = maximum;
         // Integer Random.Range excludes max. With the (2, 3) used for stars, the divisor is always
         // 2.
-        ccc = Random.Range(min, max);
+        divisor = Random.Range(min, max);
     }
 
     /// <summary>
@@ -35,10 +35,10 @@ public class HazyNumber {
     public void Reset()
     {
             // resetting value
-            ccc = Random.Range(4, 19);
+            divisor = Random.Range(4, 19);
             // Reset always draws the divisor from 4..18, not from the instance's own min and max.
-            bbb = 0;
-            aaa = 0;
+            remainder = 0;
+            quotient = 0;
     }
 
     /// <summary>
@@ -47,14 +47,14 @@ public class HazyNumber {
     /// <param name="addNumber"></param>
     public void Add(int addNumber)
     {
-        float ddd = Random.Range(min, max);
+        float newDivisor = Random.Range(min, max);
         // The stored value plus addNumber is split again over a newly drawn divisor. Example: 17
         // with divisor 5 becomes quotient 3 and remainder 2.
-        float eee = ((aaa * ccc) + bbb + addNumber) / ddd;
-        float ffff = ((aaa * ccc) + bbb + addNumber) % ddd;
-        ccc = ddd;
-        aaa = (int)eee;
-        bbb = ffff;
+        float newQuotient = ((quotient * divisor) + remainder + addNumber) / newDivisor;
+        float newRemainder = ((quotient * divisor) + remainder + addNumber) % newDivisor;
+        divisor = newDivisor;
+        quotient = (int)newQuotient;
+        remainder = newRemainder;
     }
 
     /// <summary>
@@ -64,6 +64,6 @@ public class HazyNumber {
     public int GetNumber()
     {
         // Recombines the parts; this is the stored number.
-        return (int)((aaa * ccc) + bbb);
+        return (int)((quotient * divisor) + remainder);
     }
 }

@@ -43,7 +43,7 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
     float harmonyStartDelay;
     float maxTimeToWait = 0;
     bool enable = false;
-    int tryToCommit = 3;
+    int tryToCommit = Constants.CommitMaxTryCount;
     float passedTimeFromLastTouch;
     int LastPlayedGroupNoteCount = 0;
     bool LastGroupFullPlayed = false;
@@ -82,11 +82,11 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
     {
         if ( LightList.Count > 0 && LightList[0].Enabled == false)
         {
-            var tmp = LightList[0];
+            var pooled = LightList[0];
             LightList.RemoveAt(0);
-            tmp.Enabled = true;
-            LightList.Add(tmp); // 재할당
-            return tmp;
+            pooled.Enabled = true;
+            LightList.Add(pooled); // 재할당
+            return pooled;
         }
         else
         {
@@ -105,11 +105,11 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
     {
         if( DestroyAnimList.Count > 0 && DestroyAnimList[0].Enabled == false)
         {
-            var tmp = DestroyAnimList[0];
-            tmp.Reset(); // 애니 초기화
+            var pooled = DestroyAnimList[0];
+            pooled.Reset(); // 애니 초기화
             DestroyAnimList.RemoveAt(0);
-            DestroyAnimList.Add(tmp); // 재할당
-            return tmp;
+            DestroyAnimList.Add(pooled); // 재할당
+            return pooled;
         }
         else
         {
@@ -174,7 +174,7 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
         firstUpdate = true;
         startTime = 0;
         gameFinished = false;
-        tryToCommit = 3;
+        tryToCommit = Constants.CommitMaxTryCount;
         NoApplyForLateAnswer = false;
         SetStepTurn = false;
         maxTimeToWait =0;
@@ -284,7 +284,7 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
         // The game line sits at 1/2.7 of the visible world height. RangeCenter marks 1.5 units
         // either side of it, which is the band where the first group shines.
         Constants.GameLineYPosition = worldSize.y * 2 / 2.7f;
-        RangeCenter = new float[2] { Constants.GameLineYPosition - 1.5f, Constants.GameLineYPosition + 1.5f };
+        RangeCenter = new float[2] { Constants.GameLineYPosition - Constants.GameCorerctHitInterval, Constants.GameLineYPosition + Constants.GameCorerctHitInterval };
         
         SetStartSlowDown();
         PlayTimeData.NoteGroupStartY = PlayTimeData.ScreenTop;
@@ -332,7 +332,7 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
         }
         else
         {
-            maxTimeToWait = 1;
+            maxTimeToWait = Constants.TimeToWaitAfterPauseInGame;
         }
     }
     bool soundLoaded = false;
@@ -462,11 +462,10 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
                 ScoreSystem.Message(Message.Slower);
             }
             passedTimeFromLastTouch = 0;
-            int groupNoteCount = 0;
             // Touch x positions are sorted left to right before being matched against the group's
             // notes.
             touches.Sort();
-            groupNoteCount = FirstNotePlayerGroup.GetPlayableNoteCount();
+            int groupNoteCount = FirstNotePlayerGroup.GetPlayableNoteCount();
             LastPlayedGroupNoteCount = groupNoteCount;
 
             if (FirstNotePlayerGroup.Play(touches, true) == true)
@@ -583,10 +582,10 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
             {
                 if (PlayTimeData.PlayType == PlayType.Challenge)
                 {
-                    float now = FirstNotePlayerGroup.transform.position.y;
+                    float groupY = FirstNotePlayerGroup.transform.position.y;
                     // In the tutorial-start case the song halts entirely once the first group
                     // reaches the game line, and waits for the touch.
-                    if (StopAtSlowDownStart && now <= StartSlowDown)
+                    if (StopAtSlowDownStart && groupY <= StartSlowDown)
                     {
                         TempoUtility.Instance.Scale = 0;
                     }
@@ -596,7 +595,7 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
                         // stop line. With StopRange 1 and SlowDownDivision equal to the screen
                         // top, say 10, a group at y 3 gives (3-1)/10 = 0.2, and at y 1 it gives 0,
                         // a full stop.
-                        TempoUtility.Instance.Scale = now - StopRange <= StartSlowDown ? (now - StopRange) / SlowDownDivision : 1;
+                        TempoUtility.Instance.Scale = groupY - StopRange <= StartSlowDown ? (groupY - StopRange) / SlowDownDivision : 1;
                     }
                 }
                 if (AllowTouch)
@@ -651,11 +650,11 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
                     
                     if( currentWaitTime > LastWaitTime)
                     {
-                        ScoreSystem.GamePlayTimeHint.SetWaitTime(30f - currentWaitTime);
+                        ScoreSystem.GamePlayTimeHint.SetWaitTime(Constants.EndGameRequestTimeOut - currentWaitTime);
                     }
 
                     // After 30 seconds without a server answer, the player is offered a resubmit.
-                    if (gamefinishedExtra > 30f)
+                    if (gamefinishedExtra > Constants.EndGameRequestTimeOut)
                     {
                         extraCountAllow = false;
                         Popup.Show("TryToSubmitPopup");
@@ -761,7 +760,7 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
         {
             // The step call on this path ignores its result and goes straight on to show the
             // stored commit data.
-            NetworkRequestAPI.SetStep(3, (info) => { }, (error) => { });
+            NetworkRequestAPI.SetStep(Constants.Step_Registered, (info) => { }, (error) => { });
             DeployServerInfo(commitInfo);
         }
         else
@@ -777,7 +776,7 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
     public void TryAgain()
     {
         if(NoApplyForLateAnswer==false 
-            && gameFinished==true && gamefinishedExtra > 30f)  //check for late answers
+            && gameFinished==true && gamefinishedExtra > Constants.EndGameRequestTimeOut)  //check for late answers
         {
             ExtraCountAllow = true;
             SendCommitGame();
@@ -893,7 +892,7 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
                 {
                     if (LayoutController.CurrentScene == SceneState.Tutorial)
                     {
-                        LoadManager.Instance.CheckUserStep(3);
+                        LoadManager.Instance.CheckUserStep(Constants.Step_Registered);
                     }
                     else
                     {
@@ -907,7 +906,7 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
                 {
                     if (LayoutController.CurrentScene == SceneState.Tutorial)
                     {
-                        LoadManager.Instance.CheckUserStep(3);
+                        LoadManager.Instance.CheckUserStep(Constants.Step_Registered);
                     }
                     else
                     {
@@ -922,7 +921,7 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
                 {
                     if (LayoutController.CurrentScene == SceneState.Tutorial)
                     {
-                        LoadManager.Instance.CheckUserStep(3);
+                        LoadManager.Instance.CheckUserStep(Constants.Step_Registered);
                     }
                     else
                     {
@@ -952,8 +951,8 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
             {
                 commitInfo = info;
                 SetStepTurn = true;
-                tryToCommit = 3;
-                NetworkRequestAPI.SetStep(3, OnCompleteSetStep, OnFailedSetStep);
+                tryToCommit = Constants.CommitMaxTryCount;
+                NetworkRequestAPI.SetStep(Constants.Step_Registered, OnCompleteSetStep, OnFailedSetStep);
             }
             else
             {
@@ -1006,7 +1005,7 @@ class MidiPlayer : MonoBehaviourInstance<MidiPlayer>
         tryToCommit -= 1;
         if (tryToCommit > 0)
         {
-            NetworkRequestAPI.SetStep(3, OnCompleteSetStep, OnFailedSetStep);
+            NetworkRequestAPI.SetStep(Constants.Step_Registered, OnCompleteSetStep, OnFailedSetStep);
         }
         else
         {

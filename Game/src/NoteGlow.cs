@@ -35,7 +35,7 @@ class NoteGlow : MonoBehaviourBase
     public void DeactiveShine()
     {
         var tmpColor = spriteRenderer.color;
-        tmpColor.a = 0.4f;
+        tmpColor.a = Constants.NoteNormalAlpha;
         spriteRenderer.color = tmpColor;
     }
 

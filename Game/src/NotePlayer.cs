@@ -81,9 +81,9 @@ class NotePlayer : TPoolObject<NotePlayer>
             this.spriteRenderer.color = value;
             if (glow == null)
                 Debug.Log("Gloaw is null ");
-            Color temp = value;
-            temp.a = 0.4f;
-            this.glow.Color = temp;
+            Color glowColor = value;
+            glowColor.a = Constants.NoteNormalAlpha;
+            this.glow.Color = glowColor;
         }
     }
 

@@ -412,7 +412,7 @@ class NotePlayerGroup : TPoolObject<NotePlayerGroup>
         // spacing, others 3.25.
         if(Size == 4)
         {
-            if (minIndex + 3 * 2.5f > 12f)
+            if (minIndex + 3 * Constants.NoteGroupDistanceQuad > 12f)
             {
                 minIndex = 4;
             }
@@ -421,11 +421,11 @@ class NotePlayerGroup : TPoolObject<NotePlayerGroup>
         {
             if (Size > 1)
             {
-                int num = Size - 1;
-                if (minIndex + num * 3.25f > 12f)
+                int gapCount = Size - 1;
+                if (minIndex + gapCount * Constants.NoteGroupDistanceNormal > 12f)
                 {
                     // Example: 3 players need 2 × 3.25 = 6.5, so minIndex becomes (int)5.5 = 5.
-                    minIndex = (int)(12f - num * 3.25f);
+                    minIndex = (int)(12f - gapCount * Constants.NoteGroupDistanceNormal);
                 }
             }
         }
@@ -439,11 +439,11 @@ class NotePlayerGroup : TPoolObject<NotePlayerGroup>
             noteGame.transform.parent = group.transform;
             if (Size == 4)
             {
-                noteGame.transform.position = noteGame.transform.position.SetX(minIndex + i * 2.5f);
+                noteGame.transform.position = noteGame.transform.position.SetX(minIndex + i * Constants.NoteGroupDistanceQuad);
             }
             else
             {
-                noteGame.transform.position = noteGame.transform.position.SetX(minIndex + i * 3.25f);
+                noteGame.transform.position = noteGame.transform.position.SetX(minIndex + i * Constants.NoteGroupDistanceNormal);
             }
             noteGame.transform.localPosition = noteGame.transform.localPosition.SetY(0);
 

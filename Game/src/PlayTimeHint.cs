@@ -220,6 +220,6 @@ class PlayTimeHint : MonoBehaviour
     public void ResetWaitTime()
     {
         // Shows 30 as the starting wait time.
-        Loading.text = NBidi.NBidi.LogicalToVisual(waitForSentence + "\n" + 30f.ToString());
+        Loading.text = NBidi.NBidi.LogicalToVisual(waitForSentence + "\n" + Constants.EndGameRequestTimeOut.ToString());
     }
 }

@@ -110,7 +110,7 @@ static class ScoreSystem
             return;
         }
 
-        List<int> result = null;
+        List<int> newAchievements = null;
         // Cleared on every online call, so the list only holds this call's results.
         getAchievement.Clear();
 
@@ -129,20 +129,20 @@ static class ScoreSystem
             if (newStar)
             {
                 newStar = false;
-                result = Achievements.CheckStarAchievement();
-                for (int i = 0; i < result.Count; i++)
+                newAchievements = Achievements.CheckStarAchievement();
+                for (int i = 0; i < newAchievements.Count; i++)
                 {
-                    getAchievement.Add(result[i]);
+                    getAchievement.Add(newAchievements[i]);
                 }
             }
 
             if (promoteLevel)
             {
                 promoteLevel = false;
-                result = Achievements.CheckLevelAchievement();
-                for (int i = 0; i < result.Count; i++)
+                newAchievements = Achievements.CheckLevelAchievement();
+                for (int i = 0; i < newAchievements.Count; i++)
                 {
-                    getAchievement.Add(result[i]);
+                    getAchievement.Add(newAchievements[i]);
                 }
             }
         }
@@ -236,7 +236,7 @@ static class ScoreSystem
             }
 
             // Anything outside 0..1 counts as a full ratio of 1.
-            return ratio > 1f || ratio < 0f ? 1f : (float)ratio;
+            return ratio > 1f || ratio < 0f ? 1f : ratio;
         }
     }
 
@@ -755,7 +755,7 @@ static class ScoreSystem
 
         // creating baseline to check users previous and current score for the sing play
         // star/level at which the song has been played by the user before the current one
-        int stars = 0;
+        int previousStars = 0;
         // previous xp for the song the user has played
         int previousScoreForSong = 0;
         // current star of stars gets on current play of the song
@@ -765,14 +765,14 @@ static class ScoreSystem
         if(LayoutController.CurrentScene != SceneState.Tutorial && LayoutController.PreviousScene != SceneState.None)
         {
             // gets the star the song has been played before by user
-            stars = PlayTimeData.CurrentSong.GetStar(PlayTimeData.DifficultyLevel);
+            previousStars = PlayTimeData.CurrentSong.GetStar(PlayTimeData.DifficultyLevel);
             // gets the music previous xp achieved for the music played for current difficulty level
             previousScoreForSong = PlayTimeData.CurrentSong.LastRecord;
             // if achieved stars has increased then make it true so that 
-            if (ScoreSystem.stars.GetNumber() > stars)
+            if (ScoreSystem.stars.GetNumber() > previousStars)
             {
                 // add the total new stars achieved = current by user
-                currentStars = ScoreSystem.stars.GetNumber() - stars;
+                currentStars = ScoreSystem.stars.GetNumber() - previousStars;
                 // adding total xp 
                 TotalXp.Add(40 * currentStars);
                 // for new user initiate new user achievemnent check to bve shown for each star achieved

@@ -91,16 +91,16 @@ class StarGlow : MonoBehaviourBase
             {
                 case StarStatus.FadeIn:
                     spriteRenderer.color = new Color(spriteRenderer.color.r, spriteRenderer.color.g, spriteRenderer.color.b, spriteRenderer.color.a + GlowSpeed * Time.deltaTime);
-                    var scope = ScaleSpeed * Time.deltaTime;
-                    transform.localScale = new Vector3(transform.localScale.x + scope, transform.localScale.y + scope, 1);
+                    var delta = ScaleSpeed * Time.deltaTime;
+                    transform.localScale = new Vector3(transform.localScale.x + delta, transform.localScale.y + delta, 1);
                     // Fade-in ends at full alpha or at maxScale, whichever comes first.
                     if (spriteRenderer.color.a >= 1 || transform.localScale.x >= maxScale)
                         Status = StarStatus.Blinking;
                     break;
                 case StarStatus.FadeOut:
                     spriteRenderer.color = new Color(spriteRenderer.color.r, spriteRenderer.color.g, spriteRenderer.color.b, spriteRenderer.color.a + GlowSpeed * Time.deltaTime);
-                    scope = ScaleSpeed * Time.deltaTime;
-                    transform.localScale = new Vector3(transform.localScale.x + scope, transform.localScale.y + scope, 1);
+                    delta = ScaleSpeed * Time.deltaTime;
+                    transform.localScale = new Vector3(transform.localScale.x + delta, transform.localScale.y + delta, 1);
                     if (spriteRenderer.color.a <= 0 || transform.localScale.x <= 0)
                     {
                         // Left in FadeIn so the next time it is shown it starts by fading in.
@@ -117,8 +117,8 @@ class StarGlow : MonoBehaviourBase
                     // Scale bounces between 0.3 and maxScale the same way.
                     if (transform.localScale.x > maxScale && ScaleSpeed > 0 || transform.localScale.x < 0.3f && ScaleSpeed < 0)
                         ScaleSpeed = -ScaleSpeed;
-                    scope = ScaleSpeed * Time.deltaTime;
-                    transform.localScale = new Vector3(transform.localScale.x + scope, transform.localScale.y + scope, 1);
+                    delta = ScaleSpeed * Time.deltaTime;
+                    transform.localScale = new Vector3(transform.localScale.x + delta, transform.localScale.y + delta, 1);
 
                     // ShinigTime is never reset here, so after one fade-out later blinks end at
                     // once unless it is set again.
