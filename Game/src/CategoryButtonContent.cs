@@ -104,7 +104,7 @@ internal class CategoryButtonContent : ButtonContent
         {
             active = true;
             text.color = UIConstants.CategoryButtonOnClickColor;
-            text.fontSize += (int)(originalFontSize * 0.2f);
+            text.fontSize += (int)(originalFontSize * UIConstants.AddFontSizeToCategoryButtonCoef);
         }
     }
     public void Deactivate()

@@ -142,7 +142,7 @@ internal class DownloadSongPopup : Popup
 				}
 				else
 				{
-					int songCount = MonoBehaviourSingleton<Contents>.Instance.SetInstrumentList(((SongNode)Parameters[0]).Device);
+					MonoBehaviourSingleton<Contents>.Instance.SetInstrumentList(((SongNode)Parameters[0]).Device);
 					Close();
 					Popup.Show("ChooseInstrument", Parameters);
 				}
@@ -188,9 +188,9 @@ internal class DownloadSongPopup : Popup
 			}
 			downloadError = true;
 			Percent.text = string.Empty;
-			GameObject gameObject = transform.Find("Background/Canvas/loading").gameObject;
-			Text component = gameObject.GetComponent<Text>();
-			component.text = NBidi.NBidi.LogicalToVisual(Language.GetSentence(Sentence.ErrorInLoadingMusic));
+			GameObject loading = transform.Find("Background/Canvas/loading").gameObject;
+			Text loadingLabel = loading.GetComponent<Text>();
+			loadingLabel.text = NBidi.NBidi.LogicalToVisual(Language.GetSentence(Sentence.ErrorInLoadingMusic));
 			maskObject.SetActive(false);
 			// A failed file still counts as finished so that Update can end the wait.
 			downloadedCount++;

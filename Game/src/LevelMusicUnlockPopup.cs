@@ -54,23 +54,22 @@ internal class LevelMusicUnlockPopup : Popup
 	{
 		CloseBtn.interactable = true;
 		Button.interactable = true;
-		string text = string.Empty;
+		string msg = string.Empty;
 		// Only "OK" applies the purchase. The server's Gold value is the new balance and replaces
 		// the local one.
 		if (info["Msg"] != null)
 		{
-			text = (string)info["Msg"];
+			msg = (string)info["Msg"];
 		}
-		if (text.Equals("OK"))
+		if (msg.Equals("OK"))
 		{
-			int asInt = info["Data"]["Gold"].AsInt;
-			bool flag = MonoBehaviourSingleton<Contents>.Instance.PurchaseSong(songId, updateScreen: true);
-			if (flag)
+			int gold = info["Data"]["Gold"].AsInt;
+			if (MonoBehaviourSingleton<Contents>.Instance.PurchaseSong(songId, updateScreen: true))
 			{
 				// The animation takes the change, so this must run before SetGold. For example,
 				// 120 to 40 animates -80.
-				PlayTimeData.CoinBar.StartAnim(asInt - PlayerInfo.Gold);
-				PlayerInfo.SetGold(asInt);
+				PlayTimeData.CoinBar.StartAnim(gold - PlayerInfo.Gold);
+				PlayerInfo.SetGold(gold);
 				((GameObject)Parameters[3]).GetComponent<SongButtonContent>().SetLevelInfo();
 				MonoBehaviourSingleton<SoundManager>.Instance.PlaySound(Sound.Purchase);
 				Close();
@@ -84,7 +83,7 @@ internal class LevelMusicUnlockPopup : Popup
 				}
 			}
 		}
-		else if (text.Equals("insufficient_credit"))
+		else if (msg.Equals("insufficient_credit"))
 		{
 			// base.Close skips the click sound.
 			base.Close();
@@ -92,7 +91,7 @@ internal class LevelMusicUnlockPopup : Popup
 		}
 		else
 		{
-			MonoBehaviourSingleton<LoadManager>.Instance.PrintError(text, Message);
+			MonoBehaviourSingleton<LoadManager>.Instance.PrintError(msg, Message);
 		}
 	}
 
@@ -143,8 +142,7 @@ internal class LevelMusicUnlockPopup : Popup
 	public void PlaySong()
 	{
 		Close();
-		bool flag = (bool)Parameters[2];
-		if (flag)
+		if ((bool)Parameters[2])
 		{
 			LayoutController.PreviousScene = SceneState.DailyChallenge;
 		}

@@ -42,21 +42,20 @@ internal class MusicPurchasePopup : Popup
 	{
 		CloseBtn.interactable = true;
 		Button.interactable = true;
-		string text = string.Empty;
+		string msg = string.Empty;
 		if (info["Msg"] != null)
 		{
-			text = (string)info["Msg"];
+			msg = (string)info["Msg"];
 		}
 		// The server's Gold value becomes the balance, and the difference from the local balance
 		// is animated before it is set.
-		if (text.Equals("OK"))
+		if (msg.Equals("OK"))
 		{
-			int asInt = info["Data"]["Gold"].AsInt;
-			bool flag = MonoBehaviourSingleton<Contents>.Instance.PurchaseSong(songId, updateScreen: true);
-			if (flag)
+			int gold = info["Data"]["Gold"].AsInt;
+			if (MonoBehaviourSingleton<Contents>.Instance.PurchaseSong(songId, updateScreen: true))
 			{
-				PlayTimeData.CoinBar.StartAnim(asInt - PlayerInfo.Gold);
-				PlayerInfo.SetGold(asInt);
+				PlayTimeData.CoinBar.StartAnim(gold - PlayerInfo.Gold);
+				PlayerInfo.SetGold(gold);
 				((GameObject)Parameters[3]).GetComponent<SongButtonContent>().SetLevelInfo();
 				MonoBehaviourSingleton<SoundManager>.Instance.PlaySound(Sound.Purchase);
 				Close();
@@ -72,14 +71,14 @@ internal class MusicPurchasePopup : Popup
 				}
 			}
 		}
-		else if (text.Equals("insufficient_credit"))
+		else if (msg.Equals("insufficient_credit"))
 		{
 			base.Close();
 			Popup.Show("NoMoney");
 		}
 		else
 		{
-			MonoBehaviourSingleton<LoadManager>.Instance.PrintError(text, Message);
+			MonoBehaviourSingleton<LoadManager>.Instance.PrintError(msg, Message);
 		}
 	}
 
@@ -132,8 +131,7 @@ internal class MusicPurchasePopup : Popup
 	{
 		Close();
 		// The challenge flag chooses the scene to go back to after playing.
-		bool flag = (bool)Parameters[2];
-		if (flag)
+		if ((bool)Parameters[2])
 		{
 			LayoutController.PreviousScene = SceneState.DailyChallenge;
 		}

@@ -14,10 +14,10 @@ internal class PlayedSongInfo
     {
         // Difficulty values start at 1, so 1 maps to index 0. Values at or below 0 give a negative
         // index and throw.
-        int num = (int)difficulty - 1;
-        if (num < 3)
+        int index = (int)difficulty - 1;
+        if (index < 3)
         {
-            return stars[num];
+            return stars[index];
         }
         return -1;
     }
@@ -43,10 +43,10 @@ internal class PlayedSongInfo
 
     private void UpdateStars(DifficultyLevel difficulty, int starNumber)
     {
-        int num = (int)difficulty - 1;
-        if (stars[num] < starNumber)
+        int index = (int)difficulty - 1;
+        if (stars[index] < starNumber)
         {
-            stars[num] = starNumber;
+            stars[index] = starNumber;
         }
     }
 

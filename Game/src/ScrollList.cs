@@ -96,8 +96,7 @@ abstract class ScrollList : MonoBehaviour
         parentScale = new Vector3(1, 1, 1);
         do
         {
-            Canvas can = t.gameObject.GetComponent<Canvas>();
-            if (can != null)
+            if (t.gameObject.GetComponent<Canvas>() != null)
             {
                 parentScale.x *= t.localScale.x;
                 parentScale.y *= t.localScale.y;

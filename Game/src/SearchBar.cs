@@ -20,17 +20,17 @@ internal class SearchBar : MonoBehaviour
     /// </summary>
     public void SetListValue()
     {
-        ListInfo listInfo = MainList.GetListInfo();
-        ListInfo listInfo2 = list.GetListInfo();
+        ListInfo mainListInfo = MainList.GetListInfo();
+        ListInfo searchListInfo = list.GetListInfo();
         if (MainList != null)
         {
-            listInfo2.listWidth = listInfo.listWidth;
-            listInfo2.itemWidth = listInfo.itemWidth;
-            listInfo2.itemCount = listInfo.itemCount;
-            listInfo2.itemPadding = listInfo.itemPadding;
-            listInfo2.margin = listInfo.margin;
-            listInfo2.padding = listInfo.padding;
-            listInfo2.columnCount = listInfo.columnCount;
+            searchListInfo.listWidth = mainListInfo.listWidth;
+            searchListInfo.itemWidth = mainListInfo.itemWidth;
+            searchListInfo.itemCount = mainListInfo.itemCount;
+            searchListInfo.itemPadding = mainListInfo.itemPadding;
+            searchListInfo.margin = mainListInfo.margin;
+            searchListInfo.padding = mainListInfo.padding;
+            searchListInfo.columnCount = mainListInfo.columnCount;
             list.arrangeDirection = MainList.arrangeDirection; ;
         }
         setListValues = true;

@@ -88,12 +88,12 @@ class SongBookScene : MonoBehaviour
       case PrefabType.TitleButton:
                 {
                     currentCatID = firstScreenObject.GetComponent<TitleButtonContent>().CategoryID;
-                    if (currentCatID < -2)
+                    if (currentCatID < UIConstants.NoItem)
                     {
                         // Title rows store their category as a negative code; dividing by -100
                         // recovers the id, so -300 gives category 3. Codes from -2 to 0 skip this
                         // branch.
-                        currentCatID = currentCatID / -100;
+                        currentCatID = currentCatID / UIConstants.CategoryMultiplier;
                         // Acting only when the category index actually changes stops the title and
                         // the category bar being reset on every frame while the same title row
                         // stays first.

@@ -269,8 +269,7 @@ class SongNode
     /// </summary>
     public SongPrePlayMode GetPlayingStatus()
     {
-        bool isInMySong = IsInMySongs();
-        if (isInMySong)
+        if (IsInMySongs())
         {
             if (IsPlayedBefore())
                 return SongPrePlayMode.HasPlayedBefore;

@@ -87,12 +87,12 @@ public class TypeNode
         imageUrl = info[ "Image" ];
         id = info[ "Id" ].AsInt;
         // The image fetch starts as soon as the JSON is read, and failures are only logged.
-        MonoBehaviourSingleton<FileManager>.Instance.GetSprite(imageUrl, SetSprite, (stringsp) => { Debug.Log("Download Texture Failed "); }, null, false);
+        MonoBehaviourSingleton<FileManager>.Instance.GetSprite(imageUrl, SetSprite, (error) => { Debug.Log("Download Texture Failed "); }, null, false);
     }
 
     public void DlTxtr()
     {
-        MonoBehaviourSingleton<FileManager>.Instance.GetSprite(imageUrl, SetSprite, (stringsp) => { Debug.Log("Download Texture Failed "); }, null, false);
+        MonoBehaviourSingleton<FileManager>.Instance.GetSprite(imageUrl, SetSprite, (error) => { Debug.Log("Download Texture Failed "); }, null, false);
     }
 
     public string GetInfoAsString()
@@ -132,7 +132,7 @@ public class TypeNode
                         imageUrl = temp;
                         // Refetching with the restored value, which is the hash stored by
                         // GetInfoAsString.
-                        MonoBehaviourSingleton<FileManager>.Instance.GetSprite(imageUrl, SetSprite, (stringsp) => { Debug.Log("Download Texture Failed "); }, null, true);
+                        MonoBehaviourSingleton<FileManager>.Instance.GetSprite(imageUrl, SetSprite, (error) => { Debug.Log("Download Texture Failed "); }, null, true);
                         break;
                     case 5:
                         this.id = int.Parse(temp);

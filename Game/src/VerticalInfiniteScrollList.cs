@@ -324,9 +324,9 @@ class VerticalInfiniteScrollList : InfiniteScrollList {
     {
         RectTransform objectRect = null;
 
-        for (LinkedListNode<GameObject> tempBlobList = itemList.First; tempBlobList != null; tempBlobList = tempBlobList.Next)
+        for (LinkedListNode<GameObject> node = itemList.First; node != null; node = node.Next)
         {
-            objectRect = tempBlobList.Value.GetComponent<RectTransform>();
+            objectRect = node.Value.GetComponent<RectTransform>();
 
             // Uses the margin, or the padding when there is no margin.
             float padding = listInfo.margin > 0 ? listInfo.margin : listInfo.padding;
@@ -335,7 +335,7 @@ class VerticalInfiniteScrollList : InfiniteScrollList {
 
             if (objectRect.position.y - objectRect.rect.height * objectRect.localScale.y * parentScale.y / 2 + padding < containerRectOriginalMaxOffset.y)
             {
-                firstObjectOnTheScreen = tempBlobList;
+                firstObjectOnTheScreen = node;
                 return;
             }
         }
@@ -554,8 +554,7 @@ class VerticalInfiniteScrollList : InfiniteScrollList {
 
         ParentScrollRect.StopRect();
 
-        bool ret = MonoBehaviourSingleton<Contents>.Instance.SetCategoryIndex(categoryIndex, listInfo);
-        if (!ret) return;
+        if (!MonoBehaviourSingleton<Contents>.Instance.SetCategoryIndex(categoryIndex, listInfo)) return;
 
         // All nodes are moved out first so reused objects can be placed again in order.
         while (itemList.Count > 0)
@@ -685,7 +684,7 @@ class VerticalInfiniteScrollList : InfiniteScrollList {
     {
         GameObject newPlaceObj = null;
         GameObject prevObj = null;
-        LinkedListNode<GameObject> linkedList;
+        LinkedListNode<GameObject> node;
         int exception = 0;
         bool meetExceptionalCase = true;
 
@@ -696,11 +695,11 @@ class VerticalInfiniteScrollList : InfiniteScrollList {
         // checked.
         listInfo.frontIndex--;
 
-        linkedList = firstObjectOnTheScreen.Previous;
+        node = firstObjectOnTheScreen.Previous;
 
-        while (linkedList != null)
+        while (node != null)
         {
-            exception = MonoBehaviourSingleton<Contents>.Instance.CheckInListPlace(linkedList.Value, listInfo.frontIndex);
+            exception = MonoBehaviourSingleton<Contents>.Instance.CheckInListPlace(node.Value, listInfo.frontIndex);
 
             // Items already in place are passed only until the first rebuilt item; after that
             // every item is rebuilt.
@@ -708,14 +707,14 @@ class VerticalInfiniteScrollList : InfiniteScrollList {
             {
                 //새로 생성된 앞 또는 뒤에 있는 이미 보이고 있던 아이템
                 listInfo.frontIndex--;
-                prevObj = linkedList.Value;
+                prevObj = node.Value;
 
                 if (listInfo.frontIndex == -1)
                 {
-                    listInfo.firstItem = linkedList.Value;
+                    listInfo.firstItem = node.Value;
                 }
 
-                linkedList = linkedList.Previous;
+                node = node.Previous;
                 continue;
             }
             else if (exception == -1)
@@ -725,46 +724,46 @@ class VerticalInfiniteScrollList : InfiniteScrollList {
             }
 
             meetExceptionalCase = false;
-            newPlaceObj = UpdateNewItem(Direction.Up, linkedList.Value);
+            newPlaceObj = UpdateNewItem(Direction.Up, node.Value);
 
             if (newPlaceObj != null)
             {
                 HandleNewObjectPlace(newPlaceObj, prevObj, Direction.Up);
 
-                if (newPlaceObj != linkedList.Value)
+                if (newPlaceObj != node.Value)
                 {
-                    MonoBehaviourSingleton<Contents>.Instance.DeleteObject(linkedList.Value);
+                    MonoBehaviourSingleton<Contents>.Instance.DeleteObject(node.Value);
                 }
 
-                linkedList.Value = newPlaceObj;
+                node.Value = newPlaceObj;
                 prevObj = newPlaceObj;
             }
 
-            linkedList = linkedList.Previous;
+            node = node.Previous;
         }
 
         prevObj = firstObjectOnTheScreen.Value;
         listInfo.endIndex++;
         meetExceptionalCase = true;
 
-        linkedList = firstObjectOnTheScreen.Next;
+        node = firstObjectOnTheScreen.Next;
 
-        while (linkedList != null)
+        while (node != null)
         {
-            exception = MonoBehaviourSingleton<Contents>.Instance.CheckInListPlace(linkedList.Value, listInfo.endIndex);
+            exception = MonoBehaviourSingleton<Contents>.Instance.CheckInListPlace(node.Value, listInfo.endIndex);
 
             if (meetExceptionalCase == true && exception == 1)
             {
                 //새로 생성된 아이템을 마주침
                 listInfo.endIndex++;
-                prevObj = linkedList.Value;
+                prevObj = node.Value;
 
                 if (listInfo.endIndex >= listInfo.totalItemCount)
                 {
-                    listInfo.lastItem = linkedList.Value;
+                    listInfo.lastItem = node.Value;
                 }
 
-                linkedList = linkedList.Next;
+                node = node.Next;
                 continue;
             }
             else if (exception == -1)
@@ -773,22 +772,22 @@ class VerticalInfiniteScrollList : InfiniteScrollList {
             }
 
             meetExceptionalCase = false;
-            newPlaceObj = UpdateNewItem(Direction.Down, linkedList.Value);
+            newPlaceObj = UpdateNewItem(Direction.Down, node.Value);
 
             if (newPlaceObj != null)
             {
                 HandleNewObjectPlace(newPlaceObj, prevObj, Direction.Down);
 
-                if (newPlaceObj != linkedList.Value)
+                if (newPlaceObj != node.Value)
                 {
-                    MonoBehaviourSingleton<Contents>.Instance.DeleteObject(linkedList.Value);
+                    MonoBehaviourSingleton<Contents>.Instance.DeleteObject(node.Value);
                 }
 
-                linkedList.Value = newPlaceObj;
+                node.Value = newPlaceObj;
                 prevObj = newPlaceObj;
             }
 
-            linkedList = linkedList.Next;
+            node = node.Next;
         }
 
         CheckListStatusForParrent();
