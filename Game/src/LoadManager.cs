@@ -67,12 +67,12 @@ internal class LoadManager : MonoBehaviourSingleton<LoadManager>
 	/// </summary>
 	private void OnMoneyPackPurchaseCommitCompleted(JSONNode info)
 	{
-		string empty = string.Empty;
+		string msg = string.Empty;
 		if (info["Msg"] != null)
 		{
-			empty = (string)info["Msg"];
+			msg = (string)info["Msg"];
 		}
-		if (empty.Equals("OK"))
+		if (msg.Equals("OK"))
 		{
 			MoneyPackInfo moneyPackInfo = MonoBehaviourSingleton<Contents>.Instance.GetMoneyPackInfo(MonoBehaviourSingleton<Contents>.Instance.GetCurrentMoneyPackId());
 			if (ScoreSystem.PreviousGold == 0)
@@ -85,7 +85,7 @@ internal class LoadManager : MonoBehaviourSingleton<LoadManager>
 		}
 		else
 		{
-			OnMoneyPackPurchaseCommitFailed(empty);
+			OnMoneyPackPurchaseCommitFailed(msg);
 		}
 	}
 
@@ -104,12 +104,12 @@ internal class LoadManager : MonoBehaviourSingleton<LoadManager>
 		Error_MoneyPack = false;
 		NetworkRequestAPI.GetMoneyPackInfo(delegate(JSONNode info)
 		{
-			string empty = string.Empty;
+			string msg = string.Empty;
 			if (info["Msg"] != null)
 			{
-				empty = (string)info["Msg"];
+				msg = (string)info["Msg"];
 			}
-			if (empty.Equals("OK"))
+			if (msg.Equals("OK"))
 			{
 				OnMoneyPackCompleted(info);
 				if (OnComplete != null)
@@ -119,10 +119,10 @@ internal class LoadManager : MonoBehaviourSingleton<LoadManager>
 			}
 			else
 			{
-				OnMoneyPackFailed(empty, OnComplete, OnFailed);
+				OnMoneyPackFailed(msg, OnComplete, OnFailed);
 				if (Error_MoneyPack && OnFailed != null)
 				{
-					OnFailed(empty);
+					OnFailed(msg);
 				}
 			}
 		}, delegate(string error)
@@ -178,19 +178,19 @@ internal class LoadManager : MonoBehaviourSingleton<LoadManager>
 
 	public void ReadTypeListCompleted(JSONNode info)
 	{
-		string empty = string.Empty;
+		string msg = string.Empty;
 		if (info["Msg"] != null)
 		{
-			empty = (string)info["Msg"];
+			msg = (string)info["Msg"];
 		}
-		if (empty.Equals("OK"))
+		if (msg.Equals("OK"))
 		{
 			MonoBehaviourSingleton<Contents>.Instance.SetTypeList(info);
 			LoadCategoryList();
 		}
 		else
 		{
-			ReadTypeListFailed(empty);
+			ReadTypeListFailed(msg);
 		}
 	}
 
@@ -234,19 +234,19 @@ internal class LoadManager : MonoBehaviourSingleton<LoadManager>
 
 	public void ReadCategoryListCompleted(JSONNode info)
 	{
-		string empty = string.Empty;
+		string msg = string.Empty;
 		if (info["Msg"] != null)
 		{
-			empty = (string)info["Msg"];
+			msg = (string)info["Msg"];
 		}
-		if (empty.Equals("OK"))
+		if (msg.Equals("OK"))
 		{
 			MonoBehaviourSingleton<Contents>.Instance.SetCategoryList(info);
 			LoadSongList();
 		}
 		else
 		{
-			ReadCategoryListFailed(empty);
+			ReadCategoryListFailed(msg);
 		}
 	}
 
@@ -284,19 +284,19 @@ internal class LoadManager : MonoBehaviourSingleton<LoadManager>
 
 	public void ReadSongListCompleted(JSONNode info)
 	{
-		string empty = string.Empty;
+		string msg = string.Empty;
 		if (info["Msg"] != null)
 		{
-			empty = (string)info["Msg"];
+			msg = (string)info["Msg"];
 		}
-		if (empty.Equals("OK"))
+		if (msg.Equals("OK"))
 		{
 			MonoBehaviourSingleton<Contents>.Instance.SetSongList(info);
 			LoadMySongList();
 		}
 		else
 		{
-			ReadSongListFailed(empty);
+			ReadSongListFailed(msg);
 		}
 	}
 
@@ -340,12 +340,12 @@ internal class LoadManager : MonoBehaviourSingleton<LoadManager>
 
 	public void ReadMySongListCompleted(JSONNode info)
 	{
-		string empty = string.Empty;
+		string msg = string.Empty;
 		if (info["Msg"] != null)
 		{
-			empty = (string)info["Msg"];
+			msg = (string)info["Msg"];
 		}
-		if (empty.Equals("OK"))
+		if (msg.Equals("OK"))
 		{
 			MonoBehaviourSingleton<Contents>.Instance.SetMySongList(info, false);
 			MonoBehaviourSingleton<Contents>.Instance.InitializeSongsCategoryList();
@@ -355,7 +355,7 @@ internal class LoadManager : MonoBehaviourSingleton<LoadManager>
 		}
 		else
 		{
-			ReadMySongListFailed(empty);
+			ReadMySongListFailed(msg);
 		}
 	}
 
@@ -392,12 +392,12 @@ internal class LoadManager : MonoBehaviourSingleton<LoadManager>
 
 	public void ReadDailyChallengeIDsCompleted(JSONNode info)
 	{
-		string empty = string.Empty;
+		string msg = string.Empty;
 		if (info["Msg"] != null)
 		{
-			empty = (string)info["Msg"];
+			msg = (string)info["Msg"];
 		}
-		if (empty.Equals("OK"))
+		if (msg.Equals("OK"))
 		{
 			MonoBehaviourSingleton<Contents>.Instance.SetDailyChallengesID(info);
 			IsLoaded_ChallengeIDs = true;
@@ -405,7 +405,7 @@ internal class LoadManager : MonoBehaviourSingleton<LoadManager>
 		}
 		else
 		{
-			ReadDailyChallengeIDsFailed(empty);
+			ReadDailyChallengeIDsFailed(msg);
 		}
 	}
 
@@ -428,12 +428,12 @@ internal class LoadManager : MonoBehaviourSingleton<LoadManager>
 
 	public void ReadDailyChallengeListCompleted(JSONNode info)
 	{
-		string empty = string.Empty;
+		string msg = string.Empty;
 		if (info["Msg"] != null)
 		{
-			empty = (string)info["Msg"];
+			msg = (string)info["Msg"];
 		}
-		if (empty.Equals("OK"))
+		if (msg.Equals("OK"))
 		{
 			MonoBehaviourSingleton<Contents>.Instance.SetDailyChallengeListInfo(info, dailyChallengeNumber);
 			dailyChallengeNumber++;
@@ -441,7 +441,7 @@ internal class LoadManager : MonoBehaviourSingleton<LoadManager>
 		}
 		else
 		{
-			ReadDailyChallengeListFailed(empty);
+			ReadDailyChallengeListFailed(msg);
 		}
 	}
 
@@ -471,9 +471,9 @@ internal class LoadManager : MonoBehaviourSingleton<LoadManager>
 	/// </summary>
 	public void ReadDailyChallengeListInfo()
 	{
-		int dailyChallengeNumber = MonoBehaviourSingleton<Contents>.Instance.GetDailyChallengeNumber();
+		int challengeCount = MonoBehaviourSingleton<Contents>.Instance.GetDailyChallengeNumber();
 		DailyChallengeInfo dailyChallengeInfo = null;
-		if (this.dailyChallengeNumber < dailyChallengeNumber)
+		if (this.dailyChallengeNumber < challengeCount)
 		{
 			dailyChallengeInfo = MonoBehaviourSingleton<Contents>.Instance.GetChallengeInfo(this.dailyChallengeNumber);
 			if (dailyChallengeInfo.RequsetState == RequsetState.NotDownloaded || dailyChallengeInfo.RequsetState == RequsetState.NotSent || dailyChallengeInfo.RequsetState == RequsetState.Error)
@@ -489,7 +489,7 @@ internal class LoadManager : MonoBehaviourSingleton<LoadManager>
 				ReadDailyChallengeListInfo();
 			}
 		}
-		else if (this.dailyChallengeNumber == dailyChallengeNumber)
+		else if (this.dailyChallengeNumber == challengeCount)
 		{
 			IsLoaded_DailyChallenge = true;
 		}
@@ -610,13 +610,13 @@ internal class LoadManager : MonoBehaviourSingleton<LoadManager>
 	{
 		switch (step)
 		{
-		case 0:
+		case Constants.Step_New_Register:
 			Popup.Show("NickName");
 			break;
-		case 1:
+		case Constants.Step_PickName:
 			if (PlayerInfo.Xp > 0)
 			{
-				NetworkRequestAPI.SetStep(3, delegate
+				NetworkRequestAPI.SetStep(Constants.Step_Registered, delegate
 				{
 					PlayerInfo.SetRegistered();
 				}, null);
@@ -636,10 +636,10 @@ internal class LoadManager : MonoBehaviourSingleton<LoadManager>
 				Application.LoadLevel("Tutorial");
 			}
 			break;
-		case 2:
+		case Constants.Step_PlayTutorial:
 			LoadLevel(SceneState.MainMenu);
 			break;
-		case 3:
+		case Constants.Step_Registered:
 			LoadLevel(SceneState.MainMenu);
 			break;
 		}

@@ -25,7 +25,7 @@ internal static class PlayerInfo
     private static string osType;
 	private static bool challengeDone;
 	private static bool confirmMail;
-    private static int step = 2;
+    private static int step = Constants.Step_PlayTutorial;
     private static string phoneNumber = string.Empty;
     #endregion
 
@@ -298,8 +298,7 @@ internal static class PlayerInfo
     }
 
     public static void SetVerifiedContact(string input) {
-        int cont = int.Parse(input);
-        switch (cont) {
+        switch (int.Parse(input)) {
             case 0:
                 phoneNumberConfirm = false;
                 confirmMail = false;
@@ -337,8 +336,7 @@ internal static class PlayerInfo
             step = PlayerPrefs.GetInt("Step");
 
         if (PlayerPrefs.HasKey("Registered")) {
-            int tmp = PlayerPrefs.GetInt("Registered");
-            registered = tmp == 0 ? false : true;
+            registered = PlayerPrefs.GetInt("Registered") == 0 ? false : true;
         }
 
         if (PlayerPrefs.HasKey("Gold"))

@@ -16,11 +16,11 @@ static class ResourcesManager
 
     public static GameObject InstantiateFromPrefab(string Path)
     {
-        GameObject go = Resources.Load<GameObject>("Prefabs/" + Path);
+        GameObject prefab = Resources.Load<GameObject>("Prefabs/" + Path);
         // Returns null instead of instantiating when the prefab path does not resolve.
-        if (go == null) { return null; }
+        if (prefab == null) { return null; }
 
-        return GameObject.Instantiate(go);
+        return GameObject.Instantiate(prefab);
     }
 
     public static GameObject GetPopup(string Name)

@@ -238,7 +238,7 @@ class StartUpScene : MonoBehaviour
         currentFileDownloadPercent = 0.01f;
         // A step below 2 means the tutorial has not been finished, so the tutorial MIDI must be
         // fetched first. Otherwise startup goes straight to the user's step.
-        if (step < 2)
+        if (step < Constants.Step_PlayTutorial)
         {
             MonoBehaviourSingleton<FileManager>.Instance.Get(Constants.TutorialMidiAddress, OnTutorialDownloadComplete, OnLogInFailed, OnTutorialDownloadProgress);
         }
@@ -301,13 +301,13 @@ class StartUpScene : MonoBehaviour
 
     private void OnLogInComplete(JSONNode data)
     {
-        string error = string.Empty;
+        string msg = string.Empty;
         if (data["Msg"] != null)
         {
-            error = (string)data["Msg"];
+            msg = (string)data["Msg"];
         }        
 
-        if (error.Equals("OK"))
+        if (msg.Equals("OK"))
         {
             RetryButton.interactable = true;
             if (data["Data"] != null)
@@ -335,8 +335,7 @@ class StartUpScene : MonoBehaviour
                 }
                 // SimpleJSON turns a missing or null Update field into text containing "null". Any
                 // such case is taken to mean no update is offered.
-                string dataUpdate = data["Data"]["Update"].ToString();
-                if (dataUpdate.Contains("null"))
+                if (data["Data"]["Update"].ToString().Contains("null"))
                 {
                     StartTheGameNormaly();
                 }
@@ -353,23 +352,23 @@ class StartUpScene : MonoBehaviour
                 PlayerInfo.SetNullInfo();
                 // With no Data, step is forced to 2 so StartTheGameNormaly skips the tutorial
                 // download. Update is then read from the missing Data node.
-                step = 2;
+                step = Constants.Step_PlayTutorial;
                 CheckUpdate(data["Data"]["Update"]);
             }
         }
-        else if (error.Equals("user_banned"))
+        else if (msg.Equals("user_banned"))
         {
             this.Message.enabled = true;
             Message.text = NBidi.NBidi.LogicalToVisual(Language.GetSentence(Sentence.AcountBanned));
         }
-        else if (error.Equals("user_deactivate"))
+        else if (msg.Equals("user_deactivate"))
         {
             this.Message.enabled = true;
             Message.text = NBidi.NBidi.LogicalToVisual(Language.GetSentence(Sentence.AccountTemproryBanned));
         }
         else
         {
-            OnLogInFailed(error);
+            OnLogInFailed(msg);
         }
     }
     

@@ -76,8 +76,7 @@ class WWWNetworking : MonoBehaviourSingleton<WWWNetworking>
         // Register before starting the coroutine, because CheckRequest looks the request up by
         // handle on its first step.
         RequestList.Add(counter, myreq);
-        int myRequestIndex = counter;
-        StartCoroutine(CheckRequest(myRequestIndex));
+        StartCoroutine(CheckRequest(counter));
         
         counter++;
         // Returns the handle given to this request, e.g. 5 if counter was 5 on entry and is now 6.
@@ -100,8 +99,7 @@ class WWWNetworking : MonoBehaviourSingleton<WWWNetworking>
         RequestList.Add(counter, myreq);
 
 
-        int myRequestIndex = counter;
-        StartCoroutine(CheckRequest(myRequestIndex));
+        StartCoroutine(CheckRequest(counter));
 
         counter++;
         return counter - 1;
@@ -165,8 +163,7 @@ class WWWNetworking : MonoBehaviourSingleton<WWWNetworking>
                     // none, e.g. no connection, an empty string is passed.
                     if (request.request.responseHeaders.Count > 0)
                     {
-                        string err = request.request.responseHeaders["STATUS"];
-                        request.OnDownloadFailed(err);
+                        request.OnDownloadFailed(request.request.responseHeaders["STATUS"]);
                     }
                     else
                     {
@@ -476,12 +473,11 @@ class WWWNetworking : MonoBehaviourSingleton<WWWNetworking>
         return PostJson(BaseURL + "account/confirmeemail", _form, OnComplete, OnFailed);
     }
 
-    public int SetPhoneNumber(string Email, Action<JSONNode> OnComplete, Action<String> OnFailed = null)
+    public int SetPhoneNumber(string phoneNumber, Action<JSONNode> OnComplete, Action<String> OnFailed = null)
     {
         WWWForm _form = new WWWForm();
         _form.AddField("Token", PlayerInfo.Token);
-        // The parameter holds the phone number despite its name; it is sent as the Phone field.
-        _form.AddField("Phone", Email);
+        _form.AddField("Phone", phoneNumber);
         return PostJson(BaseURL + "account/setphone", _form, OnComplete, OnFailed);
     }
 
