@@ -18,8 +18,7 @@ class AchievementButtonContent : ButtonContent {
         Arc.type = Image.Type.Filled;
         Arc.fillMethod = Image.FillMethod.Radial360;
         Arc.fillOrigin =(int) Image.Origin360.Top;
-        float percent = achievement.Percent;
-        Arc.fillAmount = percent;
+        Arc.fillAmount = achievement.Percent;
         Arc.color = color;
     }
 
@@ -84,7 +83,7 @@ class AchievementButtonContent : ButtonContent {
             OnClick();
         });
         int idMod = (int)(id % UIConstants.AchievementColors.GetLongLength(0));
-        int logoId = (int)(id % 7)+1;
+        int logoId = (id % 7)+1;
 
         if (achievement.GiftState != GiftStatus.Unavailable)
         {

@@ -111,12 +111,12 @@ class AchievementDescription : Popup
 	
 	void OnClaimComplete(JSONNode info)
 	{
-		string text = string.Empty;
+		string msg = string.Empty;
 		if (info["Msg"] != null)
-			text = (string)info["Msg"];
+			msg = (string)info["Msg"];
 		
 		// Any missing or non-"OK" Msg is routed to the failure path with that text as the error.
-		if (text.Equals("OK"))
+		if (msg.Equals("OK"))
 		{
 			int coin = 0;
 			isClaiming = false;
@@ -153,7 +153,7 @@ class AchievementDescription : Popup
 			Popup.Show("AddCoinInfoPopUp", new object[] {coin});
 		}
 		else
-			OnClaimFailed(text);
+			OnClaimFailed(msg);
 	}
 	
 	void OnClaimFailed(string err)
@@ -164,10 +164,9 @@ class AchievementDescription : Popup
 		if(LayoutController.CurrentScene == SceneState.Game)
 		{
 			Close();
-			object[] parameter = {
+			Popup.Show("ErrorPopup", new object[] {
 				Language.GetSentence(Sentence.NoServerContactForAchievement), null
-				};
-			Popup.Show("ErrorPopup", parameter);
+				});
 		}
 		else
 		{

@@ -37,11 +37,11 @@ class CoinPurchaseConfirm : Popup {
 		// The current pack id is reset to -1 on every outcome, marking no purchase in progress.
 		MonoBehaviourSingleton<Contents>.Instance.SetCurrentMoneyPackId(-1);
 		
-		string text = string.Empty;
+		string msg = string.Empty;
 		if (info ["Msg"] != null)
-			text = (string)info ["Msg"];
+			msg = (string)info ["Msg"];
 		
-		if(text.Equals("OK"))
+		if(msg.Equals("OK"))
 		{
 			int totalGold = info["Data"]["Gold"].AsInt;
 			// The server returns the new total; the bar animates the difference, e.g. 500 after
@@ -54,21 +54,19 @@ class CoinPurchaseConfirm : Popup {
 			base.Close();
 			Popup.Show("AddCoinInfoPopUp", new object[] {pack.GoldCount});
 		}
-		else if(text.Equals("insufficient_credit"))
+		else if(msg.Equals("insufficient_credit"))
 		{
 			base.Close();
-			object[] parameter =  { Language.GetSentence(Sentence.NotEnoughPhoneCredit), null};
-			Popup.Show("ErrorPopup", parameter);
+			Popup.Show("ErrorPopup", new object[] { Language.GetSentence(Sentence.NotEnoughPhoneCredit), null});
 		}
-		else if(text.Equals("wrong_data"))
+		else if(msg.Equals("wrong_data"))
 		{
 			base.Close();
-			object[] parameter =  { Language.GetSentence(Sentence.InvalidPhoneNumber), null};
-			Popup.Show("ErrorPopup", parameter);
+			Popup.Show("ErrorPopup", new object[] { Language.GetSentence(Sentence.InvalidPhoneNumber), null});
 		}
 		else
 		{
-			MonoBehaviourSingleton<LoadManager>.Instance.PrintError(text, Message);
+			MonoBehaviourSingleton<LoadManager>.Instance.PrintError(msg, Message);
 		}
 		
 	}
@@ -109,8 +107,7 @@ class CoinPurchaseConfirm : Popup {
 		Noback = false;
 		MonoBehaviourSingleton<Contents>.Instance.SetCurrentMoneyPackId(-1);
 		base.Close();
-		object[] parameter =  { Language.GetSentence(Sentence.BazarPurchaseFailed), null};
-		Popup.Show("ErrorPopup", parameter);
+		Popup.Show("ErrorPopup", new object[] { Language.GetSentence(Sentence.BazarPurchaseFailed), null});
 	}
 	
 	public void OnBazarPurchaseComplete()

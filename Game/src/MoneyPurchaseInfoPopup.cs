@@ -11,8 +11,7 @@ internal class MoneyPurchaseInfoPopup : Popup
 
 	private void Start()
 	{
-		bool flag = (bool)Parameters[0];
-		if (flag)
+		if ((bool)Parameters[0])
 		{
 			Message.text = NBidi.NBidi.LogicalToVisual(Language.GetSentence(Sentence.PurchaseSucc));
 		}

@@ -86,7 +86,7 @@ class PackOpeningPopUp : Popup
         int songId = 0;
         PackOpenButtonContent packOpenButtonContent = null;
         int[,] info = (int[,])Parameters[0];
-        SongNode data = null;
+        SongNode song = null;
 
         // Length is rows times columns, so this is zero only for an empty array.
         if (info.Length > 0)
@@ -97,12 +97,12 @@ class PackOpeningPopUp : Popup
             {
                 songId = info[itteration, 0];
                 packOpenButtonContent = this.cards[itteration].GetComponent<PackOpenButtonContent>();
-                data = MonoBehaviourSingleton<Contents>.Instance.SearchSongByID(songId);
-                var sellOut = MonoBehaviourSingleton<Contents>.Instance.PurchaseSong(songId, false);
+                song = MonoBehaviourSingleton<Contents>.Instance.SearchSongByID(songId);
+                var purchased = MonoBehaviourSingleton<Contents>.Instance.PurchaseSong(songId, false);
                 var songButtonPreview = packOpenButtonContent.GetSongButton().GetComponent<SongButtonContent>();
-                songButtonPreview.SetInfo(data, songId, false);
+                songButtonPreview.SetInfo(song, songId, false);
                 // PurchaseSong returning false is shown as the sold badge.
-                if (!sellOut)
+                if (!purchased)
                 {
                     packOpenButtonContent.ActivateSoldBadge(true);
                 }

@@ -76,7 +76,7 @@ internal class PackPurchaseConfirmPopup : Popup
             int gold = 0;
             // The pack holds at most 3 songs; a reply with more rows would overrun this array.
             this.songInfo = new int[3, 2];
-            int totalb = 0;
+            int refundTotal = 0;
             if (info["Data"] != null)
             {
                 if (info["Data"]["Songs"] != null)
@@ -88,17 +88,17 @@ internal class PackPurchaseConfirmPopup : Popup
                     {
                         this.songInfo[i, 0] = info["Data"]["Songs"][total]["SongId"].AsInt;
                         this.songInfo[i, 1] = info["Data"]["Songs"][total]["ReturnCredit"].AsInt;
-                        totalb += this.songInfo[i, 1];
+                        refundTotal += this.songInfo[i, 1];
                         i++;
                     }
                     // Gold from the server already counts the refunds, and addCardFliped adds each
                     // refund back when its card is flipped. For example, Gold 500 with refunds 0,
                     // 20 and 30 sets 450 now, and the flips bring it back to 500.
-                    int total0 = gold - totalb;
+                    int goldWithoutRefunds = gold - refundTotal;
                     // The coin bar animates the difference from the current balance, which can be
                     // negative for a spend.
-                    PlayTimeData.CoinBar.StartAnim(total0 - PlayerInfo.Gold);
-                    PlayerInfo.SetGold(total0);
+                    PlayTimeData.CoinBar.StartAnim(goldWithoutRefunds - PlayerInfo.Gold);
+                    PlayerInfo.SetGold(goldWithoutRefunds);
                 }
             }
             MonoBehaviourSingleton<SoundManager>.Instance.PlaySound(Sound.Purchase);

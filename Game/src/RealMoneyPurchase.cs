@@ -11,8 +11,8 @@ using Random = UnityEngine.Random;
 
 
 /// <summary>
-/// Pager over the real-money packs; currentPack is the shown index and packList the pack count,
-/// valid indices 0..packList-1.
+/// Pager over the real-money packs; currentPack is the shown index and packCount the pack count,
+/// valid indices 0..packCount-1.
 /// </summary>
 internal class RealMoneyPurchase : Popup
 {
@@ -24,7 +24,7 @@ internal class RealMoneyPurchase : Popup
 	public GameObject PreviousBtn;
 
 	private int currentPack;
-	private int packList;
+	private int packCount;
 
 
 
@@ -58,8 +58,8 @@ internal class RealMoneyPurchase : Popup
 	{
 		if (NextBtn != null)
 		{
-			packList = Contents.Instance.GetMoneyPackCount();
-			this.list.Initialize(this.packList);
+			packCount = Contents.Instance.GetMoneyPackCount();
+			this.list.Initialize(this.packCount);
 			this.chestButton.gameObject.SetActive(true);
 			// A zero step shows pack 0 and sets the arrows.
 			OnNextButtonClick(0);
@@ -88,7 +88,7 @@ internal class RealMoneyPurchase : Popup
 			PreviousBtn.SetActive(true);
 		}
 
-		if (currentPack == (packList - 1))
+		if (currentPack == (packCount - 1))
 		{
 			NextBtn.SetActive(false);
 		}
@@ -108,12 +108,12 @@ internal class RealMoneyPurchase : Popup
 		}
 
 		// No paging while a pack purchase is in progress (id not -1) or when there are no packs.
-		if((Contents.Instance.GetCurrentMoneyPackId() != -1) || (packList ==0 ))
+		if((Contents.Instance.GetCurrentMoneyPackId() != -1) || (packCount ==0 ))
 			return;
 
 		int current = currentPack + number;
 
-		if ((current > -1) && (current < packList))
+		if ((current > -1) && (current < packCount))
 		{
 			currentPack = current;
 			this.chestButton.SetInfo(current, null);
