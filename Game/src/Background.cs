@@ -6,7 +6,7 @@ class Background : MonoBehaviour {
 
     private RectTransform rect;
     private float halfWidth, halfHeight;
-    public StarGlow[] stars = new StarGlow[30];
+    public StarGlow[] stars = new StarGlow[Constants.BackGroundStarsNumber];
 
     float shiningTimeMin = 10, shiningTimeMax = 30;
     private void Start() {
@@ -20,7 +20,7 @@ class Background : MonoBehaviour {
         }
         halfWidth = (0.95f * rect.rect.width) / 2;
         halfHeight = (0.7f * rect.rect.height) / 2;
-        for (int i = 0; i < 30; i++) {
+        for (int i = 0; i < Constants.BackGroundStarsNumber; i++) {
             stars[i].SetPosition(SetRandomPos(i));
             stars[i].ShinigTime = UnityEngine.Random.Range(shiningTimeMin, shiningTimeMax);
             stars[i].GetComponent<RectTransform>().sizeDelta = new Vector2(0.05f * halfWidth, 0.05f * halfWidth);

@@ -41,11 +41,11 @@ class ChangeEmail : Popup {
 	
 	void OnCompleteSetEmail(JSONNode info)
 	{
-		string text = string.Empty;
+		string msg = string.Empty;
 		if (info ["Msg"] != null)
-			text = (string)info ["Msg"];
+			msg = (string)info ["Msg"];
 		// Success is any Msg containing "OK", unlike other popups that need an exact match.
-		if(text.Contains("OK"))
+		if(msg.Contains("OK"))
 		{
 			EmailMessage.color = Color.white;
 			EmailMessage.text = NBidi.NBidi.LogicalToVisual(Language.GetSentence(Sentence.SentMailSuccessfully));
@@ -55,14 +55,14 @@ class ChangeEmail : Popup {
 			((System.Action) Parameters[0]).Invoke();
 			OldMail.text = PlayerInfo.Email;
 		}
-		else if(text.Equals("duplicate_email"))
+		else if(msg.Equals("duplicate_email"))
 		{
 			EmailMessage.color = Color.red;
 			EmailMessage.text = NBidi.NBidi.LogicalToVisual(Language.GetSentence(Sentence.MailAlreadyRegistered));
 		}
 		else
 		{
-			MonoBehaviourSingleton<LoadManager>.Instance.PrintError(text, EmailMessage);
+			MonoBehaviourSingleton<LoadManager>.Instance.PrintError(msg, EmailMessage);
 		}
 		// Re-enabled on every response so the popup can close again.
 		Modify.interactable = true;

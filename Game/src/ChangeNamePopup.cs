@@ -15,10 +15,10 @@ class ChangeNamePopup : Popup {
 	
 	void OnCompleteSetName(JSONNode info)
 	{
-		string text = string.Empty;
+		string msg = string.Empty;
 		if (info ["Msg"] != null)
-			text = (string)info ["Msg"];
-		if(text.Equals("OK"))
+			msg = (string)info ["Msg"];
+		if(msg.Equals("OK"))
 		{	
 			PlayerInfo.SetChangedPlayerName();
 			PlayerInfo.SetUserName(NickName.text);
@@ -30,7 +30,7 @@ class ChangeNamePopup : Popup {
 		}
 		else
 		{
-			OnFailedSetName(text);
+			OnFailedSetName(msg);
 		}
 	}
 	

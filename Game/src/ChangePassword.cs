@@ -24,10 +24,10 @@ class ChangePassword : Popup {
 	}
 	void OnCompleteSetPassword(JSONNode info)
 	{
-		string text = string.Empty;
+		string msg = string.Empty;
 		if (info ["Msg"] != null)
-			text = (string)info ["Msg"];
-		if(text.Equals("OK"))
+			msg = (string)info ["Msg"];
+		if(msg.Equals("OK"))
 		{
 			PasswordMessage.color = Color.white;
 			PasswordMessage.text = NBidi.NBidi.LogicalToVisual(Language.GetSentence(Sentence.RegisteredPasswordSuccessfully));
@@ -35,7 +35,7 @@ class ChangePassword : Popup {
 		}
 		else
 		{
-			OnFailedSetPassword (text);
+			OnFailedSetPassword (msg);
 		}
 	}
 	void OnFailedSetPassword(string error)
@@ -50,9 +50,7 @@ class ChangePassword : Popup {
 		MonoBehaviourSingleton<SoundManager>.Instance.PlaySound(Sound.NormalBtnClick, false);
 		if(!string.IsNullOrEmpty(password.text) )
 		{
-			// The length check uses a literal 4 while the message shows
-			// Constants.PasswordMinLetters; keep them equal.
-			if(password.text.Length < 4)
+			if(password.text.Length < Constants.PasswordMinLetters)
 			{
 				PasswordMessage.text = NBidi.NBidi.LogicalToVisual(Language.GetSentence(Sentence.PasswordLetterLimit).Replace("%s",  Constants.PasswordMinLetters.ToString()));
 				return;

@@ -20,13 +20,13 @@ internal class EmialConfirm : Popup
 
 	private void OnCompleteSetEmail(JSONNode info)
 	{
-		string text = string.Empty;
+		string msg = string.Empty;
 		// A missing "Msg" becomes an empty string, which is handled as a failure.
 		if (info["Msg"] != null)
 		{
-			text = (string)info["Msg"];
+			msg = (string)info["Msg"];
 		}
-		if (text.Equals("OK"))
+		if (msg.Equals("OK"))
 		{
 			EmailMessage.color = Color.white;
 			EmailMessage.text = NBidi.NBidi.LogicalToVisual(Language.GetSentence(Sentence.SentMailSuccessfully));
@@ -35,7 +35,7 @@ internal class EmialConfirm : Popup
 		}
 		else
 		{
-			OnFailedSetEmail(text);
+			OnFailedSetEmail(msg);
 		}
 	}
 
@@ -57,12 +57,12 @@ internal class EmialConfirm : Popup
 
 	private void OnCompleteConfirm(JSONNode info)
 	{
-		string text = string.Empty;
+		string msg = string.Empty;
 		if (info["Msg"] != null)
 		{
-			text = (string)info["Msg"];
+			msg = (string)info["Msg"];
 		}
-		if (text.Equals("OK"))
+		if (msg.Equals("OK"))
 		{
 			EmailMessage.color = Color.white;
 			EmailMessage.text = NBidi.NBidi.LogicalToVisual(Language.GetSentence(Sentence.RegisteredMailSuccessfully));
@@ -71,14 +71,14 @@ internal class EmialConfirm : Popup
 			Leave.interactable = true;
 			// base.Close skips the disabled-button check in this class's Close.
 			base.Close();
-			int num = 20;
+			int giftCoins = Constants.CoinGiftAmountRegisterMail;
 			// PreviousGold is captured only if it is still 0, so an earlier baseline is kept.
 			if (ScoreSystem.PreviousGold == 0)
 			{
 				ScoreSystem.PreviousGold = PlayerInfo.Gold;
 			}
-			PlayerInfo.SetGold(PlayerInfo.Gold + num);
-			Popup.Show("AddCoinInfoPopUp", num);
+			PlayerInfo.SetGold(PlayerInfo.Gold + giftCoins);
+			Popup.Show("AddCoinInfoPopUp", giftCoins);
 			if (Parameters[0] != null)
 			{
 				((GameObject)Parameters[0]).SetActive(false);
@@ -86,7 +86,7 @@ internal class EmialConfirm : Popup
 		}
 		else
 		{
-			OnFailedConfirm(text);
+			OnFailedConfirm(msg);
 		}
 	}
 

@@ -18,12 +18,12 @@ internal class GetPhoneNumberPopup : Popup
 
 	private void OnCompleteSetNumber(JSONNode info)
 	{
-		string text = string.Empty;
+		string msg = string.Empty;
 		if (info["Msg"] != null)
 		{
-			text = (string)info["Msg"];
+			msg = (string)info["Msg"];
 		}
-		if (text.Equals("OK"))
+		if (msg.Equals("OK"))
 		{
 			Message.color = Color.white;
 			Message.text = NBidi.NBidi.LogicalToVisual(Language.GetSentence(Sentence.RegisteredPhoneNumberSuccessfully));
@@ -44,7 +44,7 @@ internal class GetPhoneNumberPopup : Popup
 		}
 		else
 		{
-			OnFailedSetNumber(text);
+			OnFailedSetNumber(msg);
 		}
 	}
 

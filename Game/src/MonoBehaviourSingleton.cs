@@ -19,20 +19,20 @@ internal class MonoBehaviourSingleton<T> : MonoBehaviourBase where T : MonoBehav
 				if (instance == null)
 				{
 					string name = typeof(T).Name;
-					Type typeFromHandle = typeof(T);
-					GameObject gameObject = ResourcesManager.InstantiateFromPrefab(name);
-					if (gameObject == null)
+					Type type = typeof(T);
+					GameObject go = ResourcesManager.InstantiateFromPrefab(name);
+					if (go == null)
 					{
-						gameObject = new GameObject(typeFromHandle.Name);
-						instance = (T)gameObject.AddComponent(typeFromHandle);
+						go = new GameObject(type.Name);
+						instance = (T)go.AddComponent(type);
 					}
 					else
 					{
 						// Assumes the prefab carries a T component; if it doesn't, instance stays
 						// null and the lookup runs again on the next access.
-						instance = (T)gameObject.GetComponent(typeFromHandle);
+						instance = (T)go.GetComponent(type);
 					}
-					UnityEngine.Object.DontDestroyOnLoad(gameObject);
+					UnityEngine.Object.DontDestroyOnLoad(go);
 				}
 			}
 			return instance;

@@ -17,7 +17,7 @@ internal class NicknamePopup : Popup
     private bool waiting = false;       // A boolean to tell if the block UI must be displayed
     private bool pickedName = false;    // Tell if the username is already set in the server
 
-    int tryCommitCount = 3;             // SetStep will be called a maximum of 3 times if it does not work
+    int tryCommitCount = Constants.CommitMaxTryCount;             // SetStep will be called a maximum of 3 times if it does not work
 
     // Use this for initialization
     private void Start()
@@ -52,7 +52,7 @@ internal class NicknamePopup : Popup
         if (msg.Equals("OK"))
         {
             this.pickedName = true;
-            NetworkRequestAPI.SetStep(1, OnCompleteSetStep, OnFailedSetStep);
+            NetworkRequestAPI.SetStep(Constants.Step_PickName, OnCompleteSetStep, OnFailedSetStep);
         }
         else if (msg.Equals("duplicate_username"))
         {
@@ -64,7 +64,7 @@ internal class NicknamePopup : Popup
         else if (msg.Equals("username_already_picked"))
         {
             this.Message.text = NBidi.NBidi.LogicalToVisual(Language.GetSentence(Sentence.UserNameAlreadyPicked));
-            NetworkRequestAPI.SetStep(1, OnCompleteSetStep, OnFailedSetStep);
+            NetworkRequestAPI.SetStep(Constants.Step_PickName, OnCompleteSetStep, OnFailedSetStep);
         }
         else
         {
@@ -115,7 +115,7 @@ internal class NicknamePopup : Popup
             if (string.IsNullOrEmpty(PlayerInfo.UserName))
                 PlayerInfo.SetUserName(NickName.text);
             Close();
-            MonoBehaviourSingleton<LoadManager>.Instance.CheckUserStep(1);
+            MonoBehaviourSingleton<LoadManager>.Instance.CheckUserStep(Constants.Step_PickName);
         }
         else
         {
@@ -132,7 +132,7 @@ internal class NicknamePopup : Popup
             this.tryCommitCount--;
             if(this.tryCommitCount > 0)
             {
-                NetworkRequestAPI.SetStep(1, OnCompleteSetStep, OnFailedSetStep);
+                NetworkRequestAPI.SetStep(Constants.Step_PickName, OnCompleteSetStep, OnFailedSetStep);
             }
             else
             {
@@ -140,7 +140,7 @@ internal class NicknamePopup : Popup
                 this.NickName.interactable = true;
                 MonoBehaviourSingleton<LoadManager>.Instance.PrintError(error, this.Message);
                 waiting = false;
-                this.tryCommitCount = 3;
+                this.tryCommitCount = Constants.CommitMaxTryCount;
             }
         }
     }
@@ -160,7 +160,7 @@ internal class NicknamePopup : Popup
         }
         else
         {
-            NetworkRequestAPI.SetStep(1, OnCompleteSetStep, OnFailedSetStep);
+            NetworkRequestAPI.SetStep(Constants.Step_PickName, OnCompleteSetStep, OnFailedSetStep);
         }
         // Inputs stay locked until a reply handler unlocks them; waiting stops Update from turning
         // the button back on.

@@ -55,11 +55,9 @@ internal abstract class Popup : MonoBehaviourBase
     protected Color BackgroundColor { 
 		set {
 			if (this.Fullscreen) {
-				var background = this.background.GetComponent<Image>();
-				background.color = value;
+				this.background.GetComponent<Image>().color = value;
 			} else {
-				var background = this.background.GetComponent<SpriteRenderer>();
-				background.color = value;
+				this.background.GetComponent<SpriteRenderer>().color = value;
 			}
 		}
 	}
@@ -101,7 +99,7 @@ internal abstract class Popup : MonoBehaviourBase
 		var screenSize = (Vector3)camera.GetWorldSize();
 		// The centre is stored for CheckClickOut, and z is set to 0 so the popup sits on the
 		// camera plane.
-		this.transform.position = this.cameraCenter = (Vector3)camera.GetWorldCenter();
+		this.transform.position = this.cameraCenter = camera.GetWorldCenter();
 		this.transform.position = new Vector3(this.transform.position.x, this.transform.position.y, 0);
 
 		if (this.Fullscreen) {
@@ -126,7 +124,7 @@ internal abstract class Popup : MonoBehaviourBase
 		if (!this.Fullscreen) {
 			this.closeButton = ResourcesManager.InstantiateFromPrefab("CloseButton").GetComponent<Button>();
 			this.closeButton.transform.SetParent(this.Fullscreen ? this.background : this.background.FindChild("Canvas"));
-			RectTransform rect = (RectTransform)this.closeButton.transform.parent.GetComponent<RectTransform>();
+			RectTransform rect = this.closeButton.transform.parent.GetComponent<RectTransform>();
 			this.closeButton.transform.localPosition = new Vector3(rect.rect.width / 2, rect.rect.height / 2, 0);
 			this.closeButton.onClick.AddListener(this.Close);
 		}

@@ -121,7 +121,7 @@ internal class SignIn : Popup
 	}
 
 
-	private void OnDownloadInfoFailed(string URL)
+	private void OnDownloadInfoFailed(string error)
 	{
 		if (this.Message)
 		{
@@ -146,7 +146,7 @@ internal class SignIn : Popup
 			MonoBehaviourSingleton<SoundManager>.Instance.PlaySound(Sound.ErrorBtnClick, false);
 			Message.text = NBidi.NBidi.LogicalToVisual(Language.GetSentence(Sentence.EnterUserName));
 		}
-		else if (password.text.Length < 4)
+		else if (password.text.Length < Constants.PasswordMinLetters)
 		{
 			MonoBehaviourSingleton<SoundManager>.Instance.PlaySound(Sound.ErrorBtnClick, false);
 			Message.text = NBidi.NBidi.LogicalToVisual(Language.GetSentence(Sentence.PasswordLetterLimit).Replace("%s",

@@ -125,7 +125,7 @@ internal class SignUp : Popup
 		{
 			if (this.successful)
 			{
-				NetworkRequestAPI.SetStep(3, OnSetStepComplete, OnSetStepFailed);
+				NetworkRequestAPI.SetStep(Constants.Step_Registered, OnSetStepComplete, OnSetStepFailed);
 			}
 			else
 			{

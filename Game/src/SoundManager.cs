@@ -27,8 +27,7 @@ class SoundManager : MonoBehaviourSingleton<SoundManager>
 		AudioSource newSound = gameObject.AddComponent<AudioSource> ();
 		newSound.playOnAwake = false;
 		newSound.loop = loop;
-		string name = soundName.ToString ();
-        newSound.clip = ResourcesManager.GetSoundEffectClip(name);
+        newSound.clip = ResourcesManager.GetSoundEffectClip(soundName.ToString ());
 		if (newSound.clip == null)
 		{
 			Destroy (newSound);

@@ -46,8 +46,8 @@ class TObjectPool<T> where T : TPoolObject<T>
 
     private T Create()
     {
-        GameObject obj = (GameObject)GameObject.Instantiate(toInstantiate);
-        T t = obj.GetComponent<T>();
+        GameObject go = GameObject.Instantiate(toInstantiate);
+        T t = go.GetComponent<T>();
         t.transform.parent = parent;
         // Each object carries a callback to this pool so it can return itself via Pool().
         t.BackToPool = new Action<TPoolObject<T>>(Pool);
